@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SLATE_Migration_Tool
+{
+    public partial class App : Application
+    {
+    }
+}

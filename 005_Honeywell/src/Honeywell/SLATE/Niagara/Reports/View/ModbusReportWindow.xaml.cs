@@ -1,0 +1,21 @@
+using System.Windows;
+using Honeywell.SLATE.Common.WPF.View;
+
+namespace Honeywell.SLATE.Niagara.Reports.View
+{
+    /// <summary>
+    /// Interaction logic for ModbusReportWindow.xaml
+    /// </summary>
+    ///
+    /// <seealso cref="T:Honeywell.SLATE.Common.WPF.View.SlateWindow"/>
+    public partial class ModbusReportWindow : SlateWindow
+    {
+        /// <summary>
+        /// Markup-only window; the view model is bound from the XAML.
+        /// </summary>
+        public ModbusReportWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
