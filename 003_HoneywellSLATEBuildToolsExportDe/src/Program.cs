@@ -39,9 +39,8 @@ namespace Honeywell.SLATE.BuildTools.ExportDevices
                 return -1;
             }
 
-            // The trailing backslash matters: ExportN3Station appends the station after another
-            // separator, so paths carry a doubled separator, which Windows path APIs accept.
-            string exportPathStations = String.Format(@"{0}\AXData\", _exportPath);
+            // ExportN3Station puts each station in its own folder under AXData.
+            string exportPathStations = Path.Combine(_exportPath, "AXData");
 
             UpdateLog(DateTime.Now.ToString() + " Export started.");
             UpdateLog("  Source Directory: " + _stationsPath);
@@ -94,7 +93,7 @@ namespace Honeywell.SLATE.BuildTools.ExportDevices
         {
             IEnumerable<NiagaraDevice> deviceList = station?.DeviceStubs;
 
-            string exportPathStation = string.Format(@"{0}\{1}\", exportPathRoot, station);
+            string exportPathStation = Path.Combine(exportPathRoot, station.ToString());
             if (Directory.Exists(exportPathStation))
             {
                 Directory.Delete(exportPathStation, true);
@@ -118,7 +117,7 @@ namespace Honeywell.SLATE.BuildTools.ExportDevices
             try
             {
                 string deviceFileNameOnly = device.DeviceName;
-                string fileName = String.Format(@"{0}\{1}.sde", exportPathStation, deviceFileNameOnly);
+                string fileName = Path.Combine(exportPathStation, deviceFileNameOnly + ".sde");
 
                 // Two devices with the same name in one station would overwrite each other; the
                 // second gets a suffix from a counter shared by all stations, so numbers are
@@ -126,7 +125,7 @@ namespace Honeywell.SLATE.BuildTools.ExportDevices
                 if (File.Exists(fileName))
                 {
                     deviceFileNameOnly = deviceFileNameOnly + "_" + ++counter;
-                    fileName = String.Format(@"{0}\{1}.sde", exportPathStation, deviceFileNameOnly);
+                    fileName = Path.Combine(exportPathStation, deviceFileNameOnly + ".sde");
                 }
 
                 Func<bool> cancelCheck = null;

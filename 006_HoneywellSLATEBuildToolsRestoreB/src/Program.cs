@@ -50,7 +50,7 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
 
             // The station root must exist before any lookup or creation scans it.
             FilesystemHelper.CheckOrCreateDir(SlatePaths.NiagaraStationsPath, false);
-            string axdataPath = string.Format(@"{0}\AXData\", _importPath);
+            string axdataPath = Path.Combine(_importPath, "AXData");
             UpdateLog(DateTime.Now.ToString() + " Import started.");
             UpdateLog("  Destination Directory: " + _exportPath);
             UpdateLog("-");
@@ -88,7 +88,7 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
 
             string installFolder = "C:\\SLATETools";
             string path = Path.Combine(installFolder, "_SLATEpaths.xml");
-            string niagaraRoot = XDocument.Load(path).Root?.Element("niagara_root")?.Value;
+            string niagaraRoot = XDocument.Parse(File.ReadAllText(path)).Root?.Element("niagara_root")?.Value;
             if (niagaraRoot == null)
             {
                 UpdateLog("  Unable to find Niagara root path. Skipping update of _SLATEprojects.xml ");
@@ -102,7 +102,7 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
             XDocument slateProjectsXml;
             try
             {
-                slateProjectsXml = XDocument.Load(SlatePaths.SlateProjectsFilePath);
+                slateProjectsXml = XDocument.Parse(File.ReadAllText(SlatePaths.SlateProjectsFilePath));
             }
             catch (Exception ex)
             {
@@ -150,7 +150,7 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
             UpdateLog("  Migrating Niagara Library...");
 
             string targetLibraryPath = _N4path;
-            string niagaraVersionFolder = Path.GetFileName(SlatePaths.NiagaraRootPath.TrimEnd('\\'));
+            string niagaraVersionFolder = Path.GetFileName(SlatePaths.NiagaraRootPath.TrimEnd('\\', '/'));
             // With exactly one folder named like the installed version, libraries go into it.
             // Otherwise they go straight under _N4path.
             string[] versionFolders = Directory.GetDirectories(_N4path, niagaraVersionFolder);
@@ -193,7 +193,7 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
                     // An index.xml already present in the target is merged rather than copied, so
                     // entries the newer install created are kept. Any other existing file makes
                     // File.Copy throw, and that file is left as it is.
-                    if (newFilePath.EndsWith("\\index.xml") && File.Exists(newFilePath))
+                    if (newFilePath.EndsWith(Path.DirectorySeparatorChar + "index.xml") && File.Exists(newFilePath))
                     {
                         var msg = MergeLibraryData(filePath, newFilePath);
                         if (msg != null)
@@ -326,7 +326,7 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
             // template serves every station.
             string newStationTemplateZip = Path.Combine(_importPath, "StationTemplate.zip");
             string niagaraStationsPath = _exportPath == null ? SlatePaths.NiagaraStationsPath : _exportPath;
-            string newStationDirectory = string.Format(@"{0}\{1}", niagaraStationsPath, stationName);
+            string newStationDirectory = Path.Combine(niagaraStationsPath, stationName);
 
             if (File.Exists(newStationTemplateZip))
             {
@@ -336,7 +336,7 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
                     {
                         switch (args.EventType)
                         {
-                            case ZipProgressEventType.Extracting_EntryToBeExtracted:
+                            case ZipProgressEventType.Extracting_BeforeExtractEntry:
                                 break;
 
                             default:
