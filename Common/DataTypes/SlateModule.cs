@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using Honeywell.SLATE.Common.DataTypesRegister;
+
+namespace Honeywell.SLATE.Common.DataTypes
+{
+    /// <summary>
+    /// A module selected for the device (an entry of modules.xml) with the configuration registers and IO features of
+    /// its definition file.
+    /// </summary>
+    public class SlateModule
+    {
+        public uint ModuleNumber { get; set; }
+
+        /// <summary>
+        /// "m" followed by the number as modules.xml writes it, e.g. "m2".
+        /// </summary>
+        public string ModuleId { get; set; }
+
+        public string Name { get; set; }
+        public string Description { get; set; }
+
+        /// <summary>
+        /// The module type (modules.xml "type"), the identifier of its entry in SlateModuleList.xml, e.g. "SB.1".
+        /// </summary>
+        public string Identifier { get; set; }
+
+        public string Option { get; set; }
+        public string Uuid { get; set; }
+
+        /// <summary>
+        /// The configuration registers (R_Type RT_CONFIG...), in definition order.
+        /// </summary>
+        public List<SlateRegisterBase> Registers { get; } = new List<SlateRegisterBase>();
+
+        /// <summary>
+        /// The IO features (features with r_io_type), in definition order.
+        /// </summary>
+        public List<SlateModuleFeature> Features { get; } = new List<SlateModuleFeature>();
+    }
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+
+namespace Honeywell.SLATE.Common.DataTypesRegister
+{
+    /// <summary>
+    /// A configuration register of a module, as its definition file gives it, with the value to compile.
+    /// </summary>
+    public class SlateRegisterBase
+    {
+        /// <summary>
+        /// The definition's id, "r" and the register number, e.g. "r7".
+        /// </summary>
+        public string RegisterId { get; set; }
+
+        /// <summary>
+        /// The feature's description, the register's display name.
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// R_Description.
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// R_DataType: bool, EnumSingle, EnumMulti, U8, S8, U16, S16, U32, S32, F32, String, UTF8 or SafetyPackage.
+        /// </summary>
+        public string DataType { get; set; }
+
+        /// <summary>
+        /// The current value: the default, then a wire-sheet binding's value, then the user's value.
+        /// </summary>
+        public string Value { get; set; }
+
+        public string DefaultValue { get; set; }
+
+        /// <summary>
+        /// The value saved by the user in SlateModuleConfig.xml, or null when the user set none.
+        /// </summary>
+        public string UserValue { get; set; }
+
+        /// <summary>
+        /// R_EnumID, or "~none~" when the register is not an enumeration.
+        /// </summary>
+        public string EnumId { get; set; }
+
+        /// <summary>
+        /// The names of the enumeration's values (SlateEnums.xml), keyed by the value's text.
+        /// </summary>
+        public Dictionary<string, string> EnumNames { get; } = new Dictionary<string, string>();
+
+        public RegisterCategory Category { get; set; }
+
+        /// <summary>
+        /// R_ValueMin and R_ValueMax; when either is empty, the range of the data type ("0".."0" for enumerations).
+        /// </summary>
+        public string MinValue { get; set; } = "0";
+        public string MaxValue { get; set; } = "0";
+
+        /// <summary>
+        /// R_MaxSize, "0" when the definition has none.
+        /// </summary>
+        public string MaxSize { get; set; } = "0";
+
+        /// <summary>
+        /// The units name ("No Units" for unit-less registers) and its BACnet code ("256" when none).
+        /// </summary>
+        public string Units { get; set; } = "No Units";
+        public string UnitsCode { get; set; } = "256";
+    }
+}
