@@ -231,7 +231,8 @@ namespace Honeywell.SLATE.Common.DataLayer
         }
 
         /// <summary>
-        /// Reads each selected module's definition: its RT_CONFIG registers with their defaults and its IO features.
+        /// Reads each selected module's definition: its registers (the RT_CONFIG ones with their defaults) and its IO
+        /// features.
         /// A fault in any definition empties the registers and features of every module.
         /// </summary>
         private void LoadDefaultModuleData()
@@ -259,7 +260,10 @@ namespace Honeywell.SLATE.Common.DataLayer
                             {
                                 LoadFeature(module, node);
                             }
-                            continue;
+                            if (regFields == null)
+                            {
+                                continue;
+                            }
                         }
                         LoadRegister(module, node, regFields, categories);
                     }
@@ -306,32 +310,39 @@ namespace Honeywell.SLATE.Common.DataLayer
         private void LoadRegister(SlateModule module, XmlNode node, XmlNode regFields, Dictionary<string, RegisterCategory> categories)
         {
             SlateRegisterBase register = new SlateRegisterBase();
-            Text(regFields, "RT_IsVerified");
+            register.RegisterType = Text(regFields, "R_Type");
+            bool configurable = register.RegisterType.StartsWith("RT_CONFIG");
+
+            // A configuration register must hold every field it is compiled with; the other registers (kept for the
+            // device's register list) take the fields their definition holds.
+            string Field(XmlNode parent, string name) => configurable ? Text(parent, name) : (parent?[name]?.InnerText ?? "");
+
+            Field(regFields, "RT_IsVerified");
             register.RegisterId = Text(node, "id");
             register.Name = Text(node, "description");
             Text(node, "type");
-            register.Description = Text(regFields, "R_Description");
-            register.Value = Text(node["configuration"], "value");
+            register.Description = Field(regFields, "R_Description");
+            register.Value = Field(node["configuration"], "value");
             register.DefaultValue = register.Value;
 
             XmlNode units = node["data"]?["units"];
             if (units != null)
             {
                 // Unit-less registers keep "No Units" as their units name.
-                if (Text(units, "category") != "Unit - less")
+                if (Field(units, "category") != "Unit - less")
                 {
-                    register.Units = Text(units, "name");
+                    register.Units = Field(units, "name");
                 }
-                register.UnitsCode = Text(units, "bacnetcode");
+                register.UnitsCode = Field(units, "bacnetcode");
             }
-            Text(regFields, "R_Value");
+            Field(regFields, "R_Value");
             if (regFields["R_MaxSize"] != null)
             {
                 register.MaxSize = regFields["R_MaxSize"].InnerText;
             }
-            string maxValue = Text(regFields, "R_ValueMax");
-            string minValue = Text(regFields, "R_ValueMin");
-            register.DataType = Text(regFields, "R_DataType");
+            string maxValue = Field(regFields, "R_ValueMax");
+            string minValue = Field(regFields, "R_ValueMin");
+            register.DataType = Field(regFields, "R_DataType");
             if ((maxValue.Length > 0) && (minValue.Length > 0))
             {
                 register.MinValue = minValue;
@@ -342,7 +353,7 @@ namespace Honeywell.SLATE.Common.DataLayer
                 SetTypeRange(register);
             }
 
-            register.EnumId = Text(regFields, "R_EnumID");
+            register.EnumId = Field(regFields, "R_EnumID");
             if (register.EnumId.Length == 0)
             {
                 register.EnumId = NoEnum;
@@ -365,8 +376,8 @@ namespace Honeywell.SLATE.Common.DataLayer
                 }
             }
 
-            string categoryName = Text(regFields, "categoryName");
-            string categorySort = Text(regFields, "categorySort");
+            string categoryName = Field(regFields, "categoryName");
+            string categorySort = Field(regFields, "categorySort");
             string categoryKey = categorySort + "$" + categoryName;
             if (!categories.ContainsKey(categoryKey))
             {
@@ -374,6 +385,10 @@ namespace Honeywell.SLATE.Common.DataLayer
             }
             register.Category = categories[categoryKey];
             module.Registers.Add(register);
+            if (!configurable)
+            {
+                return;
+            }
 
             // Key "m2r7": module id and register id. A repeated key keeps the register, but lookups reach the first.
             string registerKey = module.ModuleId + register.RegisterId;

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
 using Honeywell.SLATE.Common.DataTypesRegister;
 
 namespace Honeywell.SLATE.Common.DataTypes
 {
     /// <summary>
-    /// A module selected for the device (an entry of modules.xml) with the configuration registers and IO features of
-    /// its definition file.
+    /// A module selected for the device (an entry of modules.xml) with the registers and IO features of its definition
+    /// file.
     /// </summary>
     public class SlateModule
     {
@@ -28,9 +29,17 @@ namespace Honeywell.SLATE.Common.DataTypes
         public string Uuid { get; set; }
 
         /// <summary>
-        /// The configuration registers (R_Type RT_CONFIG...), in definition order.
+        /// The registers of the definition (its features with register_fields), in definition order.
         /// </summary>
         public List<SlateRegisterBase> Registers { get; } = new List<SlateRegisterBase>();
+
+        /// <summary>
+        /// The configuration registers (R_Type RT_CONFIG...), in definition order.
+        /// </summary>
+        public IEnumerable<SlateRegisterBase> ConfigurableRegisters
+        {
+            get { return Registers.Where(r => r.RegisterType.StartsWith("RT_CONFIG")); }
+        }
 
         /// <summary>
         /// The IO features (features with r_io_type), in definition order.

@@ -3,10 +3,15 @@ using System.Collections.Generic;
 namespace Honeywell.SLATE.Common.DataTypesRegister
 {
     /// <summary>
-    /// A configuration register of a module, as its definition file gives it, with the value to compile.
+    /// A register of a module, as its definition file gives it; a configuration register with the value to compile.
     /// </summary>
     public class SlateRegisterBase
     {
+        /// <summary>
+        /// R_Type; configuration registers have a type starting with RT_CONFIG.
+        /// </summary>
+        public string RegisterType { get; set; }
+
         /// <summary>
         /// The definition's id, "r" and the register number, e.g. "r7".
         /// </summary>

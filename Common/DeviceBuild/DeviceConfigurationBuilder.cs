@@ -23,13 +23,13 @@ namespace Honeywell.SLATE.Common.DeviceBuild
         private const byte KitVersion = 1;                  // DO NOT CHANGE - Used by Module Code
         private const int ModuleIdLength = 20;              // DO NOT CHANGE - Used by Module Code
         private const int RegisterCountPosition = 22;       // tag, kit version and module type come before it
-        private const int VariableSize = 255;
+        internal const int VariableSize = 255;
 
         /// <summary>
         /// Type code and value size of the register types that are compiled. SafetyPackage (17) and unknown types are
         /// not compiled; String and UTF8 take the length of their value.
         /// </summary>
-        private static readonly Dictionary<string, int[]> RegisterTypes = new Dictionary<string, int[]>
+        internal static readonly Dictionary<string, int[]> RegisterTypes = new Dictionary<string, int[]>
         {
             { "bool", new[] { 1, 1 } },
             { "EnumSingle", new[] { 2, 2 } },
@@ -124,7 +124,7 @@ namespace Honeywell.SLATE.Common.DeviceBuild
                     // The CRC covers the register records only.
                     crc = 0;
 
-                    foreach (SlateRegisterBase register in module.Registers)
+                    foreach (SlateRegisterBase register in module.ConfigurableRegisters)
                     {
                         // "r12" is register 12.
                         string registerId = register.RegisterId.Substring(1);
