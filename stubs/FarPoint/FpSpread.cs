@@ -365,6 +365,11 @@ namespace FarPoint.Win.Spread
                 wanted.Style.Alignment = Alignment(data.HorizontalAlignment.Value);
             }
             wanted.Value = text;
+            if (grid.IsCurrentCellInEditMode && grid.CurrentCell == wanted)
+            {
+                // The cell being edited shows the new text, so that ending the edit does not put the old one back
+                grid.RefreshEdit();
+            }
         }
 
         private void ApplyColumn(int column)
