@@ -136,7 +136,7 @@ namespace SlateTextEdit
         public int                              iEnumTypesCount             = 0;
         public int                              iModuleStringsCount         = 0;
 
-        public string                           sExecutionPath              = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+        public string                           sExecutionPath              = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
         public XmlDocument                      xmlDeviceInfoDoc            = new XmlDocument();
         /// <summary>
