@@ -93,7 +93,7 @@ namespace SlateTextEdit
         }
 
         /// <summary>
-        /// sStringID is the ten-digit id; iModuleIndex points into listEditModuleData.
+        /// sStringID is the ten-digit id; iModuleIndex points into listSelectedModuleData.
         /// </summary>
         public class EditModuleStringData
         {
@@ -1153,8 +1153,8 @@ namespace SlateTextEdit
                         iIndex = dictEditModuleData[sModuleNumber];
                         EditModuleStringData editModuleString   = new EditModuleStringData();
 
-                        // iModuleIndex is the position of the module in listEditModuleData.
-                        editModuleString.iModuleIndex           = iIndex;
+                        // iModuleIndex is the position of the module in listSelectedModuleData.
+                        editModuleString.iModuleIndex           = dictSelectedModuleData[listEditModuleData[iIndex].sModuleID];
                         editModuleString.sStringID              = xmlString["string_id"].InnerText;
                         editModuleString.sStringValue           = xmlString["string_value"].InnerText;
                         editModuleString.sModuleNumber          = sModuleNumber;
@@ -1674,8 +1674,7 @@ namespace SlateTextEdit
                             string                          sModuleNumber, sStringID, sStringValue, sIndexRaw, sIndexType, sIndexEnum;
 
                             // This reloads the shared edit lists from this profile's file. After
-                            // the loop they hold the last profile that had an XML, not the
-                            // language picked in the combo box.
+                            // the loop the language picked in the combo box is read back.
                             ReadModuleEditStringsListXML(sXMLFileName);
     
                             for (j = 0; j < listEditModuleStrings.Count; j++)
@@ -1689,7 +1688,7 @@ namespace SlateTextEdit
                                 // Digits 5-6 become StringType and digits 7-9 become EnumIndex:
                                 // "0012010003" gives type 10 and enum 3. A shorter id throws and
                                 // ends this profile's build.
-                                sIndexRaw = sStringID.Substring(0, 5);
+                                sIndexRaw = sStringID.Substring(0, 4);
                                 sIndexType = sStringID.Substring(5, 2);
                                 sIndexEnum = sStringID.Substring(7, 3);
 
@@ -1710,6 +1709,7 @@ namespace SlateTextEdit
                     myDatabase.CloseDatabase();
                 }
             }
+            ReadModuleEditStringsListXML(sModuleTextXMLFileName);
             if(!bCommandLine)
             {
                 if (bError)
