@@ -10,6 +10,7 @@ namespace SlateNetworkVisibility
         //==== [Class Data]
         //===================================
         private static fSplash splashForm;
+        private static AutoResetEvent splashShown = new AutoResetEvent(false);
 
         //======================
         //==== [Class Methods]
@@ -32,6 +33,8 @@ namespace SlateNetworkVisibility
             t.IsBackground = true;
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
+            // Wait until the splash is up, so that CloseForm finds its window.
+            splashShown.WaitOne();
 
             return;
         }
@@ -39,6 +42,7 @@ namespace SlateNetworkVisibility
         private static void ShowForm()
         {
             splashForm = new fSplash();
+            splashForm.Shown += delegate { splashShown.Set(); };
             Application.Run(splashForm);
 
             return;
