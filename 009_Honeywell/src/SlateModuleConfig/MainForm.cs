@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Xml;
 using System.Collections.Generic;
+using Honeywell.SLATE.Common.Helpers;
 
 namespace SlateModuleConfig
 {
@@ -40,8 +41,8 @@ namespace SlateModuleConfig
         //****************************************************************
         // Config Module Files data Directories
         //****************************************************************
-        public string sExecutionPath = (new Uri(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().
-                                    GetName().CodeBase))).LocalPath;
+        public string sExecutionPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().
+                                    Location);
         /// <summary>
         /// Version, module list, enum, unit and default-string files are read from the database
         /// path. Selection, bindings, block map, saved configuration, profiles and the compile log
