@@ -1927,7 +1927,7 @@ namespace SlateModuleConfig
                 // Files saved by tool versions below 0.24 use the old category/config layout. They
                 // are converted once and then saved again in the register layout. The version text
                 // must be parseable by Convert.ToSingle.
-                if (fToolVersion < 0.24)
+                if (fToolVersion < 0.24f)
                 {
                     LoadOldUserConfig();
                     // Saving here rewrites the file in the new layout, so the next load takes the
@@ -2674,7 +2674,7 @@ namespace SlateModuleConfig
                     {
                         XmlNode stringNode = xmlTextStringsDoc.CreateNode(XmlNodeType.Element, "string", null);
                         XmlNode moduleNumberNode = xmlTextStringsDoc.CreateNode(XmlNodeType.Element, "module_number", null);
-                        moduleNumberNode.InnerText = listSelectedModuleData[listEditModuleStrings[i].iModuleIndex].iModuleNumber.ToString();
+                        moduleNumberNode.InnerText = listEditModuleStrings[i].sModuleNumber;
                         XmlNode idNode = xmlTextStringsDoc.CreateNode(XmlNodeType.Element, "string_id", null);
                         idNode.InnerText = listEditModuleStrings[i].sStringID;
                         XmlNode valueNode = xmlTextStringsDoc.CreateNode(XmlNodeType.Element, "string_value", null);
@@ -3474,7 +3474,7 @@ namespace SlateModuleConfig
                     }
                 case MR_TYPE_S8:
                     {
-                        byte byteValue = Convert.ToByte(sRegisterValue);
+                        byte byteValue = (byte)Convert.ToSByte(sRegisterValue);
                         WriteConfigU8(byteValue);
                         break;
                     }
