@@ -319,25 +319,13 @@ namespace Tests.SlateModuleConfig
             };
         }
 
-        /// <summary>
-        /// A handler that takes a file dialog to the file's folder (through Mono's file view, as a click on a folder
-        /// does), types the file's name and confirms it.
-        /// </summary>
         private static Action<Form> FileDialog(string path)
         {
             return dialog =>
             {
-                Control view = All(dialog).Single(c => c.GetType().Name == "MWFFileView");
-                view.GetType().GetMethod("ChangeDirectory", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(object), typeof(string) }, null)
-                    .Invoke(view, new object[] { null, Path.GetDirectoryName(path) });
-                All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.GetFileName(path);
+                FileDialogs.GoTo(dialog, path);
                 Dialogs(() => ((Button)dialog.AcceptButton).PerformClick());
             };
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         private static string Feature(string id, string type, string enumId, string value, string category = "CAT_General")

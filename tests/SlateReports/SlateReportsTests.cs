@@ -139,8 +139,8 @@ namespace Tests.SlateReports
                         }
                         else
                         {
-                            // The save dialog, given the file's full name
-                            form.Controls.OfType<ComboBox>().Single(c => c.Text.StartsWith("Slate1_")).Text = file;
+                            Assert.StartsWith("Slate1_", FileDialogs.FileName(form).Text);
+                            FileDialogs.GoTo(form, file);
                             Click(form, "Save");
                         }
                     });

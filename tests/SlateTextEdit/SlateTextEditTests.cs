@@ -509,9 +509,8 @@ namespace Tests.SlateTextEdit
             /// <summary>In a file dialog, checks the proposed name, types a path as the file name and confirms.</summary>
             public void ChooseFile(Form dialog, string proposed, string path)
             {
-                ComboBox name = dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-                Assert.Equal(proposed, name.Text);
-                name.Text = path;
+                Assert.Equal(proposed, FileDialogs.FileName(dialog).Text);
+                FileDialogs.GoTo(dialog, path);
                 dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
             }
 
