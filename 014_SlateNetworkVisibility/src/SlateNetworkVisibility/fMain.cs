@@ -24,7 +24,7 @@ namespace SlateNetworkVisibility
         public string sVersion = "   [Version " + sNetworkVisibilityToolVersion + " " + sNetworkVisibilityToolVersionnDate + "]";
         public string sCompilerVersion = "unknown";
 
-        public string sExecutionPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+        public string sExecutionPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
         // Station and device info from SlateDeviceInfo.xml file created by AX ITool
         public string sStationName = "";
@@ -618,7 +618,7 @@ namespace SlateNetworkVisibility
 
             try
             {
-                xmlDoc.Load(sExecutionPath + "\\" + sDeviceInfoDocXML);
+                xmlDoc.Load(Path.Combine(sExecutionPath, sDeviceInfoDocXML));
                 xmlNode = xmlDoc.DocumentElement;
 
                 sStationName = xmlNode["station_name"].InnerText;

@@ -8,7 +8,13 @@ using FarPoint.Win;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
+// Shared by both Network Visibility programs: the older one (namespace SlateNetworkVisibility) links this file
+// and defines SLATE_NETVIS_OLD.
+#if SLATE_NETVIS_OLD
+namespace SlateNetworkVisibility
+#else
 namespace Honeywell.SLATE.NetworkVisibility
+#endif
 {
     /// <summary>
     /// Grid view of the module register list for one device, saved to SlateNetworkConfigBACnet.xml
@@ -350,7 +356,11 @@ namespace Honeywell.SLATE.NetworkVisibility
                 // Create version nodes
                 XmlNode versionNode = xmlDoc.CreateNode(XmlNodeType.Element, "version", null);
                 XmlNode verNode = xmlDoc.CreateNode(XmlNodeType.Element, "axtool_version", null);
+#if SLATE_NETVIS_OLD
+                verNode.InnerText = fMainForm.sAXToolVersion;
+#else
                 verNode.InnerText = fMainForm.AXToolVersion;
+#endif
                 XmlNode NetVisNode = xmlDoc.CreateNode(XmlNodeType.Element, "visibility_tool_version", null);
                 NetVisNode.InnerText = fMain.sNetworkVisibilityToolVersion;
                 versionNode.AppendChild(verNode);
