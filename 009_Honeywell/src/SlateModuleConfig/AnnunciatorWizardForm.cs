@@ -96,7 +96,7 @@ namespace SlateModuleConfig
 			comboBoxAnalyzer.Items.Clear();
 			for (int i = 0; i < ANALYZER_COUNT; i++)
 			{
-				MainForm.ModuleRegisterData objName = GetRegister(ANALYZER_START + i * ANALYZER_OFFSET);
+				MainForm.ModuleRegisterData objName = fMainForm.GetModuleRegister(sModuleNumber, ANALYZER_START + i * ANALYZER_OFFSET);
 				comboBoxAnalyzer.Items.Add((i + 1).ToString() + " - " + (objName == null ? "" : objName.RegisterValue));
 			}
 			bLoading = false;
@@ -107,31 +107,9 @@ namespace SlateModuleConfig
 			return ANALYZER_START + iAnalyzerIndex * ANALYZER_OFFSET + iOffset;
 		}
 
-		private MainForm.ModuleRegisterData GetRegister(int iRegister)
-		{
-			int iIndex;
-			if (fMainForm.dictModuleRegisterData.TryGetValue("m" + sModuleNumber + "r" + iRegister.ToString(), out iIndex))
-			{
-				return fMainForm.listModuleRegisterData[iIndex];
-			}
-			return null;
-		}
-
-		// A value equal to the default is not saved, as on the configuration screens.
-		private void SetRegisterValue(int iRegister, string sValue)
-		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
-			if ((objRegister == null) || (objRegister.RegisterValue == sValue))
-			{
-				return;
-			}
-			objRegister.RegisterValue = sValue;
-			objRegister.RegisterValueChanged = (sValue == objRegister.RegisterValueDefault) ? MainForm.sValueNotChanged : sValue;
-		}
-
 		private void ShowEnumRegister(ComboBox objComboBox, int iRegister)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
+			MainForm.ModuleRegisterData objRegister = fMainForm.GetModuleRegister(sModuleNumber, iRegister);
 			objComboBox.Items.Clear();
 			objComboBox.Enabled = (objRegister != null);
 			if (objRegister != null)
@@ -144,13 +122,13 @@ namespace SlateModuleConfig
 		// An enum text without a value ("") leaves the register as it is.
 		private void SaveEnumRegister(int iRegister, string sEnumText)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
+			MainForm.ModuleRegisterData objRegister = fMainForm.GetModuleRegister(sModuleNumber, iRegister);
 			if ((objRegister != null) && (sEnumText != null))
 			{
 				string sValue = fMainForm.GetEnumValueFromEnumText(objRegister.RegisterEnum, sEnumText);
 				if (sValue != "")
 				{
-					SetRegisterValue(iRegister, sValue);
+					fMainForm.SetModuleRegisterValue(sModuleNumber, iRegister, sValue);
 				}
 			}
 		}
@@ -160,13 +138,13 @@ namespace SlateModuleConfig
 			bLoading = true;
 			int iModule = Convert.ToInt32(sModuleNumber);
 
-			MainForm.ModuleRegisterData objRegister = GetRegister(AnalyzerRegister(0));
+			MainForm.ModuleRegisterData objRegister = fMainForm.GetModuleRegister(sModuleNumber, AnalyzerRegister(0));
 			textBoxName.Enabled = (objRegister != null);
 			textBoxName.Text = (objRegister == null) ? "" : objRegister.RegisterValue;
 			ShowEnumRegister(comboBoxEnable, AnalyzerRegister(ANALYZER_ENABLE));
 			ShowEnumRegister(comboBoxTriggerType, AnalyzerRegister(ANALYZER_TRIGGER_TYPE));
 
-			objRegister = GetRegister(AnalyzerRegister(ANALYZER_TRIGGER_MODULE));
+			objRegister = fMainForm.GetModuleRegister(sModuleNumber, AnalyzerRegister(ANALYZER_TRIGGER_MODULE));
 			comboBoxTriggerModule.Enabled = (objRegister != null);
 			comboBoxTriggerModule.SelectedIndex = 0;
 			for (int i = 0; (objRegister != null) && (i < fMainForm.listSelectedModuleData.Count); i++)
@@ -177,7 +155,7 @@ namespace SlateModuleConfig
 				}
 			}
 
-			objRegister = GetRegister(AnalyzerRegister(ANALYZER_IMPLIED_FINAL));
+			objRegister = fMainForm.GetModuleRegister(sModuleNumber, AnalyzerRegister(ANALYZER_IMPLIED_FINAL));
 			checkBoxImpliedFinal.Enabled = (objRegister != null);
 			checkBoxImpliedFinal.Checked = (objRegister != null) &&
 				(fMainForm.GetEnumFromValue(objRegister.RegisterEnum, objRegister.RegisterValue) == "Enable");
@@ -202,17 +180,17 @@ namespace SlateModuleConfig
 
 			if (textBoxName.Enabled)
 			{
-				SetRegisterValue(AnalyzerRegister(0), textBoxName.Text);
+				fMainForm.SetModuleRegisterValue(sModuleNumber, AnalyzerRegister(0), textBoxName.Text);
 			}
 			SaveEnumRegister(AnalyzerRegister(ANALYZER_ENABLE), (string)comboBoxEnable.SelectedItem);
 			SaveEnumRegister(AnalyzerRegister(ANALYZER_TRIGGER_TYPE), (string)comboBoxTriggerType.SelectedItem);
 			if (comboBoxTriggerModule.SelectedIndex > 0)
 			{
-				SetRegisterValue(AnalyzerRegister(ANALYZER_TRIGGER_MODULE), fMainForm.listSelectedModuleData[comboBoxTriggerModule.SelectedIndex - 1].iModuleNumber.ToString());
+				fMainForm.SetModuleRegisterValue(sModuleNumber, AnalyzerRegister(ANALYZER_TRIGGER_MODULE), fMainForm.listSelectedModuleData[comboBoxTriggerModule.SelectedIndex - 1].iModuleNumber.ToString());
 			}
 			else
 			{
-				SetRegisterValue(AnalyzerRegister(ANALYZER_TRIGGER_MODULE), "0");
+				fMainForm.SetModuleRegisterValue(sModuleNumber, AnalyzerRegister(ANALYZER_TRIGGER_MODULE), "0");
 			}
 			SaveEnumRegister(AnalyzerRegister(ANALYZER_IMPLIED_FINAL), checkBoxImpliedFinal.Checked ? "Enable" : "Disable");
 

@@ -94,37 +94,24 @@ namespace SlateModuleConfig
 			return BLOCK_START + iBlockIndex * BLOCK_OFFSET + iOffset;
 		}
 
-		private MainForm.ModuleRegisterData GetRegister(int iRegister)
-		{
-			int iIndex;
-			if (fMainForm.dictModuleRegisterData.TryGetValue("m" + sModuleNumber + "r" + iRegister.ToString(), out iIndex))
-			{
-				return fMainForm.listModuleRegisterData[iIndex];
-			}
-			return null;
-		}
-
-		// A value equal to the default is not saved, as on the configuration screens.
+		// An empty value leaves the register as it is.
 		private void SetRegisterValue(int iRegister, string sValue)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
-			if ((objRegister == null) || (sValue == "") || (objRegister.RegisterValue == sValue))
+			if (sValue != "")
 			{
-				return;
+				fMainForm.SetModuleRegisterValue(sModuleNumber, iRegister, sValue);
 			}
-			objRegister.RegisterValue = sValue;
-			objRegister.RegisterValueChanged = (sValue == objRegister.RegisterValueDefault) ? MainForm.sValueNotChanged : sValue;
 		}
 
 		private string GetRegisterValue(int iRegister)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
+			MainForm.ModuleRegisterData objRegister = fMainForm.GetModuleRegister(sModuleNumber, iRegister);
 			return (objRegister == null) ? "" : objRegister.RegisterValue;
 		}
 
 		private string GetRegisterEnum(int iRegister)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
+			MainForm.ModuleRegisterData objRegister = fMainForm.GetModuleRegister(sModuleNumber, iRegister);
 			return (objRegister == null) ? "~none~" : objRegister.RegisterEnum;
 		}
 
@@ -170,7 +157,7 @@ namespace SlateModuleConfig
 		{
 			bLoading = true;
 			// A block without a name of its own is named "Block <n>".
-			MainForm.ModuleRegisterData objName = GetRegister(BlockRegister(0));
+			MainForm.ModuleRegisterData objName = fMainForm.GetModuleRegister(sModuleNumber, BlockRegister(0));
 			textBoxName.Text = ((objName == null) || (objName.RegisterValue == "") || (objName.RegisterValueChanged == MainForm.sValueNotChanged)) ?
 				"Block " + (iBlockIndex + 1).ToString() : objName.RegisterValue;
 			ShowEnumRegister(comboBoxEnable, BlockRegister(BLOCK_ENABLE));
@@ -187,7 +174,7 @@ namespace SlateModuleConfig
 			for (int i = 0; i < sValueNames.Length; i++)
 			{
 				textBoxValue[i].Text = GetRegisterValue(BlockRegister(BLOCK_VALUES + i));
-				textBoxValue[i].Enabled = (GetRegister(BlockRegister(BLOCK_VALUES + i)) != null);
+				textBoxValue[i].Enabled = (fMainForm.GetModuleRegister(sModuleNumber, BlockRegister(BLOCK_VALUES + i)) != null);
 			}
 			ShowBurner();
 			ShowCells();
@@ -215,7 +202,7 @@ namespace SlateModuleConfig
 				SetRegisterValue(BlockRegister(BLOCK_VALUES + i), textBoxValue[i].Text);
 			}
 			// Only the burner-control notification keeps a burner; otherwise the register is reset.
-			MainForm.ModuleRegisterData objBurner = GetRegister(BlockRegister(BLOCK_BURNER));
+			MainForm.ModuleRegisterData objBurner = fMainForm.GetModuleRegister(sModuleNumber, BlockRegister(BLOCK_BURNER));
 			if (comboBoxBurner.Visible && (comboBoxBurner.SelectedIndex >= 0))
 			{
 				SetRegisterValue(BlockRegister(BLOCK_BURNER), fMainForm.listSelectedModuleData[comboBoxBurner.SelectedIndex].iModuleNumber.ToString());

@@ -84,7 +84,7 @@ namespace SlateModuleConfig
 			this.Text = "Limit Module Input Setup - Module " + sModuleNumber;
 			bLoading = true;
 			fMainForm.LoadComboboxWithUnitsCategories(comboBoxUnitsCategory);
-			MainForm.ModuleRegisterData objCaptions = GetRegister(CAPTIONS_REGISTER);
+			MainForm.ModuleRegisterData objCaptions = fMainForm.GetModuleRegister(sModuleNumber, CAPTIONS_REGISTER);
 			if (objCaptions != null)
 			{
 				fMainForm.LoadComboBoxEnums(comboBoxInput, objCaptions.RegisterEnum);
@@ -113,37 +113,24 @@ namespace SlateModuleConfig
 			return INPUT_START + iInputIndex * INPUT_OFFSET + iOffset;
 		}
 
-		private MainForm.ModuleRegisterData GetRegister(int iRegister)
-		{
-			int iIndex;
-			if (fMainForm.dictModuleRegisterData.TryGetValue("m" + sModuleNumber + "r" + iRegister.ToString(), out iIndex))
-			{
-				return fMainForm.listModuleRegisterData[iIndex];
-			}
-			return null;
-		}
-
-		// A value equal to the default is not saved, as on the configuration screens.
+		// An empty value leaves the register as it is.
 		private void SetRegisterValue(int iRegister, string sValue)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
-			if ((objRegister == null) || (sValue == "") || (objRegister.RegisterValue == sValue))
+			if (sValue != "")
 			{
-				return;
+				fMainForm.SetModuleRegisterValue(sModuleNumber, iRegister, sValue);
 			}
-			objRegister.RegisterValue = sValue;
-			objRegister.RegisterValueChanged = (sValue == objRegister.RegisterValueDefault) ? MainForm.sValueNotChanged : sValue;
 		}
 
 		private string GetRegisterValue(int iRegister)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
+			MainForm.ModuleRegisterData objRegister = fMainForm.GetModuleRegister(sModuleNumber, iRegister);
 			return (objRegister == null) ? "" : objRegister.RegisterValue;
 		}
 
 		private string GetRegisterEnum(int iRegister)
 		{
-			MainForm.ModuleRegisterData objRegister = GetRegister(iRegister);
+			MainForm.ModuleRegisterData objRegister = fMainForm.GetModuleRegister(sModuleNumber, iRegister);
 			return (objRegister == null) ? "~none~" : objRegister.RegisterEnum;
 		}
 
@@ -213,11 +200,11 @@ namespace SlateModuleConfig
 			string sSubtypeEnum = GetRegisterEnum(InputRegister(INPUT_SUBTYPE));
 			comboBoxSubtype.SelectedItem = fMainForm.GetEnumFromValue(sSubtypeEnum, GetRegisterValue(InputRegister(INPUT_SUBTYPE)));
 			textBoxDrive.Text = GetRegisterValue(InputRegister(INPUT_DRIVE));
-			textBoxDrive.Enabled = (GetRegister(InputRegister(INPUT_DRIVE)) != null);
+			textBoxDrive.Enabled = (fMainForm.GetModuleRegister(sModuleNumber, InputRegister(INPUT_DRIVE)) != null);
 			for (int i = 0; i < sValueNames.Length; i++)
 			{
 				textBoxValue[i].Text = GetRegisterValue(InputRegister(INPUT_VALUES + i));
-				textBoxValue[i].Enabled = (GetRegister(InputRegister(INPUT_VALUES + i)) != null);
+				textBoxValue[i].Enabled = (fMainForm.GetModuleRegister(sModuleNumber, InputRegister(INPUT_VALUES + i)) != null);
 			}
 			fMainForm.SetUnitComboBoxValue(comboBoxUnitsCategory, comboBoxUnitsType, GetRegisterValue(InputRegister(INPUT_UNITS)));
 			ShowUnits();

@@ -2855,6 +2855,32 @@ namespace SlateModuleConfig
         }
 
         /********************************************************************/
+        /* GetModuleRegister, SetModuleRegisterValue (the wizard forms)      */
+        /********************************************************************/
+        public ModuleRegisterData GetModuleRegister(string sModuleNumber, int iRegister)
+        {
+            // null when the module has no register of that number.
+            int iIndex;
+            if (dictModuleRegisterData.TryGetValue("m" + sModuleNumber + "r" + iRegister.ToString(), out iIndex))
+            {
+                return listModuleRegisterData[iIndex];
+            }
+            return null;
+        }
+
+        public void SetModuleRegisterValue(string sModuleNumber, int iRegister, string sValue)
+        {
+            // A value equal to the default is not saved, as on the configuration screens.
+            ModuleRegisterData objRegister = GetModuleRegister(sModuleNumber, iRegister);
+            if ((objRegister == null) || (objRegister.RegisterValue == sValue))
+            {
+                return;
+            }
+            objRegister.RegisterValue = sValue;
+            objRegister.RegisterValueChanged = (sValue == objRegister.RegisterValueDefault) ? sValueNotChanged : sValue;
+        }
+
+        /********************************************************************/
         /* GetEnumFromValue                                                                 */
         /********************************************************************/
         public string GetEnumFromValue(string sEnumID, string sValue)
