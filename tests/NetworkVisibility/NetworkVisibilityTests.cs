@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using FarPoint.Win.Spread;
@@ -45,25 +43,7 @@ namespace Tests.NetworkVisibility
             using (var folder = new TestFolder())
             {
                 string device = MakeDevice(folder);
-                // Load deletes this legacy file from the working folder, which shows that the main window loaded.
-                File.WriteAllText(folder.Combine("SlateNetworkVisibilityBACnet.xml"), "<doc/>");
-                var info = new ProcessStartInfo("mono", "\"" + Exe + "\" \"" + device + "\"")
-                {
-                    WorkingDirectory = folder.Path,
-                    UseShellExecute = false,
-                    RedirectStandardError = true
-                };
-                using (Process process = Process.Start(info))
-                {
-                    Pump(() => !File.Exists(folder.Combine("SlateNetworkVisibilityBACnet.xml")) || process.HasExited);
-                    Thread.Sleep(2000);
-                    bool running = !process.HasExited;
-                    if (running)
-                    {
-                        process.Kill();
-                    }
-                    Assert.True(running, process.StandardError.ReadToEnd());
-                }
+                StartsAndStays(folder.Path, "\"" + Exe + "\" \"" + device + "\"");
             }
         }
 

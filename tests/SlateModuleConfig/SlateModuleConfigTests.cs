@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -162,9 +161,6 @@ namespace Tests.SlateModuleConfig
 
         // ---------------------------------------------------------------- the window
 
-        [DllImport("__Internal")]
-        private static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
         /// <summary>
         /// Runs a test of the window on its own STA thread. The program reads its command line in the MainForm
         /// constructor; the test host's own arguments are swapped for a plain start's while the form is built.
@@ -199,17 +195,7 @@ namespace Tests.SlateModuleConfig
         /// <summary>Starts the program's window on the scratch device, as if SlateDeviceInfo.xml sat beside the exe.</summary>
         private static MainForm Start(TestFolder folder)
         {
-            string[] args = Environment.GetCommandLineArgs();
-            mono_runtime_set_main_args(1, new[] { args[0] });
-            MainForm form;
-            try
-            {
-                form = new MainForm();
-            }
-            finally
-            {
-                mono_runtime_set_main_args(args.Length, args);
-            }
+            MainForm form = CommandLine.WithoutArguments(() => new MainForm());
             string infoFolder = folder.Combine("info");
             Directory.CreateDirectory(infoFolder);
             WriteDeviceInfo(folder, infoFolder);

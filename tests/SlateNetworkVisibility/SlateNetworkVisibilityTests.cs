@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using FarPoint.Win.Spread;
@@ -60,25 +57,13 @@ namespace Tests.SlateNetworkVisibility
             return XDocument.Load(path).Descendants().Select(e => e.Name + "=" + (e.HasElements ? "" : e.Value.Trim())).ToArray();
         }
 
-        [DllImport("__Internal")]
-        private static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
         /// <summary>
         /// fMain as the program makes it when started without arguments: its constructor reads the process's command
         /// line, so the test host's own arguments are set aside meanwhile.
         /// </summary>
         private static fMain NewMain()
         {
-            string[] hostArguments = Environment.GetCommandLineArgs();
-            mono_runtime_set_main_args(1, new[] { typeof(fMain).Assembly.Location });
-            try
-            {
-                return new fMain();
-            }
-            finally
-            {
-                mono_runtime_set_main_args(hostArguments.Length, hostArguments);
-            }
+            return CommandLine.WithoutArguments(() => new fMain());
         }
 
         // The main form as its Load leaves it after reading SlateDeviceInfo.xml and Version.xml.
@@ -142,25 +127,7 @@ namespace Tests.SlateNetworkVisibility
             {
                 string exe = CopyProgram(folder);
                 MakeDevice(folder, "case1", Path.GetDirectoryName(exe));
-                // Load deletes this legacy file from the working folder, which shows that the main window loaded.
-                File.WriteAllText(folder.Combine("SlateNetworkVisibilityBACnet.xml"), "<doc/>");
-                var info = new ProcessStartInfo("mono", "\"" + exe + "\"")
-                {
-                    WorkingDirectory = folder.Path,
-                    UseShellExecute = false,
-                    RedirectStandardError = true
-                };
-                using (Process process = Process.Start(info))
-                {
-                    Pump(() => !File.Exists(folder.Combine("SlateNetworkVisibilityBACnet.xml")) || process.HasExited);
-                    Thread.Sleep(2000);
-                    bool running = !process.HasExited;
-                    if (running)
-                    {
-                        process.Kill();
-                    }
-                    Assert.True(running, process.StandardError.ReadToEnd());
-                }
+                StartsAndStays(folder.Path, "\"" + exe + "\"");
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.IO;
 using Honeywell.SLATE.Common.DataLayer;
 using Tests.Support;
@@ -23,9 +22,9 @@ namespace Tests.SlateTextBuild
 
                 Assert.Equal(0, run.ExitCode);
                 Assert.Contains("Completed succesfully", run.Error);
-                Assert.Equal("1|SB_1;2|IO_1", Query(Path.Combine(device, "SlateStringsDB.db"), "SELECT * FROM Modules"));
+                Assert.Equal("1|SB_1;2|IO_1", Databases.Query(Path.Combine(device, "SlateStringsDB.db"), "SELECT * FROM Modules"));
                 Assert.Contains("<profile_db_name>SlateStrings_fr_OEM.db</profile_db_name>", File.ReadAllText(Path.Combine(device, "SlateStringsProfiles.xml")));
-                Assert.Equal("Burner's setpoint", Query(Path.Combine(device, "SlateStrings_en_OEM.db"), "SELECT String FROM m1 WHERE StringIndex = 12001000"));
+                Assert.Equal("Burner's setpoint", Databases.Query(Path.Combine(device, "SlateStrings_en_OEM.db"), "SELECT String FROM m1 WHERE StringIndex = 12001000"));
                 Assert.False(File.Exists(Path.Combine(device, "SlateCompile.txt")));
             }
         }
@@ -60,26 +59,26 @@ namespace Tests.SlateTextBuild
 
                 // The default database keeps its module type tables and gains Modules.
                 string defaultDb = Path.Combine(device, "SlateStringsDB.db");
-                Assert.Equal("1|SB_1;2|IO_1", Query(defaultDb, "SELECT * FROM Modules"));
-                Assert.Equal("Setpoint", Query(defaultDb, "SELECT String FROM SB_1"));
+                Assert.Equal("1|SB_1;2|IO_1", Databases.Query(defaultDb, "SELECT * FROM Modules"));
+                Assert.Equal("Setpoint", Databases.Query(defaultDb, "SELECT String FROM SB_1"));
 
                 // One table per selected module; overrides of other modules are dropped; RegNum is the register.
                 foreach (string language in new[] { "en", "es", "fr" })
                 {
-                    Assert.Equal("Encoding;m1;m2", Query(Path.Combine(device, "SlateStrings_" + language + "_OEM.db"), "SELECT name FROM sqlite_master ORDER BY name"));
+                    Assert.Equal("Encoding;m1;m2", Databases.Query(Path.Combine(device, "SlateStrings_" + language + "_OEM.db"), "SELECT name FROM sqlite_master ORDER BY name"));
                 }
-                Assert.Equal("12001000|12|1|0|Burner's setpoint;12010003|12|10|3|Third", Query(english, "SELECT * FROM m1 ORDER BY StringIndex"));
-                Assert.Equal("", Query(english, "SELECT * FROM m2"));
+                Assert.Equal("12001000|12|1|0|Burner's setpoint;12010003|12|10|3|Third", Databases.Query(english, "SELECT * FROM m1 ORDER BY StringIndex"));
+                Assert.Equal("", Databases.Query(english, "SELECT * FROM m2"));
 
                 // An XML older than its database leaves it alone; a newer one rebuilds it.
                 File.WriteAllText(englishXml, File.ReadAllText(englishXml).Replace("Third", "Changed"));
                 File.SetLastWriteTime(englishXml, File.GetLastWriteTime(english).AddMinutes(-1));
                 SlateStringsProvider.RefreshCustomLanguageDatabases(device);
-                Assert.Equal("Third", Query(english, "SELECT String FROM m1 WHERE EnumIndex = 3"));
+                Assert.Equal("Third", Databases.Query(english, "SELECT String FROM m1 WHERE EnumIndex = 3"));
 
                 File.SetLastWriteTime(englishXml, File.GetLastWriteTime(english).AddMinutes(1));
                 SlateStringsProvider.RefreshCustomLanguageDatabases(device);
-                Assert.Equal("Changed", Query(english, "SELECT String FROM m1 WHERE EnumIndex = 3"));
+                Assert.Equal("Changed", Databases.Query(english, "SELECT String FROM m1 WHERE EnumIndex = 3"));
             }
         }
 
@@ -96,7 +95,7 @@ namespace Tests.SlateTextBuild
             Directory.CreateDirectory(device);
             if (withDefaultDatabase)
             {
-                Query(Path.Combine(database, "SlateStringsDB.db"),
+                Databases.Query(Path.Combine(database, "SlateStringsDB.db"),
                     "CREATE TABLE Encoding (Encoding INTEGER PRIMARY KEY, RegNumMult NUMERIC, StringTypeMult NUMERIC);" +
                     "CREATE TABLE SB_1 (StringIndex INTEGER PRIMARY KEY, RegNum NUMERIC, StringType NUMERIC, EnumIndex NUMERIC, String TEXT);" +
                     "CREATE TABLE IO_1 (StringIndex INTEGER PRIMARY KEY, RegNum NUMERIC, StringType NUMERIC, EnumIndex NUMERIC, String TEXT);" +
@@ -115,31 +114,6 @@ namespace Tests.SlateTextBuild
                 "<string><module_number>1</module_number><string_id>0012010003</string_id><string_value>Third</string_value></string>" +
                 "<string><module_number>2</module_number><string_id>0003001000</string_id><string_value>Dropped</string_value></string></doc>");
             return device;
-        }
-
-        /// <summary>Runs SQL on a database file through Mono's SQLite provider; rows as "a|b", joined by ";".</summary>
-        private static string Query(string path, string sql)
-        {
-            Type type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756", true);
-            using (var connection = (DbConnection)Activator.CreateInstance(type, "Data Source=" + path))
-            {
-                connection.Open();
-                using (DbCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    using (DbDataReader reader = command.ExecuteReader())
-                    {
-                        var rows = new List<string>();
-                        while (reader.Read())
-                        {
-                            var values = new object[reader.FieldCount];
-                            reader.GetValues(values);
-                            rows.Add(string.Join("|", values));
-                        }
-                        return string.Join(";", rows);
-                    }
-                }
-            }
         }
     }
 }

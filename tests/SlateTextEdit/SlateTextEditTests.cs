@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using FarPoint.Win.Spread;
@@ -103,12 +101,12 @@ namespace Tests.SlateTextEdit
                 Assert.Equal(0, run.ExitCode);
                 Assert.EndsWith("Loading Table BC_1\n\nCompleted succesfully", run.Output.Trim());
                 string db = folder.Combine("db", "SlateStringsDB.db");
-                Assert.Equal("BC_1;Encoding", Query(db, "SELECT name FROM sqlite_master ORDER BY name"));
+                Assert.Equal("BC_1;Encoding", Databases.Query(db, "SELECT name FROM sqlite_master ORDER BY name"));
                 Assert.Equal("12005|5|12|0|Lockout;13003|3|13|0|Low Fire;14005|5|14|0|Lockout;15003|3|15|0|Low fire alert;" +
                     "12001000|12|1|0|Flame Signal;12002000|12|2|0|FlmSig;12004000|12|4|0|No description available for this register;" +
                     "12005000|12|5|0|Unsigned16;12006000|12|6|0|Volts;12007000|12|7|0|V;13001000|13|1|0|Burner State;13002000|13|2|0|BState;" +
                     "13004000|13|4|0|State of 'burner';13005000|13|5|0|Enum8;13010000|13|10|0|Off;13010001|13|10|1|On;13011000|13|11|0|Burner off;" +
-                    "13011001|13|11|1|On", Query(db, "SELECT * FROM BC_1 ORDER BY StringIndex"));
+                    "13011001|13|11|1|On", Databases.Query(db, "SELECT * FROM BC_1 ORDER BY StringIndex"));
                 XDocument strings = XDocument.Load(folder.Combine("db", "SlateStrings.xml"));
                 Assert.Equal("4.1.0", strings.Root.Element("version").Element("axtool_version").Value);
                 Assert.Equal("0.20", strings.Root.Element("version").Element("edit_tool_version").Value);
@@ -138,12 +136,12 @@ namespace Tests.SlateTextEdit
                 foreach (string language in new[] { "en", "es", "fr" })
                 {
                     string db = Path.Combine(dev, "SlateStrings_" + language + "_OEM.db");
-                    Assert.Equal("Encoding;m0;m1;m2", Query(db, "SELECT name FROM sqlite_master ORDER BY name"));
-                    Assert.Equal(language == "en" ? "1;1" : "0;0", Query(db, "SELECT COUNT(*) FROM m1 UNION ALL SELECT COUNT(*) FROM m2"));
+                    Assert.Equal("Encoding;m0;m1;m2", Databases.Query(db, "SELECT name FROM sqlite_master ORDER BY name"));
+                    Assert.Equal(language == "en" ? "1;1" : "0;0", Databases.Query(db, "SELECT COUNT(*) FROM m1 UNION ALL SELECT COUNT(*) FROM m2"));
                 }
                 string copy = Path.Combine(dev, "SlateStringsDB.db");
-                Assert.Equal("0|Niagara_1;1|BC_1;2|BC_1", Query(copy, "SELECT * FROM Modules ORDER BY ModuleNumber"));
-                Assert.Equal("18", Query(copy, "SELECT COUNT(*) FROM BC_1"));
+                Assert.Equal("0|Niagara_1;1|BC_1;2|BC_1", Databases.Query(copy, "SELECT * FROM Modules ORDER BY ModuleNumber"));
+                Assert.Equal("18", Databases.Query(copy, "SELECT COUNT(*) FROM BC_1"));
                 Assert.Equal("\nSlate Text Editing Program Version 0.20\n\nReadDeviceInfoXML...\nReadAXToolVersionXML...\nReadSelectedModuleListXML...\n" +
                     "ReadModuleTypesListXML...\nBuild All Profiles...\nCreateDeviceSystemDatabase...\n\n", File.ReadAllText(Path.Combine(dev, "SlateCompile.txt")));
             }
@@ -292,9 +290,9 @@ namespace Tests.SlateTextEdit
 
                 Assert.Equal("Build Completed Successfully.", window.Find<Label>(window.Main, "labelBuildStatus").Text);
                 string en = Path.Combine(window.Device, "SlateStrings_en_OEM.db");
-                Assert.Equal("12001000|12|1|0|Flammensignal", Query(en, "SELECT * FROM m1"));
-                Assert.Equal("13010001|13|10|1|Ein", Query(en, "SELECT * FROM m2"));
-                Assert.Equal("Encoding;m0;m1;m2", Query(Path.Combine(window.Device, "SlateStrings_fr_OEM.db"), "SELECT name FROM sqlite_master ORDER BY name"));
+                Assert.Equal("12001000|12|1|0|Flammensignal", Databases.Query(en, "SELECT * FROM m1"));
+                Assert.Equal("13010001|13|10|1|Ein", Databases.Query(en, "SELECT * FROM m2"));
+                Assert.Equal("Encoding;m0;m1;m2", Databases.Query(Path.Combine(window.Device, "SlateStrings_fr_OEM.db"), "SELECT name FROM sqlite_master ORDER BY name"));
             }
         }
 
@@ -360,31 +358,6 @@ namespace Tests.SlateTextEdit
                 .Select(e => string.Join("|", children.Select(c => e.Element(c).Value))).ToArray();
         }
 
-        /// <summary>Runs SQL on a database file through Mono's SQLite provider; rows as "a|b", joined by ";".</summary>
-        private static string Query(string path, string sql)
-        {
-            Type type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756", true);
-            using (var connection = (DbConnection)Activator.CreateInstance(type, "Data Source=" + path))
-            {
-                connection.Open();
-                using (DbCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    using (DbDataReader reader = command.ExecuteReader())
-                    {
-                        var rows = new List<string>();
-                        while (reader.Read())
-                        {
-                            var values = new object[reader.FieldCount];
-                            reader.GetValues(values);
-                            rows.Add(string.Join("|", values));
-                        }
-                        return string.Join(";", rows);
-                    }
-                }
-            }
-        }
-
         /// <summary>
         /// The main window in this process, started as a user starts it: without arguments (the test host's own are
         /// set aside while it runs, since MainForm reads the process's command line), with SlateDeviceInfo.xml beside
@@ -395,7 +368,6 @@ namespace Tests.SlateTextEdit
         {
             private static readonly string ProgramFolder = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
             private readonly TestFolder folder = new TestFolder();
-            private readonly string[] hostArguments = Environment.GetCommandLineArgs();
             private readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
             private readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
             private readonly HashSet<Form> answering = new HashSet<Form>();
@@ -416,14 +388,10 @@ namespace Tests.SlateTextEdit
             public string Device { get; }
             public MainForm Main { get; private set; }
 
-            [DllImport("__Internal")]
-            private static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
             public void Open()
             {
-                mono_runtime_set_main_args(1, new[] { typeof(MainForm).Assembly.Location });
                 timer.Start();
-                Main = new MainForm();
+                Main = CommandLine.WithoutArguments(() => new MainForm());
                 Main.Show();
             }
 
@@ -533,7 +501,6 @@ namespace Tests.SlateTextEdit
                     Main.Dispose();
                 }
                 timer.Dispose();
-                mono_runtime_set_main_args(hostArguments.Length, hostArguments);
                 File.Delete(Path.Combine(ProgramFolder, "SlateDeviceInfo.xml"));
                 folder.Dispose();
                 Rethrow();

@@ -43,6 +43,33 @@ namespace Tests.Support
             }
         }
 
+        /// <summary>
+        /// Starts the program as a process in the folder and checks that its main window loads (its Load deletes the
+        /// legacy SlateNetworkVisibilityBACnet.xml of the working folder) and stays up.
+        /// </summary>
+        public static void StartsAndStays(string folder, string arguments)
+        {
+            string marker = System.IO.Path.Combine(folder, "SlateNetworkVisibilityBACnet.xml");
+            System.IO.File.WriteAllText(marker, "<doc/>");
+            var info = new ProcessStartInfo("mono", arguments)
+            {
+                WorkingDirectory = folder,
+                UseShellExecute = false,
+                RedirectStandardError = true
+            };
+            using (Process process = Process.Start(info))
+            {
+                Pump(() => !System.IO.File.Exists(marker) || process.HasExited);
+                Thread.Sleep(2000);
+                bool running = !process.HasExited;
+                if (running)
+                {
+                    process.Kill();
+                }
+                Assert.True(running, process.StandardError.ReadToEnd());
+            }
+        }
+
         public static object Field(object form, string name)
         {
             return form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
