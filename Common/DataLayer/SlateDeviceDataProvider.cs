@@ -47,6 +47,31 @@ namespace Honeywell.SLATE.Common.DataLayer
             this.commandLineHelper = commandLineHelper;
         }
 
+        /// <summary>
+        /// The custom languages of the device (SlateStringsProfiles.xml).
+        /// </summary>
+        public IEnumerable<SlateLanguage> LanguageProfiles
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        /// <summary>
+        /// Sets the module's registers from a .cfg file exported from a module of its type; returns the number of
+        /// registers whose value changed.
+        /// </summary>
+        public static int ImportModuleConfiguration(ISlateModuleDesigner module, string filePath)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Writes the module's register values to a .cfg file.
+        /// </summary>
+        public static void ExportModuleConfiguration(ISlateModuleDesigner module, string filePath)
+        {
+            throw new NotImplementedException();
+        }
+
         public SlateDevice LoadSlateDevice()
         {
             device = new SlateDevice();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Honeywell.SLATE.Common.Loggers;
 
 namespace Honeywell.SLATE.Common.DataTypes
@@ -7,7 +8,7 @@ namespace Honeywell.SLATE.Common.DataTypes
     /// A loaded SLATE device: where it lives (from its SlateDeviceInfo.xml) and its selected modules with their
     /// configuration registers, IO features and user values.
     /// </summary>
-    public class SlateDevice
+    public class SlateDevice : ISlateDeviceDesigner
     {
         private readonly List<KeyValuePair<string, bool>> loadMessages = new List<KeyValuePair<string, bool>>();
 
@@ -38,6 +39,14 @@ namespace Honeywell.SLATE.Common.DataTypes
         /// The modules of modules.xml, in its order.
         /// </summary>
         public List<SlateModule> Modules { get; } = new List<SlateModule>();
+
+        public ISlateModuleDesigner[] DesignerModules
+        {
+            get { return Modules.ToArray<ISlateModuleDesigner>(); }
+        }
+
+        public SlateLanguage ActualLanguage { get; set; }
+        public SlateLanguage[] Languages { get; set; }
 
         /// <summary>
         /// Keeps a progress line or an error of the loading, for the log of the build step that loaded the device.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Honeywell.SLATE.Common.DataTypesRegister;
@@ -8,7 +9,7 @@ namespace Honeywell.SLATE.Common.DataTypes
     /// A module selected for the device (an entry of modules.xml) with the registers and IO features of its definition
     /// file.
     /// </summary>
-    public class SlateModule
+    public class SlateModule : ISlateModuleDesigner
     {
         public uint ModuleNumber { get; set; }
 
@@ -45,5 +46,34 @@ namespace Honeywell.SLATE.Common.DataTypes
         /// The IO features (features with r_io_type), in definition order.
         /// </summary>
         public List<SlateModuleFeature> Features { get; } = new List<SlateModuleFeature>();
+
+        public ModuleTypes ModuleType { get; set; }
+        public string ModuleVersion { get; set; }
+        public bool IsSettingsSaved { get; set; } = true;
+
+        public RegisterCategory[] DesignerRegisterCategories
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public IEnumerable<ISlateRegisterDesigner> DesignerRegisters
+        {
+            get { return Registers; }
+        }
+
+        public RegisterCategory[] ConfigurableCategories
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        IEnumerable<ISlateRegisterDesigner> ISlateModuleDesigner.ConfigurableRegisters
+        {
+            get { return ConfigurableRegisters; }
+        }
+
+        public ISlateRegisterDesigner GetDesignerRegister(ulong registerNumber)
+        {
+            return Registers.FirstOrDefault(r => r.DesignerRegisterNumber == registerNumber);
+        }
     }
 }

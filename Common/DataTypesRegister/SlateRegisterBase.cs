@@ -1,11 +1,13 @@
+using System;
 using System.Collections.Generic;
+using Honeywell.SLATE.Common.Strings;
 
 namespace Honeywell.SLATE.Common.DataTypesRegister
 {
     /// <summary>
     /// A register of a module, as its definition file gives it; a configuration register with the value to compile.
     /// </summary>
-    public class SlateRegisterBase
+    public class SlateRegisterBase : ISlateRegisterDesigner
     {
         /// <summary>
         /// R_Type; configuration registers have a type starting with RT_CONFIG.
@@ -72,5 +74,58 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
         /// </summary>
         public string Units { get; set; } = "No Units";
         public string UnitsCode { get; set; } = "256";
+
+        public ulong DesignerRegisterNumber
+        {
+            get { return ulong.Parse(RegisterId.Substring(1)); }
+        }
+
+        public IEnumerable<SlateStringBase> RegisterStrings
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public SlateEnumItem[] Enums { get; set; }
+        public SlateEnumItem SelectedEnumItem { get; set; }
+
+        public void SetEnumValue(SlateEnumItem item)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SlateEnumItem GetEnumItem(ushort value)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool IsValueDefault
+        {
+            get { return Value == DefaultValue; }
+        }
+
+        public void Reset()
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool IsStringType
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public bool IsEnumType
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public int SizeInBytes
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public bool IsSafetyVerified
+        {
+            get { throw new NotImplementedException(); }
+        }
     }
 }

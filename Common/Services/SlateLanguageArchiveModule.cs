@@ -1,0 +1,20 @@
+using Honeywell.SLATE.Common.DataTypes;
+
+namespace Honeywell.SLATE.Common.Services
+{
+    /// <summary>
+    /// A module whose texts a language archive holds.
+    /// </summary>
+    public class SlateLanguageArchiveModule
+    {
+        public ModuleTypes ModuleType { get; set; }
+        public string ModuleId { get; set; }
+        public string ModuleVersion { get; set; }
+        public uint ModuleNumber { get; set; }
+
+        public override string ToString()
+        {
+            return ModuleVersion;
+        }
+    }
+}
