@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Messaging;
 using Honeywell.SLATE.Common.DataTypesRegister;
 using Honeywell.SLATE.Common.WPF.View;
 using Honeywell.SLATE.Niagara.ModuleConfig.Messages;
-using Honeywell.SLATE.Niagara.ModuleConfig.View.Automation;
 using Honeywell.SLATE.Niagara.ModuleConfig.ViewModel;
 using Microsoft.Practices.ServiceLocation;
 

@@ -288,7 +288,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
 			// device configuration, which discards the edits before the window closes.
 			if (!SelectedModule.IsSettingsSaved)
 			{
-				var dialogMessage = new ShowDialogMessage(DialogTypes.Warning, "Do you wish to save your changes before closing?");
+				var dialogMessage = new ShowDialogMessage(DialogTypes.YesNo, "Do you wish to save your changes before closing?");
 				MessengerInstance.Send(dialogMessage);
 				if (dialogMessage.Result == MessageBoxResult.Yes)
 				{

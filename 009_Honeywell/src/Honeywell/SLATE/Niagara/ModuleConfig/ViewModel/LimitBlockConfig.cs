@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Honeywell.SLATE.Common.DataLayer;
 using Honeywell.SLATE.Common.DataTypes;
-using Honeywell.SLATE.Common.DataTypesConverter;
 using Honeywell.SLATE.Common.DataTypesRegister;
 using Honeywell.SLATE.Common.Services;
 using Honeywell.SLATE.Common.WPF.View;

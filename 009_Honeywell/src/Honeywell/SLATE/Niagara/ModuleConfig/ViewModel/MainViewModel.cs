@@ -27,7 +27,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
         private RelayCommand _annunciatorWizardOpenCommand;
         private RelayCommand _closeCommand;
         private RelayCommand _limitWizardOpenCommand;
-        private List<ISlateModuleDesigner> _modules;
+        private List<ISlateModuleDesigner> _modules = new List<ISlateModuleDesigner>();
         private bool _isDataLoading = true;
 
         #endregion Private Fields
