@@ -7,7 +7,10 @@ namespace Honeywell.SLATE.Common.WPF.Service
         Info,
         Warning,
         Error,
-        Question
+        Question,
+        YesNo,
+        NoButton,
+        Information
     }
 
     //We pass the messages directly through instead of through an enum
@@ -18,7 +21,7 @@ namespace Honeywell.SLATE.Common.WPF.Service
         /// implementation.
         /// </summary>
         void ShowNewWindow(object window);
-        void ShowModalWindow(object window, object parent);
+        void ShowModalWindow(object window, object owner);
         void CloseWindow(object window);
         /// <summary>
         /// The file dialogs return the chosen path, or paths for the multi-select variant.

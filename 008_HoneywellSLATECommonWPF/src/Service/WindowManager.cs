@@ -176,9 +176,9 @@ namespace Honeywell.SLATE.Common.WPF.Service
             }
         }
 
-        public void ShowModalWindow(object window, object parent)
+        public void ShowModalWindow(object window, object owner)
         {
-            ShowNewWindow(window, parent);
+            ShowNewWindow(window, owner);
         }
 
         public void ShowNewWindow(object window)

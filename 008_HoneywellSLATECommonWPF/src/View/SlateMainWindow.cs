@@ -83,6 +83,7 @@ namespace Honeywell.SLATE.Common.WPF.View
             switch (message.DialogType)
             {
                 case DialogTypes.Info:
+                case DialogTypes.Information:
                     button = MessageBoxButton.OK;
                     icon = MessageBoxImage.Asterisk;
                     break;
@@ -91,12 +92,16 @@ namespace Honeywell.SLATE.Common.WPF.View
                     icon = MessageBoxImage.Hand;
                     break;
                 case DialogTypes.Question:
+                case DialogTypes.YesNo:
                     button = MessageBoxButton.YesNo;
                     icon = MessageBoxImage.Question;
                     break;
                 case DialogTypes.Warning:
                     button = MessageBoxButton.OK;
                     icon = MessageBoxImage.Exclamation;
+                    break;
+                case DialogTypes.NoButton:
+                    icon = MessageBoxImage.None;
                     break;
             }
 

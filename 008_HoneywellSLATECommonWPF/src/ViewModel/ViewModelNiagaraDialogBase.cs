@@ -1,4 +1,4 @@
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Honeywell.SLATE.Common.DataLayer;
 using Honeywell.SLATE.Common.DataTypes;
 using Honeywell.SLATE.Common.DataTypesRegister;
