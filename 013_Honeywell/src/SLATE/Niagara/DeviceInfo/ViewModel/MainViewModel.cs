@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Honeywell.SLATE.Common.DataLayer;
 using Honeywell.SLATE.Common.DataTypes;
 using Honeywell.SLATE.Common.WPF.Service;

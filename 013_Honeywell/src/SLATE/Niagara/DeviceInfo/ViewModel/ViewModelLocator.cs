@@ -3,7 +3,7 @@ using Honeywell.SLATE.Common.DataLayer;
 using Honeywell.SLATE.Common.Helpers;
 using Honeywell.SLATE.Common.WPF.Configuration;
 using Honeywell.SLATE.Common.WPF.Service;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Honeywell.SLATE.Niagara.DeviceInfo.ViewModel
 {

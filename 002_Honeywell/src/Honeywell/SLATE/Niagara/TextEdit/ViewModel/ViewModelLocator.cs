@@ -7,7 +7,7 @@ using Honeywell.SLATE.Common.WPF.Service;
 using Honeywell.SLATE.Niagara.TextEdit.Configuration;
 using Honeywell.SLATE.Niagara.TextEdit.Services;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Honeywell.SLATE.Niagara.TextEdit.ViewModel
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Honeywell.SLATE.Common.DataTypes;
 using Honeywell.SLATE.Common.Services;
 using Honeywell.SLATE.Common.WPF.Service;

@@ -1,4 +1,4 @@
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Honeywell.SLATE.Common.Services;
 using Honeywell.SLATE.Common.WPF.Service;
 using Honeywell.SLATE.Common.WPF.ViewModel;

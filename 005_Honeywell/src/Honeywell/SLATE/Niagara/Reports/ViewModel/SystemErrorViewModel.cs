@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Honeywell.SLATE.Common.Services;
 using Honeywell.SLATE.Common.WPF.Service;
 using Honeywell.SLATE.Common.WPF.ViewModel;

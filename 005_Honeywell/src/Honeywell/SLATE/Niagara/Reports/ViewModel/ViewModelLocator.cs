@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Honeywell.SLATE.Common.DataLayer;
 using Honeywell.SLATE.Common.Helpers;
 using Honeywell.SLATE.Common.Services;

@@ -7,7 +7,7 @@ using Honeywell.SLATE.Common.WPF.View;
 using Honeywell.SLATE.Niagara.ModuleConfig.Messages;
 using Honeywell.SLATE.Niagara.ModuleConfig.View.Automation;
 using Honeywell.SLATE.Niagara.ModuleConfig.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Honeywell.SLATE.Niagara.ModuleConfig.View
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Honeywell.SLATE.Common.Services;
 using Honeywell.SLATE.Common.WPF.Messages;
 using Honeywell.SLATE.Common.WPF.Service;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Honeywell.SLATE.Common.DataTypes;
 using Honeywell.SLATE.Common.DataTypesRegister;
 using Honeywell.SLATE.Common.Services;

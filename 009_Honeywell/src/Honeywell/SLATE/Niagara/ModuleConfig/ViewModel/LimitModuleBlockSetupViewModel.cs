@@ -13,7 +13,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
 
     using Configuration;
 
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
 
     /// <summary>

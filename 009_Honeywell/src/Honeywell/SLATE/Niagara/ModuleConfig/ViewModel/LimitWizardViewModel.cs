@@ -8,7 +8,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
 
     using Configuration;
 
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
 
     /// <summary>
     /// Represents a view model for the Limit Module Wizard window.

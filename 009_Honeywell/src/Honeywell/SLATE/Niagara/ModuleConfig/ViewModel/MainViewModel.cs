@@ -11,7 +11,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
     using Common.WPF.Service;
     using Common.WPF.ViewModel;
     using Configuration;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using GalaSoft.MvvmLight.Threading;
     using Messages;

@@ -5,7 +5,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
     using Common.WPF.Service;
     using Common.WPF.ViewModel;
     using Configuration;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
 
     public class RegisterInfoViewModel : ViewModelNiagaraDialogBase
     {

@@ -7,7 +7,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
     using Common.WPF.Service;
     using Configuration;
     using GalaSoft.MvvmLight.Ioc;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     /// <summary>
     /// This class contains static references to all the view models in the
