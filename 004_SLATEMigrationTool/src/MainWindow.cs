@@ -346,8 +346,9 @@ namespace SLATE_Migration_Tool
 						{
 							string existsMessage = string.Format("Station migration completed.\n\nSome stations or devices already exists in:\n{0}\n\nFor more information see the log file:\n{1}\\importlog.txt", targetPath, exportDirectory);
 							ShowMessage(existsMessage, "Information");
+							return false;
 						}
-						return false;
+						return true;
 					}
 				}
 				catch (Exception ex)
@@ -359,7 +360,7 @@ namespace SLATE_Migration_Tool
 			{
 				ShowMessage(ex.Message, "Error");
 			}
-			return true;
+			return false;
 		}
 
 		private string AddHypens(string text)
