@@ -9,6 +9,7 @@ namespace FarPoint.Win.Spread
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
     public delegate void TextTipFetchEventHandler(object sender, TextTipFetchEventArgs e);
     public delegate void EditorNotifyEventHandler(object sender, EditorNotifyEventArgs e);
+    public delegate void ChangeEventHandler(object sender, ChangeEventArgs e);
 
     /// <summary>A click on a cell or, with ColumnHeader set, on a column header.</summary>
     public class CellClickEventArgs : EventArgs
@@ -65,7 +66,7 @@ namespace FarPoint.Win.Spread
         public int Column { get; private set; }
     }
 
-    /// <summary>A cell value changed (the handler that takes it is not wired in the programs).</summary>
+    /// <summary>The user changed a cell's value.</summary>
     public class ChangeEventArgs : EventArgs
     {
         public ChangeEventArgs(int row, int column)

@@ -71,6 +71,8 @@ namespace FarPoint.Win.Spread
         public event EditorNotifyEventHandler ComboDropDown;
         /// <summary>Raised when the text of a cell being edited changes.</summary>
         public event EditorNotifyEventHandler EditChange;
+        /// <summary>Raised after the user changes a cell's value.</summary>
+        public event ChangeEventHandler Change;
 
         /// <summary>Scrolls so that the given row is the top row shown.</summary>
         public void SetViewportTopRow(int sheet, int rowViewportIndex, int row)
@@ -507,6 +509,7 @@ namespace FarPoint.Win.Spread
             {
                 object value = grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
                 sheet.GetData(e.RowIndex, e.ColumnIndex, true).Text = value == null ? "" : value.ToString();
+                Change?.Invoke(this, new ChangeEventArgs(e.RowIndex, e.ColumnIndex));
             }
         }
 

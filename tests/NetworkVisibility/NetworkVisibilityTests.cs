@@ -79,6 +79,34 @@ namespace Tests.NetworkVisibility
         }
 
         [Fact]
+        public void VisibilityRefusesARangeThatIsNoNumber()
+        {
+            using (var folder = new TestFolder())
+            {
+                string device = MakeDevice(folder);
+                using (fVisibility form = Open(new fVisibility { fMainForm = MainOf(device) }))
+                {
+                    Check(form, "checkBoxProtectData", false);
+                    DataGridView grid = ((FpSpread)Field(form, "MainGrid")).Controls.OfType<DataGridView>().Single();
+                    // Typed into Range Maximum: "abc" is refused and becomes 0; a number is kept.
+                    Func<int, string, List<string>> type = (row, text) => WithModals(() =>
+                    {
+                        grid.CurrentCell = grid.Rows[row].Cells[fVisibility.COL_ObjectRangeMax];
+                        grid.BeginEdit(true);
+                        grid.EditingControl.Text = text;
+                        grid.EndEdit();
+                    }, DialogResult.OK);
+                    Assert.Equal(new[] { "Invalid value entered: abc" }, type(0, "abc"));
+                    Assert.Empty(type(1, "12.5"));
+                    Assert.Equal("0", grid.Rows[0].Cells[fVisibility.COL_ObjectRangeMax].FormattedValue);
+                    Handle(form, "buttonSave_Click");
+                }
+
+                Assert.Equal("0 | 12.5 | 100 | 100 | 100", Objects(device + "SlateNetworkVisibility.xml", "register_visibility", "rangemax"));
+            }
+        }
+
+        [Fact]
         public void VisibilityHidesAllNoneByDefaultAndSelectedRows()
         {
             using (var folder = new TestFolder())

@@ -618,6 +618,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             this.MainGrid.TextTipFetch += new FarPoint.Win.Spread.TextTipFetchEventHandler(this.MainGrid_TextTipFetch);
             this.MainGrid.CellClick += new FarPoint.Win.Spread.CellClickEventHandler(this.MainGrid_CellClick);
             this.MainGrid.ComboDropDown += new FarPoint.Win.Spread.EditorNotifyEventHandler(this.MainGrid_ComboDropDown);
+            this.MainGrid.Change += new FarPoint.Win.Spread.ChangeEventHandler(this.MainGrid_Change);
             this.MainGrid.SetViewportTopRow(0, 0, 28);
             // 
             // MainGrid_Sheet1
