@@ -167,6 +167,24 @@ namespace Tests.SlateNetworkVisibility
         }
 
         [Fact]
+        public void CompileAfterADialogWritesEachRegisterOnce()
+        {
+            using (var folder = new TestFolder())
+            {
+                string device = MakeDevice(folder, "case1", folder.Path);
+                using (fMain main = NewMain())
+                {
+                    main.sExecutionPath = folder.Path;
+                    WithModals(() => main.Show(), DialogResult.OK);
+                    WithModals(() => Handle(main, "buttonRegisterVisibility_Click"), DialogResult.OK, dialog => Loaded(dialog).Close());
+                    Handle(main, "buttonCompile_Click");
+                }
+
+                Assert.Equal(XmlText(TestFolder.DataPath("netvis/case1/expected_after_compile/SlateModReg.xml")), XmlText(device + "SlateModReg.xml"));
+            }
+        }
+
+        [Fact]
         public void VisibilityShowsRegistersAndSavesTheChoices()
         {
             using (var folder = new TestFolder())

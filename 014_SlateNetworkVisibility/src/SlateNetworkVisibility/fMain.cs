@@ -1441,6 +1441,7 @@ namespace SlateNetworkVisibility
         //#####################################################################################
         public void SortModRegList()
         {
+            dictSortModuleRegister.Clear();
             for (int i = 0; i < iModuleRegisterCount; i++)
             {
                 string sKey = listModuleRegister[i].iModuleNumber.ToString("D2") + "$" + listModuleRegister[i].sCategorySort + "$" + listModuleRegister[i].iRegisterNumber.ToString("D4");
