@@ -331,7 +331,8 @@ namespace FarPoint.Win.Spread
             }
             if (wanted != cell)
             {
-                grid.Rows[row].Cells[column] = wanted;
+                grid.Rows[row].Cells.RemoveAt(column);
+                grid.Rows[row].Cells.Insert(column, wanted);
             }
 
             CellData data = sheet.GetData(row, column, false);

@@ -349,6 +349,10 @@ namespace Tests.SlateModuleConfig
                         Assert.Equal(new[] { "m1r1", "m1r2", "m1r3", "m1r4", "m1r6", "m1r7", "m1r8" }, Enumerable.Range(0, sheet.RowCount).Select(r => sheet.Cells[r, 1].Text));
                         Assert.Equal("7", sheet.Cells[1, 2].Text);
                         Assert.Equal("Off", sheet.Cells[4, 2].Text);
+                        // The grid shows the enumeration row with one cell a column and its Help button's text.
+                        DataGridViewRow mode = Get<FpSpread>(page, "MainGrid").Controls.OfType<DataGridView>().Single().Rows[4];
+                        Assert.Equal(6, mode.Cells.Count);
+                        Assert.Equal("   r6 - Help", mode.Cells[3].FormattedValue);
                         Get<Button>(page, "buttonNext").PerformClick();
                         Assert.EndsWith("Configuration Screen 2 of 2 - Text", page.Text);
                         Assert.Equal("m1r5", sheet.Cells[0, 1].Text);
