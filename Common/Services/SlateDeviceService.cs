@@ -33,17 +33,17 @@ namespace Honeywell.SLATE.Common.Services
 
         public IEnumerable<SlateBacNetObject> BacNetObjects
         {
-            get { throw new NotImplementedException(); }
+            get { return new SlateReportDataProvider((SlateDevice)ActualDesignerDevice).ReadBacNetObjects(); }
         }
 
         public IEnumerable<SlateModbusObject> ModbusObjects
         {
-            get { throw new NotImplementedException(); }
+            get { return new SlateReportDataProvider((SlateDevice)ActualDesignerDevice).ReadModbusObjects(); }
         }
 
         public IEnumerable<WiresheetBlockData> WiresheetBlocks
         {
-            get { throw new NotImplementedException(); }
+            get { return new SlateReportDataProvider((SlateDevice)ActualDesignerDevice).ReadWiresheetBlocks(); }
         }
 
         public void SaveUserModuleConfig()

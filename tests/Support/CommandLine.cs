@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Tests.Support
@@ -14,8 +15,17 @@ namespace Tests.Support
 
         public static T WithoutArguments<T>(Func<T> create)
         {
+            return WithArguments(create);
+        }
+
+        /// <summary>
+        /// Builds something as a start with these arguments does (the newer tools take the device folder first).
+        /// </summary>
+        public static T WithArguments<T>(Func<T> create, params string[] arguments)
+        {
             string[] hostArguments = Environment.GetCommandLineArgs();
-            mono_runtime_set_main_args(1, new[] { typeof(T).Assembly.Location });
+            string[] startArguments = new[] { typeof(T).Assembly.Location }.Concat(arguments).ToArray();
+            mono_runtime_set_main_args(startArguments.Length, startArguments);
             try
             {
                 return create();
