@@ -33,7 +33,7 @@ namespace Honeywell.SLATE.Niagara.Reports.ViewModel
         {
             // The provider must be set before ServiceLocator.Current is read on the next line.
             RegisterServices();
-            _locator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current;
+            _locator = CommonServiceLocator.ServiceLocator.Current;
         }
 
         #region Setup
@@ -42,7 +42,7 @@ namespace Honeywell.SLATE.Niagara.Reports.ViewModel
         /// </summary>
         private void RegisterServices()
         {
-            Microsoft.Practices.ServiceLocation.ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
+            CommonServiceLocator.ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
             SimpleIoc.Default.Register<IWindowConfiguration, WindowConfiguration>();
             // Passing true creates the window manager immediately instead of on first request.
             SimpleIoc.Default.Register<IWindowManager, WindowManager>(true);
