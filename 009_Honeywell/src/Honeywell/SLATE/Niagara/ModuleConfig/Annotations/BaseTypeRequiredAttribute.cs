@@ -1,6 +1,7 @@
 namespace Honeywell.SLATE.Niagara.ModuleConfig.Annotations
 {
     using System;
+    using JetBrains.Annotations;
 
     /// <summary>
     ///     Placed on an attribute class, indicates that types marked with that attribute
