@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using Honeywell.SLATE.Common.DataTypes;
 using Honeywell.SLATE.Common.DataTypesRegister;
+using Honeywell.SLATE.Common.Exceptions;
 using Honeywell.SLATE.Common.Helpers;
+using Honeywell.SLATE.Common.Strings;
 
 namespace Honeywell.SLATE.Common.DataLayer
 {
@@ -56,20 +59,55 @@ namespace Honeywell.SLATE.Common.DataLayer
         }
 
         /// <summary>
-        /// Sets the module's registers from a .cfg file exported from a module of its type; returns the number of
-        /// registers whose value changed.
+        /// Sets the module's registers from a .cfg file exported from a module of its type, as the older program
+        /// imports: the module (and module 0 with module 1) is reset to its defaults first; a file module whose type
+        /// does not hold the module's type before its first '.' is refused, except an FBE file into an SB module,
+        /// whose registers go to module 0. Returns the number of registers the file set.
         /// </summary>
         public static int ImportModuleConfiguration(ISlateModuleDesigner module, string filePath)
         {
-            throw new NotImplementedException();
+            SlateModule target = (SlateModule)module;
+            foreach (SlateModule reset in target.Device.Modules.Where(m => (m == target) || ((m.ModuleNumber == 0) && (target.ModuleNumber == 1))))
+            {
+                foreach (SlateRegisterBase register in reset.ConfigurableRegisters)
+                {
+                    register.Reset();
+                }
+            }
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(filePath);
+            int count = 0;
+            foreach (XmlNode node in doc.SelectNodes("/doc/module"))
+            {
+                string importedType = Text(node["info"], "type");
+                if (!importedType.Contains(target.Identifier.Split('.')[0]) && !(importedType.StartsWith("FBE") && target.Identifier.StartsWith("SB")))
+                {
+                    throw new SlateException("Import configuration file type " + importedType + " doesn't match module type " + target.Identifier);
+                }
+                SlateModule registerModule = importedType.StartsWith("FBE") ? target.Device.Modules.FirstOrDefault(m => m.ModuleNumber == 0) : target;
+                foreach (XmlNode registerNode in node.SelectNodes("register"))
+                {
+                    string registerId = Text(registerNode, "id");
+                    SlateRegisterBase register = registerModule?.ConfigurableRegisters.FirstOrDefault(r => r.RegisterId == registerId);
+                    if (register != null)
+                    {
+                        register.Value = Text(registerNode, "value");
+                        count++;
+                    }
+                }
+            }
+            return count;
         }
 
         /// <summary>
-        /// Writes the module's register values to a .cfg file.
+        /// Writes the module's user values to a .cfg file; module 1's file holds module 0's too.
         /// </summary>
         public static void ExportModuleConfiguration(ISlateModuleDesigner module, string filePath)
         {
-            throw new NotImplementedException();
+            SlateModule source = (SlateModule)module;
+            WriteModuleConfiguration(source.Device,
+                source.Device.Modules.Where(m => (m == source) || ((m.ModuleNumber == 0) && (source.ModuleNumber == 1))), false, filePath);
         }
 
         public SlateDevice LoadSlateDevice()
@@ -96,6 +134,7 @@ namespace Honeywell.SLATE.Common.DataLayer
             LoadDatabaseDocument(enumDoc, "SlateEnums.xml", "ReadSlateEnumXML XML Error : ");
             Progress("ReadSlateUnitsXML...");
             LoadDatabaseDocument(unitsDoc, "SlateUnits.xml", "ReadSlateUnitsXML XML Error : ");
+            SlateUnitsDataProvider.Load(unitsDoc);
             Progress("ReadSystemDataXML...");
             LoadDatabaseDocument(systemDataDoc, "SystemData.xml", "ReadSystemDataXML");
             Progress("LoadDefaultModuleData...");
@@ -214,6 +253,7 @@ namespace Honeywell.SLATE.Common.DataLayer
                     module.Identifier = Text(node, "type");
                     module.Option = Text(node, "option");
                     module.Uuid = Text(node, "uuid");
+                    module.Device = device;
                     device.Modules.Add(module);
                     if (!modulesByUuid.ContainsKey(module.Uuid))
                     {
@@ -245,7 +285,13 @@ namespace Honeywell.SLATE.Common.DataLayer
                     {
                         Text(node, name);
                     }
-                    moduleFiles.Add(Text(node, "identifier"), Text(node, "file"));
+                    string identifier = Text(node, "identifier");
+                    moduleFiles.Add(identifier, Text(node, "file"));
+                    foreach (SlateModule module in device.Modules.Where(m => m.Identifier == identifier))
+                    {
+                        module.ModuleType = GetModuleType(identifier, Text(node, "moduletype"));
+                        module.ModuleVersion = Text(node, "moduleversion");
+                    }
                 }
             }
             catch (Exception e)
@@ -253,6 +299,22 @@ namespace Honeywell.SLATE.Common.DataLayer
                 Error("ReadModuleTypesListXML Error : " + e.Message);
                 moduleFiles.Clear();
             }
+        }
+
+        /// <summary>
+        /// The designer's kind of module: the enumeration member that moduletype names, else the older program's
+        /// wizard rule on the type (ANN... an annunciator, LM... a limit module).
+        /// </summary>
+        private static ModuleTypes GetModuleType(string identifier, string moduleType)
+        {
+            foreach (ModuleTypes type in Enum.GetValues(typeof(ModuleTypes)))
+            {
+                if (string.Equals(type.ToString(), moduleType, StringComparison.OrdinalIgnoreCase))
+                {
+                    return type;
+                }
+            }
+            return identifier.StartsWith("ANN") ? ModuleTypes.Annunciator : identifier.StartsWith("LM") ? ModuleTypes.Limit : ModuleTypes.Unknown;
         }
 
         /// <summary>
@@ -342,12 +404,13 @@ namespace Honeywell.SLATE.Common.DataLayer
             // device's register list) take the fields their definition holds.
             string Field(XmlNode parent, string name) => configurable ? Text(parent, name) : (parent?[name]?.InnerText ?? "");
 
-            Field(regFields, "RT_IsVerified");
+            register.IsSafetyVerified = Field(regFields, "RT_IsVerified") != "False";
+            register.Module = module;
             register.RegisterId = Text(node, "id");
             register.Name = Text(node, "description");
             Text(node, "type");
             register.Description = Field(regFields, "R_Description");
-            register.Value = Field(node["configuration"], "value");
+            register.LoadValue(Field(node["configuration"], "value"));
             register.DefaultValue = register.Value;
 
             XmlNode units = node["data"]?["units"];
@@ -389,16 +452,26 @@ namespace Honeywell.SLATE.Common.DataLayer
                 if ((register.DefaultValue == "0") || (register.DefaultValue == ""))
                 {
                     register.DefaultValue = "1";
-                    register.Value = "1";
+                    register.LoadValue("1");
                 }
+                List<SlateEnumItem> enums = new List<SlateEnumItem>();
                 foreach (XmlNode enumNode in enumDoc.SelectNodes("/doc/data/Enum"))
                 {
                     string value = Text(enumNode, "E_Value");
                     if ((Text(enumNode, "E_EnumID") == register.EnumId) && !register.EnumNames.ContainsKey(value))
                     {
                         register.EnumNames.Add(value, Text(enumNode, "E_Name"));
+                        ushort enumValue;
+                        if (!ushort.TryParse(value, out enumValue))
+                        {
+                            continue;
+                        }
+                        enums.Add(new SlateEnumItem(enumValue,
+                            new SlateStringEnum(register.DesignerRegisterNumber, SlateStringTypes.RegisterEnumValue, enumValue, Text(enumNode, "E_Name")),
+                            new SlateStringEnum(register.DesignerRegisterNumber, SlateStringTypes.RegisterEnumHMIOnly, enumValue, enumNode["E_Description"]?.InnerText)));
                     }
                 }
+                register.Enums = enums.ToArray();
             }
 
             string categoryName = Field(regFields, "categoryName");
@@ -758,7 +831,7 @@ namespace Honeywell.SLATE.Common.DataLayer
             string registerKey = moduleId + "r" + registerNumber;
             if (registers.ContainsKey(registerKey))
             {
-                registers[registerKey].Value = value;
+                registers[registerKey].LoadValue(value);
             }
             else
             {
@@ -803,7 +876,7 @@ namespace Honeywell.SLATE.Common.DataLayer
                             string registerKey = "m" + moduleNumber.ToString() + Text(member, "id");
                             if (registers.ContainsKey(registerKey))
                             {
-                                registers[registerKey].Value = registerValue;
+                                registers[registerKey].LoadValue(registerValue);
                                 registers[registerKey].UserValue = registerValue;
                             }
                         }
@@ -852,7 +925,7 @@ namespace Honeywell.SLATE.Common.DataLayer
                             }
                             if ((register.Value != registerValue) && (register.DefaultValue != registerValue))
                             {
-                                register.Value = registerValue;
+                                register.LoadValue(registerValue);
                                 register.UserValue = registerValue;
                             }
                         }
@@ -872,52 +945,76 @@ namespace Honeywell.SLATE.Common.DataLayer
         {
             try
             {
-                XmlDocument doc = new XmlDocument();
-                XmlElement root = doc.CreateElement("doc");
-                doc.AppendChild(root);
-                XmlElement version = AppendElement(root, "version", null);
-                AppendElement(version, "axtool_version", device.AXToolVersion);
-                AppendElement(version, "configuration_tool_version", ConfigurationToolVersion);
-
-                foreach (SlateModule module in device.Modules)
-                {
-                    XmlElement moduleNode = doc.CreateElement("module");
-                    foreach (SlateRegisterBase register in module.Registers)
-                    {
-                        if (register.UserValue == null)
-                        {
-                            continue;
-                        }
-                        if (!moduleNode.HasChildNodes)
-                        {
-                            XmlElement info = AppendElement(moduleNode, "info", null);
-                            AppendElement(info, "name", module.Name);
-                            AppendElement(info, "description", module.Description);
-                            AppendElement(info, "type", module.Identifier);
-                            AppendElement(info, "option", module.Option);
-                            AppendElement(info, "number", module.ModuleNumber.ToString());
-                            AppendElement(info, "uuid", module.Uuid);
-                        }
-                        XmlElement registerNode = AppendElement(moduleNode, "register", null);
-                        AppendElement(registerNode, "id", register.RegisterId);
-                        AppendElement(registerNode, "name", register.Name);
-                        AppendElement(registerNode, "description", register.Description);
-                        AppendElement(registerNode, "value", register.Value);
-                        AppendElement(registerNode, "enum_text_value", "");
-                        AppendElement(registerNode, "enum_type", register.EnumId);
-                        AppendElement(registerNode, "data_type", register.DataType);
-                    }
-                    if (moduleNode.HasChildNodes)
-                    {
-                        root.AppendChild(moduleNode);
-                    }
-                }
-                doc.Save(path);
+                WriteModuleConfiguration(device, device.Modules, true, path);
             }
             catch (Exception e)
             {
                 Error("SaveModuleRegisterListToXML Error : " + e.Message);
             }
+        }
+
+        /// <summary>
+        /// Writes the user values of the device to its SlateModuleConfig.xml; the modules are then saved.
+        /// </summary>
+        internal static void SaveUserModuleConfig(SlateDevice slateDevice)
+        {
+            WriteModuleConfiguration(slateDevice, slateDevice.Modules, true, Path.Combine(slateDevice.DevicePath, "SlateModuleConfig.xml"));
+            foreach (SlateModule module in slateDevice.Modules)
+            {
+                module.IsSettingsSaved = true;
+            }
+        }
+
+        /// <summary>
+        /// Writes the version and, per module with user values, its info and those registers. The saved configuration
+        /// names each module's number and uuid; an exported one does not, so that any module of its type takes it.
+        /// </summary>
+        private static void WriteModuleConfiguration(SlateDevice slateDevice, IEnumerable<SlateModule> modules, bool withLocation, string path)
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("doc");
+            doc.AppendChild(root);
+            XmlElement version = AppendElement(root, "version", null);
+            AppendElement(version, "axtool_version", slateDevice.AXToolVersion);
+            AppendElement(version, "configuration_tool_version", ConfigurationToolVersion);
+
+            foreach (SlateModule module in modules)
+            {
+                XmlElement moduleNode = doc.CreateElement("module");
+                foreach (SlateRegisterBase register in module.Registers)
+                {
+                    if (register.UserValue == null)
+                    {
+                        continue;
+                    }
+                    if (!moduleNode.HasChildNodes)
+                    {
+                        XmlElement info = AppendElement(moduleNode, "info", null);
+                        AppendElement(info, "name", module.Name);
+                        AppendElement(info, "description", module.Description);
+                        AppendElement(info, "type", module.Identifier);
+                        AppendElement(info, "option", module.Option);
+                        if (withLocation)
+                        {
+                            AppendElement(info, "number", module.ModuleNumber.ToString());
+                            AppendElement(info, "uuid", module.Uuid);
+                        }
+                    }
+                    XmlElement registerNode = AppendElement(moduleNode, "register", null);
+                    AppendElement(registerNode, "id", register.RegisterId);
+                    AppendElement(registerNode, "name", register.Name);
+                    AppendElement(registerNode, "description", register.Description);
+                    AppendElement(registerNode, "value", register.Value);
+                    AppendElement(registerNode, "enum_text_value", "");
+                    AppendElement(registerNode, "enum_type", register.EnumId);
+                    AppendElement(registerNode, "data_type", register.DataType);
+                }
+                if (moduleNode.HasChildNodes)
+                {
+                    root.AppendChild(moduleNode);
+                }
+            }
+            doc.Save(path);
         }
 
         private static XmlElement AppendElement(XmlNode parent, string name, string text)

@@ -40,9 +40,13 @@ namespace Honeywell.SLATE.Common.DataTypes
         /// </summary>
         public List<SlateModule> Modules { get; } = new List<SlateModule>();
 
+        /// <summary>
+        /// The modules that the designer lists: as in the older programs, all but module 0, which is configured
+        /// through module 1's import and export.
+        /// </summary>
         public ISlateModuleDesigner[] DesignerModules
         {
-            get { return Modules.ToArray<ISlateModuleDesigner>(); }
+            get { return Modules.Where(m => m.ModuleNumber != 0).ToArray<ISlateModuleDesigner>(); }
         }
 
         public SlateLanguage ActualLanguage { get; set; }

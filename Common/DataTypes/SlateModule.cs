@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Honeywell.SLATE.Common.DataTypesRegister;
 
@@ -11,6 +12,13 @@ namespace Honeywell.SLATE.Common.DataTypes
     /// </summary>
     public class SlateModule : ISlateModuleDesigner
     {
+        /// <summary>
+        /// An exact line "showallconfig=on" in SlateTools.ini beside the program shows the categories that the
+        /// configuration screens hide.
+        /// </summary>
+        private static readonly bool ShowAllConfig = File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SlateTools.ini")) &&
+            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SlateTools.ini")).Contains("showallconfig=on");
+
         public uint ModuleNumber { get; set; }
 
         /// <summary>
@@ -47,13 +55,22 @@ namespace Honeywell.SLATE.Common.DataTypes
         /// </summary>
         public List<SlateModuleFeature> Features { get; } = new List<SlateModuleFeature>();
 
+        /// <summary>
+        /// The device that selected the module.
+        /// </summary>
+        internal SlateDevice Device { get; set; }
+
+        /// <summary>
+        /// From the entry of the module type in SlateModuleList.xml: its moduletype and moduleversion.
+        /// </summary>
         public ModuleTypes ModuleType { get; set; }
         public string ModuleVersion { get; set; }
+
         public bool IsSettingsSaved { get; set; } = true;
 
         public RegisterCategory[] DesignerRegisterCategories
         {
-            get { throw new NotImplementedException(); }
+            get { return SortCategories(Registers); }
         }
 
         public IEnumerable<ISlateRegisterDesigner> DesignerRegisters
@@ -61,19 +78,44 @@ namespace Honeywell.SLATE.Common.DataTypes
             get { return Registers; }
         }
 
+        /// <summary>
+        /// The screens of the configuration: the categories of the configuration registers but "Curve Point Data" and
+        /// "Configured Input/Output Setup", unless SlateTools.ini shows all.
+        /// </summary>
         public RegisterCategory[] ConfigurableCategories
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                return SortCategories(ConfigurableRegisters.Where(r => ShowAllConfig ||
+                    (!r.Category.Name.Contains("Curve Point Data") && !r.Category.Name.Contains("Configured Input/Output Setup"))));
+            }
         }
 
         IEnumerable<ISlateRegisterDesigner> ISlateModuleDesigner.ConfigurableRegisters
         {
-            get { return ConfigurableRegisters; }
+            get
+            {
+                RegisterCategory[] categories = ConfigurableCategories;
+                return ConfigurableRegisters.Where(r => categories.Contains(r.Category));
+            }
         }
 
         public ISlateRegisterDesigner GetDesignerRegister(ulong registerNumber)
         {
             return Registers.FirstOrDefault(r => r.DesignerRegisterNumber == registerNumber);
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+
+        /// <summary>
+        /// The registers' categories once each, ordered by their text "sort$name" as the older program ordered them.
+        /// </summary>
+        private static RegisterCategory[] SortCategories(IEnumerable<SlateRegisterBase> registers)
+        {
+            return registers.Select(r => r.Category).Distinct().OrderBy(c => c.Sort + "$" + c.Name).ToArray();
         }
     }
 }

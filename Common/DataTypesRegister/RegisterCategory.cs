@@ -14,5 +14,13 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
 
         public string Name { get; }
         public string Sort { get; }
+
+        /// <summary>
+        /// The name as the configuration screens show it, without its "CAT_" prefix.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name.StartsWith("CAT_") ? Name.Substring(4) : Name;
+        }
     }
 }

@@ -1,5 +1,7 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
+using Honeywell.SLATE.Common.DataTypes;
+using Honeywell.SLATE.Common.DeviceBuild;
 using Honeywell.SLATE.Common.Strings;
 
 namespace Honeywell.SLATE.Common.DataTypesRegister
@@ -34,10 +36,35 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
         /// </summary>
         public string DataType { get; set; }
 
+        private string value;
+
         /// <summary>
-        /// The current value: the default, then a wire-sheet binding's value, then the user's value.
+        /// The current value: the default, then a wire-sheet binding's value, then the user's value. A value set here
+        /// is the user's: one equal to the default is no user value, as on the older configuration screens, and a
+        /// change leaves the module's settings unsaved.
         /// </summary>
-        public string Value { get; set; }
+        public string Value
+        {
+            get { return value; }
+            set
+            {
+                if (this.value == value)
+                {
+                    return;
+                }
+                this.value = value;
+                UserValue = (value == DefaultValue) ? null : value;
+                Module.IsSettingsSaved = false;
+            }
+        }
+
+        /// <summary>
+        /// Sets the value as the device load finds it, neither a user value nor a change.
+        /// </summary>
+        internal void LoadValue(string loadedValue)
+        {
+            value = loadedValue;
+        }
 
         public string DefaultValue { get; set; }
 
@@ -57,6 +84,11 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
         public Dictionary<string, string> EnumNames { get; } = new Dictionary<string, string>();
 
         public RegisterCategory Category { get; set; }
+
+        /// <summary>
+        /// The module whose definition holds the register.
+        /// </summary>
+        internal SlateModule Module { get; set; }
 
         /// <summary>
         /// R_ValueMin and R_ValueMax; when either is empty, the range of the data type ("0".."0" for enumerations).
@@ -82,20 +114,31 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
 
         public IEnumerable<SlateStringBase> RegisterStrings
         {
-            get { throw new NotImplementedException(); }
+            get { throw new System.NotImplementedException(); }
         }
 
-        public SlateEnumItem[] Enums { get; set; }
-        public SlateEnumItem SelectedEnumItem { get; set; }
+        /// <summary>
+        /// The values of the enumeration (SlateEnums.xml), in file order; empty when the register is not one.
+        /// </summary>
+        public SlateEnumItem[] Enums { get; set; } = new SlateEnumItem[0];
+
+        public SlateEnumItem SelectedEnumItem
+        {
+            get { return Enums.FirstOrDefault(e => e.Value.ToString() == Value); }
+            set { SetEnumValue(value); }
+        }
 
         public void SetEnumValue(SlateEnumItem item)
         {
-            throw new NotImplementedException();
+            if (item != null)
+            {
+                Value = item.Value.ToString();
+            }
         }
 
         public SlateEnumItem GetEnumItem(ushort value)
         {
-            throw new NotImplementedException();
+            return Enums.FirstOrDefault(e => e.Value == value);
         }
 
         public bool IsValueDefault
@@ -105,27 +148,38 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
 
         public void Reset()
         {
-            throw new NotImplementedException();
+            Value = DefaultValue;
         }
 
         public bool IsStringType
         {
-            get { throw new NotImplementedException(); }
+            get { return (DataType == "String") || (DataType == "UTF8"); }
         }
 
         public bool IsEnumType
         {
-            get { throw new NotImplementedException(); }
+            get { return EnumId != "~none~"; }
         }
 
+        /// <summary>
+        /// The size of the data type as it is compiled; strings take R_MaxSize, a safety package 20 bytes.
+        /// </summary>
         public int SizeInBytes
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                int[] type;
+                if (!DeviceConfigurationBuilder.RegisterTypes.TryGetValue(DataType, out type))
+                {
+                    return (DataType == "SafetyPackage") ? 20 : 0;
+                }
+                return (type[1] == DeviceConfigurationBuilder.VariableSize) ? int.Parse(MaxSize) : type[1];
+            }
         }
 
-        public bool IsSafetyVerified
-        {
-            get { throw new NotImplementedException(); }
-        }
+        /// <summary>
+        /// RT_IsVerified; only "False" makes a register non-safety.
+        /// </summary>
+        public bool IsSafetyVerified { get; set; }
     }
 }

@@ -46,14 +46,31 @@ namespace Honeywell.SLATE.Common.Services
             get { throw new NotImplementedException(); }
         }
 
+        /// <summary>
+        /// Writes the user values of every module to the device's SlateModuleConfig.xml.
+        /// </summary>
         public void SaveUserModuleConfig()
         {
-            throw new NotImplementedException();
+            SlateDeviceDataProvider.SaveUserModuleConfig((SlateDevice)ActualDesignerDevice);
         }
 
+        /// <summary>
+        /// Drops the unsaved changes: the device is read again and its values go into the modules and registers
+        /// that the windows hold.
+        /// </summary>
         public void ReloadConfiguration()
         {
-            throw new NotImplementedException();
+            SlateDevice actual = (SlateDevice)ActualDesignerDevice;
+            SlateDevice loaded = DataProvider.LoadSlateDevice();
+            for (int i = 0; i < actual.Modules.Count; i++)
+            {
+                for (int j = 0; j < actual.Modules[i].Registers.Count; j++)
+                {
+                    actual.Modules[i].Registers[j].LoadValue(loaded.Modules[i].Registers[j].Value);
+                    actual.Modules[i].Registers[j].UserValue = loaded.Modules[i].Registers[j].UserValue;
+                }
+                actual.Modules[i].IsSettingsSaved = true;
+            }
         }
 
         public void SetLanguage(SlateLanguage language)

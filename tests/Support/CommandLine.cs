@@ -1,11 +1,13 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Tests.Support
 {
     /// <summary>
-    /// The older programs read the process's command line in their main form's constructor; in the test host it holds
-    /// the host's own arguments. This builds a form as a start without arguments does, through Mono's runtime.
+    /// The older programs read the process's command line in their main form's constructor, the Common library when it
+    /// loads a device; in the test host it holds the host's own arguments. This runs such code as a start with the
+    /// given arguments (or none) does, through Mono's runtime.
     /// </summary>
     public static class CommandLine
     {
@@ -14,8 +16,17 @@ namespace Tests.Support
 
         public static T WithoutArguments<T>(Func<T> create)
         {
+            return WithArguments(create);
+        }
+
+        /// <summary>
+        /// Runs the code with the process's command line as a start with these arguments gives it.
+        /// </summary>
+        public static T WithArguments<T>(Func<T> create, params string[] arguments)
+        {
             string[] hostArguments = Environment.GetCommandLineArgs();
-            mono_runtime_set_main_args(1, new[] { typeof(T).Assembly.Location });
+            string[] main = new[] { typeof(T).Assembly.Location }.Concat(arguments).ToArray();
+            mono_runtime_set_main_args(main.Length, main);
             try
             {
                 return create();
