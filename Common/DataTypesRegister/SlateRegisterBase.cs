@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Honeywell.SLATE.Common.DataTypes;
@@ -114,7 +115,7 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
 
         public IEnumerable<SlateStringBase> RegisterStrings
         {
-            get { throw new System.NotImplementedException(); }
+            get { throw new NotImplementedException(); }
         }
 
         /// <summary>
