@@ -84,6 +84,16 @@ namespace Honeywell.SLATE.Common.DataLayer
             return device;
         }
 
+        /// <summary>
+        /// Reads only the device's SlateDeviceInfo.xml: its names and folders.
+        /// </summary>
+        internal SlateDevice LoadDeviceInfo()
+        {
+            device = new SlateDevice();
+            ReadDeviceInfoXML();
+            return device;
+        }
+
         private void Progress(string line)
         {
             device.AddLoadMessage(line, false);

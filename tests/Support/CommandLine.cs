@@ -14,8 +14,17 @@ namespace Tests.Support
 
         public static T WithoutArguments<T>(Func<T> create)
         {
+            return WithArguments(create);
+        }
+
+        /// <summary>Builds an object as a start with these arguments does (the first one is the device folder).</summary>
+        public static T WithArguments<T>(Func<T> create, params string[] arguments)
+        {
             string[] hostArguments = Environment.GetCommandLineArgs();
-            mono_runtime_set_main_args(1, new[] { typeof(T).Assembly.Location });
+            string[] mainArguments = new string[arguments.Length + 1];
+            mainArguments[0] = typeof(T).Assembly.Location;
+            arguments.CopyTo(mainArguments, 1);
+            mono_runtime_set_main_args(mainArguments.Length, mainArguments);
             try
             {
                 return create();
