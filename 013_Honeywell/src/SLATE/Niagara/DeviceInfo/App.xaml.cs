@@ -1,5 +1,7 @@
 using System;
 using System.Threading;
+using System.Windows;
+using GalaSoft.MvvmLight.Threading;
 using Honeywell.Common;
 using Honeywell.SLATE.Common.Helpers;
 
@@ -35,5 +37,17 @@ namespace Honeywell.SLATE.Niagara.DeviceInfo
 
     public partial class App
     {
+        public App()
+        {
+            Startup += App_Startup;
+        }
+
+        private void App_Startup(object sender, StartupEventArgs e)
+        {
+            // As the other Niagara dialogs do: unhandled exceptions are logged and shown, and
+            // DispatcherHelper takes the UI thread's dispatcher.
+            Bootstrap.InitApp();
+            DispatcherHelper.Initialize();
+        }
     }
 }
