@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Tests.Support
@@ -17,14 +18,14 @@ namespace Tests.Support
             return WithArguments(create);
         }
 
-        /// <summary>Builds an object as a start with these arguments does (the first one is the device folder).</summary>
+        /// <summary>
+        /// Builds something as a start with these arguments does (the newer tools take the device folder first).
+        /// </summary>
         public static T WithArguments<T>(Func<T> create, params string[] arguments)
         {
             string[] hostArguments = Environment.GetCommandLineArgs();
-            string[] mainArguments = new string[arguments.Length + 1];
-            mainArguments[0] = typeof(T).Assembly.Location;
-            arguments.CopyTo(mainArguments, 1);
-            mono_runtime_set_main_args(mainArguments.Length, mainArguments);
+            string[] startArguments = new[] { typeof(T).Assembly.Location }.Concat(arguments).ToArray();
+            mono_runtime_set_main_args(startArguments.Length, startArguments);
             try
             {
                 return create();
