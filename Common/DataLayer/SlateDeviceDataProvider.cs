@@ -48,11 +48,11 @@ namespace Honeywell.SLATE.Common.DataLayer
         }
 
         /// <summary>
-        /// The custom languages of the device (SlateStringsProfiles.xml).
+        /// The custom languages of the device (the OEM profiles of SlateStringsProfiles.xml, created when missing).
         /// </summary>
         public IEnumerable<SlateLanguage> LanguageProfiles
         {
-            get { throw new NotImplementedException(); }
+            get { return SlateStringsProvider.ReadLanguageProfiles(commandLineHelper.GetDevicePath()); }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Honeywell.SLATE.Common.DataLayer;
 using Honeywell.SLATE.Common.Loggers;
 
 namespace Honeywell.SLATE.Common.DataTypes
@@ -46,7 +47,11 @@ namespace Honeywell.SLATE.Common.DataTypes
         }
 
         public SlateLanguage ActualLanguage { get; set; }
-        public SlateLanguage[] Languages { get; set; }
+
+        public SlateLanguage[] Languages
+        {
+            get { return SlateStringsProvider.ReadLanguageProfiles(DevicePath).ToArray(); }
+        }
 
         /// <summary>
         /// Keeps a progress line or an error of the loading, for the log of the build step that loaded the device.

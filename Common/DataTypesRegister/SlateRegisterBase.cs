@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Honeywell.SLATE.Common.Strings;
 
 namespace Honeywell.SLATE.Common.DataTypesRegister
@@ -9,6 +10,9 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
     /// </summary>
     public class SlateRegisterBase : ISlateRegisterDesigner
     {
+        private SlateStringBase nameString;
+        private SlateStringBase descriptionString;
+
         /// <summary>
         /// R_Type; configuration registers have a type starting with RT_CONFIG.
         /// </summary>
@@ -80,9 +84,17 @@ namespace Honeywell.SLATE.Common.DataTypesRegister
             get { return ulong.Parse(RegisterId.Substring(1)); }
         }
 
+        /// <summary>
+        /// The register's name and description texts, then the texts of its enumeration values.
+        /// </summary>
         public IEnumerable<SlateStringBase> RegisterStrings
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                nameString = nameString ?? new SlateStringBase(DesignerRegisterNumber, SlateStringTypes.Name, Name);
+                descriptionString = descriptionString ?? new SlateStringBase(DesignerRegisterNumber, SlateStringTypes.Description, Description);
+                return new[] { nameString, descriptionString }.Concat((Enums ?? new SlateEnumItem[0]).SelectMany(e => new[] { e.NameString, e.DescriptionString }).Where(s => s != null));
+            }
         }
 
         public SlateEnumItem[] Enums { get; set; }

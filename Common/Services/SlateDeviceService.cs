@@ -58,37 +58,37 @@ namespace Honeywell.SLATE.Common.Services
 
         public void SetLanguage(SlateLanguage language)
         {
-            throw new NotImplementedException();
+            stringsProvider.LoadCustomStrings((SlateDevice)ActualDesignerDevice, language);
         }
 
         public void AddLanguageProfile(SlateLanguage language)
         {
-            throw new NotImplementedException();
+            SlateStringsProvider.AddLanguageProfile(ActualDesignerDevice.DevicePath, language);
         }
 
         public void RemoveLanguageProfile(SlateLanguage language)
         {
-            throw new NotImplementedException();
+            SlateStringsProvider.RemoveLanguageProfile(ActualDesignerDevice.DevicePath, language);
         }
 
         public void SaveCustomStrings()
         {
-            throw new NotImplementedException();
+            stringsProvider.SaveCustomStrings((SlateDevice)ActualDesignerDevice);
         }
 
         public void ReloadCustomStrings()
         {
-            throw new NotImplementedException();
+            stringsProvider.LoadCustomStrings((SlateDevice)ActualDesignerDevice, ActualDesignerDevice.ActualLanguage);
         }
 
         public void ExportLanguage(string path)
         {
-            throw new NotImplementedException();
+            SlateStringsProvider.ExportLanguages((SlateDevice)ActualDesignerDevice, path);
         }
 
         public void LoadLanguageArchive(SlateLanguageArchive archive, SlateLanguage language, uint? moduleNumber)
         {
-            throw new NotImplementedException();
+            stringsProvider.LoadLanguageArchive((SlateDevice)ActualDesignerDevice, archive, language, moduleNumber);
         }
     }
 }

@@ -1,32 +1,82 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml;
 using Honeywell.SLATE.Common.DataTypes;
+using Ionic.Zip;
 
 namespace Honeywell.SLATE.Common.Services
 {
     /// <summary>
-    /// A language archive (.sxn): the texts of a device's language with its modules' types and versions.
+    /// A language archive (.sxn): a zip of the text files (SlateStrings_&lt;language&gt;_OEM.xml) of a device's
+    /// languages, whose root names the language and whose modules name their designer type and version.
     /// </summary>
     public class SlateLanguageArchive : IDisposable
     {
+        private readonly Dictionary<SlateLanguage, XmlDocument> texts = new Dictionary<SlateLanguage, XmlDocument>();
+
         public IEnumerable<SlateLanguage> Languages
         {
-            get { throw new NotImplementedException(); }
+            get { return texts.Keys; }
         }
 
         public static SlateLanguageArchive LoadArchive(string filePath)
         {
-            throw new NotImplementedException();
+            SlateLanguageArchive archive = new SlateLanguageArchive();
+            using (ZipFile zip = ZipFile.Read(filePath))
+            {
+                foreach (ZipEntry entry in zip.Where(e => e.FileName.EndsWith("_OEM.xml")))
+                {
+                    XmlDocument document = new XmlDocument() { XmlResolver = null };
+                    using (Stream stream = entry.OpenReader())
+                    {
+                        document.Load(stream);
+                    }
+                    XmlNode language = document.SelectSingleNode("/doc/language");
+                    archive.texts.Add(new SlateLanguage { Name = language["profile_name"].InnerText, TwoLetterCode = language["profile_language_id"].InnerText }, document);
+                }
+            }
+            return archive;
         }
 
+        /// <summary>
+        /// Forward when the archived module's version is the device module's or older, Backward when it is newer,
+        /// NotCompatible when either is no version number.
+        /// </summary>
         public static ModuleCompatibility GetCompatibility(SlateLanguageArchiveModule module, string moduleVersion)
         {
-            throw new NotImplementedException();
+            decimal archived, device;
+            if (!decimal.TryParse(module.ModuleVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out archived)
+                || !decimal.TryParse(moduleVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out device))
+            {
+                return ModuleCompatibility.NotCompatible;
+            }
+            return archived <= device ? ModuleCompatibility.Forward : ModuleCompatibility.Backward;
         }
 
+        /// <summary>
+        /// The archived modules of the language, by their module number.
+        /// </summary>
         public IDictionary<uint, SlateLanguageArchiveModule> GetModulesForLanguage(SlateLanguage language)
         {
-            throw new NotImplementedException();
+            return texts[language].SelectNodes("/doc/module").Cast<XmlNode>().Select(m => new SlateLanguageArchiveModule
+            {
+                ModuleType = (ModuleTypes)Enum.Parse(typeof(ModuleTypes), m["designer_type"].InnerText),
+                ModuleId = m["module_type"].InnerText,
+                ModuleVersion = m["module_version"].InnerText,
+                ModuleNumber = Convert.ToUInt32(m["module_number"].InnerText)
+            }).ToDictionary(m => m.ModuleNumber);
+        }
+
+        /// <summary>
+        /// The archived texts of one module of the language, by their string id.
+        /// </summary>
+        internal IEnumerable<KeyValuePair<string, string>> GetStrings(SlateLanguage language, uint moduleNumber)
+        {
+            return texts[language].SelectNodes("/doc/string").Cast<XmlNode>().Where(s => s["module_number"].InnerText == moduleNumber.ToString())
+                .Select(s => new KeyValuePair<string, string>(s["string_id"].InnerText, s["string_value"].InnerText));
         }
 
         public void Dispose()

@@ -8,7 +8,12 @@ namespace Honeywell.SLATE.Common.Services
     public class SlateLanguageArchiveModule
     {
         public ModuleTypes ModuleType { get; set; }
+
+        /// <summary>
+        /// The module type of modules.xml (the identifier of SlateModuleList.xml), e.g. "SB.1".
+        /// </summary>
         public string ModuleId { get; set; }
+
         public string ModuleVersion { get; set; }
         public uint ModuleNumber { get; set; }
 

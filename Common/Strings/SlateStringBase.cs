@@ -17,5 +17,13 @@ namespace Honeywell.SLATE.Common.Strings
         public SlateStringTypes StringType { get; }
         public string DefaultText { get; set; }
         public string DesignerText { get; set; }
+
+        /// <summary>
+        /// The id of the text in the string files: register * 1000000 + type key + enum value, in ten digits.
+        /// </summary>
+        internal string StringId
+        {
+            get { return (RegisterNumber * 1000000 + (ulong)StringType + (ulong)((this as SlateStringEnum)?.Index ?? 0)).ToString("D10"); }
+        }
     }
 }

@@ -14,8 +14,14 @@ namespace Tests.Support
 
         public static T WithoutArguments<T>(Func<T> create)
         {
+            return WithArguments(create, typeof(T).Assembly.Location);
+        }
+
+        /// <summary>Runs the code with the process's command line set to these arguments (the program first).</summary>
+        public static T WithArguments<T>(Func<T> create, params string[] arguments)
+        {
             string[] hostArguments = Environment.GetCommandLineArgs();
-            mono_runtime_set_main_args(1, new[] { typeof(T).Assembly.Location });
+            mono_runtime_set_main_args(arguments.Length, arguments);
             try
             {
                 return create();

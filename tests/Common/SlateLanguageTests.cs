@@ -1,0 +1,139 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Honeywell.SLATE.Common.DataLayer;
+using Honeywell.SLATE.Common.DataTypes;
+using Honeywell.SLATE.Common.Helpers;
+using Honeywell.SLATE.Common.Services;
+using Honeywell.SLATE.Common.Strings;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Common
+{
+    /// <summary>
+    /// The languages of a device through the device service, as the Text Edit and Module Configuration view models
+    /// call it, on the device of the moduleconfig fixture (module 1 SB.1, module 2 IO.1).
+    /// </summary>
+    public class SlateLanguageTests
+    {
+        /// <summary>
+        /// Copies the fixture into the folder as "db" and "dev&lt;name&gt;"; the database's SlateStrings.xml gains a
+        /// default name text for register 1 of SB.1.
+        /// </summary>
+        private static string MakeDevice(TestFolder folder, string name)
+        {
+            string database = folder.Combine("db" + name);
+            TestFolder.CopyDirectory(TestFolder.DataPath("moduleconfig/db"), database);
+            string device = folder.CopyIn(TestFolder.DataPath("moduleconfig/dev"), "dev" + name);
+            File.WriteAllText(Path.Combine(device, "SlateDeviceInfo.xml"), File.ReadAllText(TestFolder.DataPath("moduleconfig/SlateDeviceInfo.xml"))
+                .Replace("DEVICE_DIR/", device + "/").Replace("DB_DIR/", database + "/"));
+            string strings = Path.Combine(database, "SlateStrings.xml");
+            File.WriteAllText(strings, File.ReadAllText(strings).Replace("</strings>", "<string><module>SB.1</module><id>0001001000</id><value>Label text</value></string></strings>"));
+            return device;
+        }
+
+        /// <summary>
+        /// The service of a designer program started on the device; the work runs with the device on the command line.
+        /// </summary>
+        private static void WithService(string device, System.Action<SlateDeviceService> work)
+        {
+            CommandLine.WithArguments(() =>
+            {
+                work(new SlateDeviceService(new SlateDeviceDataProvider(new SlateCommandLineHelper()), new SlateStringsProvider()));
+                return 0;
+            }, "SlateTextEdit.exe", device);
+        }
+
+        private static SlateStringBase NameOfRegister1(SlateDeviceService service, uint module)
+        {
+            return service.ActualDesignerDevice.DesignerModules.First(m => m.ModuleNumber == module).GetDesignerRegister(1)
+                .RegisterStrings.First(s => s.StringType == SlateStringTypes.Name);
+        }
+
+        private static SlateLanguage Profile(SlateDeviceService service, string code)
+        {
+            return service.DataProvider.LanguageProfiles.FirstOrDefault(l => l.TwoLetterCode == code);
+        }
+
+        [Fact]
+        public void EditsSavesAndReloadsALanguage()
+        {
+            using (var folder = new TestFolder())
+            {
+                string device = MakeDevice(folder, "");
+                string english = Path.Combine(device, "SlateStrings_en_OEM.xml");
+                // A text no register shows (the short name) stays in the file.
+                File.WriteAllText(english, "<doc><module><module_name>SB</module_name><module_id>UUID-SB</module_id><module_type>SB.1</module_type><module_number>1</module_number></module>" +
+                    "<string><module_number>1</module_number><string_id>0001002000</string_id><string_value>Lbl</string_value></string></doc>");
+                WithService(device, service =>
+                {
+                    Assert.Equal("English;Spanish;French", string.Join(";", service.DataProvider.LanguageProfiles.Select(l => l.Name)));
+
+                    service.SetLanguage(Profile(service, "en"));
+                    SlateStringBase name = NameOfRegister1(service, 1);
+                    Assert.Equal("English", service.ActualDesignerDevice.ActualLanguage.Name);
+                    Assert.Equal("Label text", name.DefaultText);
+                    Assert.Equal("Label text", name.DesignerText);
+
+                    name.DesignerText = "Etikett";
+                    service.SaveCustomStrings();
+                    string saved = Regex.Replace(File.ReadAllText(english), @">\s+<", "><");
+                    Assert.Contains("<module><module_name>AI card</module_name><module_id>UUID-IO</module_id><module_type>IO.1</module_type><module_number>2</module_number></module>", saved);
+                    Assert.Contains("<string><module_number>1</module_number><string_id>0001001000</string_id><string_value>Etikett</string_value></string>", saved);
+                    Assert.Contains("<string_value>Lbl</string_value>", saved);
+                    Assert.Equal("1001000|1|1|0|Etikett;1002000|1|2|0|Lbl", Databases.Query(Path.Combine(device, "SlateStrings_en_OEM.db"), "SELECT * FROM m1 ORDER BY StringIndex"));
+
+                    name.DesignerText = "Unsaved";
+                    service.ReloadCustomStrings();
+                    Assert.Equal("Etikett", NameOfRegister1(service, 1).DesignerText);
+
+                    service.SetLanguage(Profile(service, "es"));
+                    Assert.Equal("Label text", NameOfRegister1(service, 1).DesignerText);
+                    Assert.False(File.Exists(Path.Combine(device, "SlateStrings_es_OEM.xml")));
+
+                    // Back to the default text: the text leaves the file.
+                    service.SetLanguage(Profile(service, "en"));
+                    NameOfRegister1(service, 1).DesignerText = "Label text";
+                    service.SaveCustomStrings();
+                    Assert.DoesNotContain("0001001000", File.ReadAllText(english));
+                });
+            }
+        }
+
+        [Fact]
+        public void AddsAndRemovesALanguage()
+        {
+            using (var folder = new TestFolder())
+            {
+                string device = MakeDevice(folder, "");
+                WithService(device, service =>
+                {
+                    SlateLanguage german = SlateLanguage.GetLanguages().Single(l => l.TwoLetterCode == "de");
+                    service.AddLanguageProfile(german);
+                    Assert.Equal("German", Profile(service, "de").Name);
+                    Assert.Contains("<profile_db_name>SlateStrings_de_OEM.db</profile_db_name>", File.ReadAllText(Path.Combine(device, "SlateStringsProfiles.xml")));
+                    Assert.Throws<System.InvalidOperationException>(() => service.AddLanguageProfile(german));
+
+                    service.SetLanguage(Profile(service, "de"));
+                    NameOfRegister1(service, 1).DesignerText = "Beschriftung";
+                    service.SaveCustomStrings();
+                    Assert.True(File.Exists(Path.Combine(device, "SlateStrings_de_OEM.db")));
+
+                    service.RemoveLanguageProfile(Profile(service, "de"));
+                    Assert.Null(Profile(service, "de"));
+                    Assert.Empty(Directory.GetFiles(device, "SlateStrings_de_OEM.*"));
+                    Assert.Equal(3, service.ActualDesignerDevice.Languages.Length);
+
+                    // At most 12 languages.
+                    foreach (SlateLanguage language in SlateLanguage.GetLanguages().Where(l => Profile(service, l.TwoLetterCode) == null).Take(9))
+                    {
+                        service.AddLanguageProfile(language);
+                    }
+                    Assert.Throws<System.InvalidOperationException>(() => service.AddLanguageProfile(german));
+                    Assert.Equal(12, service.DataProvider.LanguageProfiles.Count());
+                });
+            }
+        }
+    }
+}
