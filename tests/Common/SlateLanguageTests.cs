@@ -135,5 +135,55 @@ namespace Tests.Common
                 });
             }
         }
+        /// <summary>
+        /// The French texts of one device go over a language archive to a device whose SB.1 is of a later version and
+        /// whose IO.1 is of another designer type; a device without a current language takes the archived one.
+        /// </summary>
+        [Fact]
+        public void ExportsAndImportsALanguageArchive()
+        {
+            using (var folder = new TestFolder())
+            {
+                string first = MakeDevice(folder, "A");
+                string second = MakeDevice(folder, "B");
+                string list = folder.Combine("dbB", "SlateModuleList.xml");
+                File.WriteAllText(list, File.ReadAllText(list).Replace("<moduleversion>1</moduleversion><modulerevision>0</modulerevision><file>SB.xml", "<moduleversion>2</moduleversion><modulerevision>0</modulerevision><file>SB.xml")
+                    .Replace("<moduletype>IO</moduletype>", "<moduletype>Burner</moduletype>"));
+                string archivePath = folder.Combine("A.sxn");
+                WithService(first, service =>
+                {
+                    service.SetLanguage(Profile(service, "fr"));
+                    NameOfRegister1(service, 1).DesignerText = "Étiquette";
+                    NameOfRegister1(service, 2).DesignerText = "Entrée";
+                    service.SaveCustomStrings();
+                    service.ExportLanguage(archivePath);
+                });
+                WithService(second, service =>
+                {
+                    using (SlateLanguageArchive archive = SlateLanguageArchive.LoadArchive(archivePath))
+                    {
+                        Assert.Equal("en;es;fr", string.Join(";", archive.Languages.Select(l => l.TwoLetterCode)));
+                        SlateLanguage french = archive.Languages.Last();
+                        var modules = archive.GetModulesForLanguage(french);
+                        Assert.Equal("1 SB.1 Unknown 1;2 IO.1 Unknown 1", string.Join(";", modules.Values.Select(m => m.ModuleNumber + " " + m.ModuleId + " " + m.ModuleType + " " + m)));
+                        ISlateModuleDesigner[] deviceModules = service.ActualDesignerDevice.DesignerModules;
+                        Assert.Equal(ModuleCompatibility.Forward, SlateLanguageArchive.GetCompatibility(modules[1], deviceModules[0].ModuleVersion));
+                        Assert.Equal(ModuleCompatibility.Backward, SlateLanguageArchive.GetCompatibility(new SlateLanguageArchiveModule { ModuleVersion = "3" }, deviceModules[0].ModuleVersion));
+                        Assert.Equal(ModuleCompatibility.NotCompatible, SlateLanguageArchive.GetCompatibility(new SlateLanguageArchiveModule(), deviceModules[0].ModuleVersion));
+                        Assert.Equal(ModuleTypes.Burner, deviceModules[1].ModuleType);
+
+                        service.LoadLanguageArchive(archive, french, 2);
+                        Assert.Equal("French", service.ActualDesignerDevice.ActualLanguage.Name);
+                        Assert.Equal("Label", NameOfRegister1(service, 2).DesignerText);
+                        Assert.Equal("Label text", NameOfRegister1(service, 1).DesignerText);
+
+                        service.LoadLanguageArchive(archive, french, null);
+                        Assert.Equal("Étiquette", NameOfRegister1(service, 1).DesignerText);
+                        Assert.Equal("Label", NameOfRegister1(service, 2).DesignerText);
+                        Assert.Contains("Étiquette", File.ReadAllText(Path.Combine(second, "SlateStrings_fr_OEM.xml")));
+                    }
+                });
+            }
+        }
     }
 }
