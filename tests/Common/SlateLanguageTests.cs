@@ -42,7 +42,7 @@ namespace Tests.Common
             {
                 work(new SlateDeviceService(new SlateDeviceDataProvider(new SlateCommandLineHelper()), new SlateStringsProvider()));
                 return 0;
-            }, "SlateTextEdit.exe", device);
+            }, device);
         }
 
         private static SlateStringBase NameOfRegister1(SlateDeviceService service, uint module)
