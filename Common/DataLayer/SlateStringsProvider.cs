@@ -15,7 +15,8 @@ namespace Honeywell.SLATE.Common.DataLayer
     /// <summary>
     /// The string databases of a device: the default language database (a copy of the database
     /// folder's SlateStringsDB.db with a Modules table) and one custom language database per OEM
-    /// profile of SlateStringsProfiles.xml, built from SlateStrings_&lt;language&gt;_OEM.xml.
+    /// profile of SlateStringsProfiles.xml, built from SlateStrings_&lt;language&gt;_OEM.xml; for the
+    /// designer programs, the language profiles and the texts of the current language.
     /// Failures throw; the caller logs them.
     /// </summary>
     public class SlateStringsProvider

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Honeywell.SLATE.Common.DataLayer;
 using Honeywell.SLATE.Common.DataTypes;
+using Honeywell.SLATE.Common.DataTypesRegister;
 using Honeywell.SLATE.Common.Helpers;
 using Honeywell.SLATE.Common.Services;
 using Honeywell.SLATE.Common.Strings;
@@ -63,9 +64,10 @@ namespace Tests.Common
             {
                 string device = MakeDevice(folder, "");
                 string english = Path.Combine(device, "SlateStrings_en_OEM.xml");
-                // A text no register shows (the short name) stays in the file.
+                // A text no register shows (the short name) stays in the file; an enumeration value's text is shown.
                 File.WriteAllText(english, "<doc><module><module_name>SB</module_name><module_id>UUID-SB</module_id><module_type>SB.1</module_type><module_number>1</module_number></module>" +
-                    "<string><module_number>1</module_number><string_id>0001002000</string_id><string_value>Lbl</string_value></string></doc>");
+                    "<string><module_number>1</module_number><string_id>0001002000</string_id><string_value>Lbl</string_value></string>" +
+                    "<string><module_number>1</module_number><string_id>0006010001</string_id><string_value>Aus</string_value></string></doc>");
                 WithService(device, service =>
                 {
                     Assert.Equal("English;Spanish;French", string.Join(";", service.DataProvider.LanguageProfiles.Select(l => l.Name)));
@@ -75,6 +77,8 @@ namespace Tests.Common
                     Assert.Equal("English", service.ActualDesignerDevice.ActualLanguage.Name);
                     Assert.Equal("Label text", name.DefaultText);
                     Assert.Equal("Label text", name.DesignerText);
+                    SlateEnumItem off = service.ActualDesignerDevice.DesignerModules[0].GetDesignerRegister(6).Enums[0];
+                    Assert.Equal("Off Aus", off.NameString.DefaultText + " " + off.NameString.DesignerText);
 
                     name.DesignerText = "Etikett";
                     service.SaveCustomStrings();
@@ -82,7 +86,7 @@ namespace Tests.Common
                     Assert.Contains("<module><module_name>AI card</module_name><module_id>UUID-IO</module_id><module_type>IO.1</module_type><module_number>2</module_number></module>", saved);
                     Assert.Contains("<string><module_number>1</module_number><string_id>0001001000</string_id><string_value>Etikett</string_value></string>", saved);
                     Assert.Contains("<string_value>Lbl</string_value>", saved);
-                    Assert.Equal("1001000|1|1|0|Etikett;1002000|1|2|0|Lbl", Databases.Query(Path.Combine(device, "SlateStrings_en_OEM.db"), "SELECT * FROM m1 ORDER BY StringIndex"));
+                    Assert.Equal("1001000|1|1|0|Etikett;1002000|1|2|0|Lbl;6010001|6|10|1|Aus", Databases.Query(Path.Combine(device, "SlateStrings_en_OEM.db"), "SELECT * FROM m1 ORDER BY StringIndex"));
 
                     name.DesignerText = "Unsaved";
                     service.ReloadCustomStrings();
