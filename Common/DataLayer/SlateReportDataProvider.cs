@@ -38,24 +38,9 @@ namespace Honeywell.SLATE.Common.DataLayer
         public SlateReportDataProvider(SlateDevice device)
         {
             this.device = device;
-            try
+            foreach (SlateUnit unit in SlateUnitsDataProvider.Units)
             {
-                XmlDocument unitsDoc = new XmlDocument();
-                unitsDoc.Load(Path.Combine(device.DatabasePath, "SlateUnits.xml"));
-                foreach (XmlNode node in unitsDoc.SelectNodes("/doc/data/Unit"))
-                {
-                    units[node["U_BACnetCode"].InnerText] = new SlateUnit
-                    {
-                        BacNetCode = Convert.ToUInt32(node["U_BACnetCode"].InnerText),
-                        Name = node["U_Name"].InnerText,
-                        ShortName = node["U_ShortName"].InnerText,
-                        Category = node["U_Category"].InnerText
-                    };
-                }
-            }
-            catch (Exception)
-            {
-                // As the older reports: without the units file only the unit-less codes below are known.
+                units[unit.BacNetCode.ToString()] = unit;
             }
 
             // 256 and 0 are the codes of registers without units: a unit with empty names.

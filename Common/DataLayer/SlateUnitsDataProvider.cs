@@ -17,7 +17,7 @@ namespace Honeywell.SLATE.Common.DataLayer
         /// <summary>
         /// The units of the file, read when first asked for, so that a build step never reads them.
         /// </summary>
-        private static List<SlateUnit> Units
+        internal static List<SlateUnit> Units
         {
             get
             {
