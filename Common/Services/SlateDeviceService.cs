@@ -25,6 +25,14 @@ namespace Honeywell.SLATE.Common.Services
 
         public ISlateDeviceDesigner ActualDesignerDevice
         {
+            get { return Device; }
+        }
+
+        /// <summary>
+        /// The device, loaded when first asked for.
+        /// </summary>
+        private SlateDevice Device
+        {
             get { return device ?? (device = DataProvider.LoadSlateDevice()); }
         }
 
@@ -33,17 +41,17 @@ namespace Honeywell.SLATE.Common.Services
 
         public IEnumerable<SlateBacNetObject> BacNetObjects
         {
-            get { return new SlateReportDataProvider((SlateDevice)ActualDesignerDevice).ReadBacNetObjects(); }
+            get { return new SlateReportDataProvider(Device).ReadBacNetObjects(); }
         }
 
         public IEnumerable<SlateModbusObject> ModbusObjects
         {
-            get { return new SlateReportDataProvider((SlateDevice)ActualDesignerDevice).ReadModbusObjects(); }
+            get { return new SlateReportDataProvider(Device).ReadModbusObjects(); }
         }
 
         public IEnumerable<WiresheetBlockData> WiresheetBlocks
         {
-            get { return new SlateReportDataProvider((SlateDevice)ActualDesignerDevice).ReadWiresheetBlocks(); }
+            get { return new SlateReportDataProvider(Device).ReadWiresheetBlocks(); }
         }
 
         /// <summary>
@@ -51,7 +59,7 @@ namespace Honeywell.SLATE.Common.Services
         /// </summary>
         public void SaveUserModuleConfig()
         {
-            SlateDeviceDataProvider.SaveUserModuleConfig((SlateDevice)ActualDesignerDevice);
+            SlateDeviceDataProvider.SaveUserModuleConfig(Device);
         }
 
         /// <summary>
@@ -60,7 +68,7 @@ namespace Honeywell.SLATE.Common.Services
         /// </summary>
         public void ReloadConfiguration()
         {
-            SlateDevice actual = (SlateDevice)ActualDesignerDevice;
+            SlateDevice actual = Device;
             SlateDevice loaded = DataProvider.LoadSlateDevice();
             for (int i = 0; i < actual.Modules.Count; i++)
             {
@@ -75,7 +83,7 @@ namespace Honeywell.SLATE.Common.Services
 
         public void SetLanguage(SlateLanguage language)
         {
-            stringsProvider.LoadCustomStrings((SlateDevice)ActualDesignerDevice, language);
+            stringsProvider.LoadCustomStrings(Device, language);
         }
 
         public void AddLanguageProfile(SlateLanguage language)
@@ -90,22 +98,22 @@ namespace Honeywell.SLATE.Common.Services
 
         public void SaveCustomStrings()
         {
-            stringsProvider.SaveCustomStrings((SlateDevice)ActualDesignerDevice);
+            stringsProvider.SaveCustomStrings(Device);
         }
 
         public void ReloadCustomStrings()
         {
-            stringsProvider.LoadCustomStrings((SlateDevice)ActualDesignerDevice, ActualDesignerDevice.ActualLanguage);
+            stringsProvider.LoadCustomStrings(Device, ActualDesignerDevice.ActualLanguage);
         }
 
         public void ExportLanguage(string path)
         {
-            SlateStringsProvider.ExportLanguages((SlateDevice)ActualDesignerDevice, path);
+            SlateStringsProvider.ExportLanguages(Device, path);
         }
 
         public void LoadLanguageArchive(SlateLanguageArchive archive, SlateLanguage language, uint? moduleNumber)
         {
-            stringsProvider.LoadLanguageArchive((SlateDevice)ActualDesignerDevice, archive, language, moduleNumber);
+            stringsProvider.LoadLanguageArchive(Device, archive, language, moduleNumber);
         }
     }
 }
