@@ -67,7 +67,7 @@ namespace Honeywell.SLATE.Common.WPF.Service
             {
                 // Skips the re-entrant call that comes back through WindowClosedMessage while this
                 // same window is closing.
-                if (_closingWindow == window || !_windowsMap.ContainsKey(window))
+                if (Equals(_closingWindow, window) || !_windowsMap.ContainsKey(window))
                 {
                     return;
                 }
