@@ -300,7 +300,7 @@ namespace Honeywell.SLATE.Common.DataLayer
                     foreach (SlateModule module in device.Modules.Where(m => m.Identifier == identifier))
                     {
                         module.ModuleType = GetModuleType(identifier, Text(node, "moduletype"));
-                        module.ModuleVersion = Text(node, "moduleversion");
+                        module.ModuleVersion = Text(node, "moduletype") + "." + Text(node, "moduleversion");
                     }
                 }
             }

@@ -309,7 +309,7 @@ namespace Honeywell.SLATE.Common.DataLayer
             foreach (SlateModule module in device.Modules.Where(m => (moduleNumber == null) || (m.ModuleNumber == moduleNumber)))
             {
                 SlateLanguageArchiveModule source = archived.Values
-                    .Where(m => (m.ModuleType == module.ModuleType) && (m.ModuleId.Split('.')[0] == module.Identifier.Split('.')[0])
+                    .Where(m => (m.ModuleType == module.ModuleType)
                         && (SlateLanguageArchive.GetCompatibility(m, module.ModuleVersion) != ModuleCompatibility.NotCompatible))
                     .OrderBy(m => m.ModuleNumber != module.ModuleNumber).FirstOrDefault();
                 if (source != null)

@@ -61,7 +61,8 @@ namespace Honeywell.SLATE.Common.DataTypes
         internal SlateDevice Device { get; set; }
 
         /// <summary>
-        /// From the entry of the module type in SlateModuleList.xml: its moduletype and moduleversion.
+        /// From the entry of the module type in SlateModuleList.xml: the designer type its moduletype names, and its
+        /// moduletype and moduleversion joined by a dot (the identifier's form, e.g. "SB.1").
         /// </summary>
         public ModuleTypes ModuleType { get; set; }
         public string ModuleVersion { get; set; }

@@ -42,14 +42,20 @@ namespace Honeywell.SLATE.Common.Services
         }
 
         /// <summary>
-        /// Forward when the archived module's version is the device module's or older, Backward when it is newer,
-        /// NotCompatible when either is no version number.
+        /// Module versions are "&lt;module type&gt;.&lt;version&gt;" (e.g. "SB.1"): Forward when the archived module is of the
+        /// device module's type and of its version or older, Backward when it is newer, NotCompatible when it is of
+        /// another type or either version is no number.
         /// </summary>
         public static ModuleCompatibility GetCompatibility(SlateLanguageArchiveModule module, string moduleVersion)
         {
+            string archivedVersion = module.ModuleVersion ?? "";
+            moduleVersion = moduleVersion ?? "";
+            int archivedDot = archivedVersion.LastIndexOf('.');
+            int deviceDot = moduleVersion.LastIndexOf('.');
             decimal archived, device;
-            if (!decimal.TryParse(module.ModuleVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out archived)
-                || !decimal.TryParse(moduleVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out device))
+            if ((archivedVersion.Substring(0, archivedDot + 1) != moduleVersion.Substring(0, deviceDot + 1))
+                || !decimal.TryParse(archivedVersion.Substring(archivedDot + 1), NumberStyles.Number, CultureInfo.InvariantCulture, out archived)
+                || !decimal.TryParse(moduleVersion.Substring(deviceDot + 1), NumberStyles.Number, CultureInfo.InvariantCulture, out device))
             {
                 return ModuleCompatibility.NotCompatible;
             }

@@ -72,7 +72,7 @@ namespace Tests.Common
                 ISlateModuleDesigner[] modules = designerDevice.DesignerModules;
                 Assert.Equal(new uint[] { 1, 2 }, modules.Select(m => m.ModuleNumber));
                 ISlateModuleDesigner sb = modules[0];
-                Assert.Equal("1", sb.ModuleVersion);
+                Assert.Equal("SB.1", sb.ModuleVersion);
 
                 // Categories ordered by sort; the IO module's "Configured Input/Output Setup" is hidden with its
                 // registers.

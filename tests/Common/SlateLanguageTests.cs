@@ -169,11 +169,11 @@ namespace Tests.Common
                         Assert.Equal("en;es;fr", string.Join(";", archive.Languages.Select(l => l.TwoLetterCode)));
                         SlateLanguage french = archive.Languages.Last();
                         var modules = archive.GetModulesForLanguage(french);
-                        Assert.Equal("1 SB.1 Unknown 1;2 IO.1 Unknown 1", string.Join(";", modules.Values.Select(m => m.ModuleNumber + " " + m.ModuleId + " " + m.ModuleType + " " + m)));
+                        Assert.Equal("1 SB.1 Unknown SB.1;2 IO.1 Unknown IO.1", string.Join(";", modules.Values.Select(m => m.ModuleNumber + " " + m.ModuleId + " " + m.ModuleType + " " + m)));
                         ISlateModuleDesigner[] deviceModules = service.ActualDesignerDevice.DesignerModules;
                         Assert.Equal(ModuleCompatibility.Forward, SlateLanguageArchive.GetCompatibility(modules[1], deviceModules[0].ModuleVersion));
-                        Assert.Equal(ModuleCompatibility.Backward, SlateLanguageArchive.GetCompatibility(new SlateLanguageArchiveModule { ModuleVersion = "3" }, deviceModules[0].ModuleVersion));
-                        Assert.Equal(ModuleCompatibility.NotCompatible, SlateLanguageArchive.GetCompatibility(new SlateLanguageArchiveModule(), deviceModules[0].ModuleVersion));
+                        Assert.Equal(ModuleCompatibility.Backward, SlateLanguageArchive.GetCompatibility(new SlateLanguageArchiveModule { ModuleVersion = "SB.3" }, deviceModules[0].ModuleVersion));
+                        Assert.Equal(ModuleCompatibility.NotCompatible, SlateLanguageArchive.GetCompatibility(modules[2], deviceModules[0].ModuleVersion));
                         Assert.Equal(ModuleTypes.Burner, deviceModules[1].ModuleType);
 
                         service.LoadLanguageArchive(archive, french, 2);
