@@ -67,7 +67,7 @@ namespace Honeywell.SLATE.Common.DataLayer
         public static int ImportModuleConfiguration(ISlateModuleDesigner module, string filePath)
         {
             SlateModule target = (SlateModule)module;
-            foreach (SlateModule reset in target.Device.Modules.Where(m => (m == target) || ((m.ModuleNumber == 0) && (target.ModuleNumber == 1))))
+            foreach (SlateModule reset in WithBaseModule(target))
             {
                 foreach (SlateRegisterBase register in reset.ConfigurableRegisters)
                 {
@@ -106,8 +106,15 @@ namespace Honeywell.SLATE.Common.DataLayer
         public static void ExportModuleConfiguration(ISlateModuleDesigner module, string filePath)
         {
             SlateModule source = (SlateModule)module;
-            WriteModuleConfiguration(source.Device,
-                source.Device.Modules.Where(m => (m == source) || ((m.ModuleNumber == 0) && (source.ModuleNumber == 1))), false, filePath);
+            WriteModuleConfiguration(source.Device, WithBaseModule(source), false, filePath);
+        }
+
+        /// <summary>
+        /// The module, and module 0 with module 1, as the older program imports and exports them together.
+        /// </summary>
+        private static IEnumerable<SlateModule> WithBaseModule(SlateModule module)
+        {
+            return module.Device.Modules.Where(m => (m == module) || ((m.ModuleNumber == 0) && (module.ModuleNumber == 1)));
         }
 
         public SlateDevice LoadSlateDevice()
