@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Honeywell.SLATE.Common.DataTypes;
+using Honeywell.SLATE.Common.DataTypesRegister;
 using Honeywell.SLATE.Common.Helpers;
 using Honeywell.SLATE.Common.Services;
 using Honeywell.SLATE.Common.Strings;
@@ -248,10 +249,17 @@ namespace Honeywell.SLATE.Common.DataLayer
 
         /// <summary>
         /// Writes the current language's texts that differ from the defaults into its text file, then refreshes the
-        /// language databases.
+        /// language databases. The texts of values that a CommonTexts register no longer holds are dropped.
         /// </summary>
         internal void SaveCustomStrings(SlateDevice device)
         {
+            foreach (SlateRegisterBase register in device.Modules.Where(m => m.ModuleType == ModuleTypes.CommonTexts).SelectMany(m => m.Registers))
+            {
+                foreach (KeyValuePair<string, ushort> text in CommonTexts(register).Where(t => register.GetEnumItem(t.Value) == null))
+                {
+                    customStrings.Remove(text.Key);
+                }
+            }
             foreach (SlateModule module in device.Modules)
             {
                 foreach (SlateStringBase text in module.Registers.SelectMany(r => r.RegisterStrings))
@@ -293,18 +301,15 @@ namespace Honeywell.SLATE.Common.DataLayer
         /// Takes the archived language's texts of each module (or of the module of that number) into the current
         /// language, from the archived module that fits it (the same designer type and module type, as the older
         /// program's .mtx import checks, and a comparable version; the same number first), and saves them.
-        /// A device without a current language takes the archived one, adding its profile when missing.
+        /// The archived language becomes the current one first, its profile added when missing.
         /// </summary>
         internal void LoadLanguageArchive(SlateDevice device, SlateLanguageArchive archive, SlateLanguage language, uint? moduleNumber)
         {
-            if (device.ActualLanguage == null)
+            if (!ReadLanguageProfiles(device.DevicePath).Contains(language))
             {
-                if (!ReadLanguageProfiles(device.DevicePath).Contains(language))
-                {
-                    AddLanguageProfile(device.DevicePath, language);
-                }
-                LoadCustomStrings(device, language);
+                AddLanguageProfile(device.DevicePath, language);
             }
+            LoadCustomStrings(device, language);
             IDictionary<uint, SlateLanguageArchiveModule> archived = archive.GetModulesForLanguage(language);
             foreach (SlateModule module in device.Modules.Where(m => (moduleNumber == null) || (m.ModuleNumber == moduleNumber)))
             {
@@ -359,10 +364,18 @@ namespace Honeywell.SLATE.Common.DataLayer
 
         /// <summary>
         /// Sets the default texts found in the defaults (keyed "&lt;module type&gt;$&lt;string id&gt;") and the designer
-        /// texts from the current language, the default where it has none.
+        /// texts from the current language, the default where it has none. A CommonTexts register first gains the values
+        /// that only the current language's texts hold (added in the Text Edit program), with empty default texts.
         /// </summary>
         private void ShowCustomStrings(SlateDevice device, Dictionary<string, string> defaults)
         {
+            foreach (SlateRegisterBase register in device.Modules.Where(m => m.ModuleType == ModuleTypes.CommonTexts).SelectMany(m => m.Registers))
+            {
+                register.Enums = register.Enums.Concat(CommonTexts(register).Select(t => t.Value).Distinct()
+                    .Where(v => register.GetEnumItem(v) == null).OrderBy(v => v)
+                    .Select(v => new SlateEnumItem(v, new SlateStringEnum(register.DesignerRegisterNumber, SlateStringTypes.RegisterEnumValue, v, string.Empty),
+                        new SlateStringEnum(register.DesignerRegisterNumber, SlateStringTypes.RegisterEnumHMIOnly, v, string.Empty)))).ToArray();
+            }
             foreach (SlateModule module in device.Modules)
             {
                 foreach (SlateStringBase text in module.Registers.SelectMany(r => r.RegisterStrings))
@@ -375,6 +388,17 @@ namespace Honeywell.SLATE.Common.DataLayer
                     text.DesignerText = customStrings.TryGetValue(module.ModuleNumber + "$" + text.StringId, out value) ? value : text.DefaultText;
                 }
             }
+        }
+
+        /// <summary>
+        /// The current language's value texts and HMI-only texts of a CommonTexts module's register (string ids
+        /// "RRRR010EEE" and "RRRR011EEE"), keyed as they are kept, with the value EEE that each belongs to.
+        /// </summary>
+        private List<KeyValuePair<string, ushort>> CommonTexts(SlateRegisterBase register)
+        {
+            string prefix = register.Module.ModuleNumber + "$" + register.DesignerRegisterNumber.ToString("D4") + "01";
+            return customStrings.Keys.Where(k => k.StartsWith(prefix))
+                .Select(k => new KeyValuePair<string, ushort>(k, ushort.Parse(k.Substring(prefix.Length + 1)))).ToList();
         }
 
         /// <summary>

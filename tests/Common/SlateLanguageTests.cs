@@ -141,7 +141,7 @@ namespace Tests.Common
         }
         /// <summary>
         /// The French texts of one device go over a language archive to a device whose SB.1 is of a later version and
-        /// whose IO.1 is of another designer type; a device without a current language takes the archived one.
+        /// whose IO.1 is of another designer type; the texts go into the archived language, whatever language was current.
         /// </summary>
         [Fact]
         public void ExportsAndImportsALanguageArchive()
@@ -164,6 +164,7 @@ namespace Tests.Common
                 });
                 WithService(second, service =>
                 {
+                    service.SetLanguage(Profile(service, "en"));
                     using (SlateLanguageArchive archive = SlateLanguageArchive.LoadArchive(archivePath))
                     {
                         Assert.Equal("en;es;fr", string.Join(";", archive.Languages.Select(l => l.TwoLetterCode)));
@@ -185,7 +186,47 @@ namespace Tests.Common
                         Assert.Equal("Étiquette", NameOfRegister1(service, 1).DesignerText);
                         Assert.Equal("Label", NameOfRegister1(service, 2).DesignerText);
                         Assert.Contains("Étiquette", File.ReadAllText(Path.Combine(second, "SlateStrings_fr_OEM.xml")));
+                        Assert.False(File.Exists(Path.Combine(second, "SlateStrings_en_OEM.xml")));
                     }
+                });
+            }
+        }
+
+        /// <summary>
+        /// A text added to a CommonTexts register, as the Text Edit program's editor adds it, comes back with its language
+        /// on the next start; a removed one leaves the language's file.
+        /// </summary>
+        [Fact]
+        public void KeepsTheAddedCommonTextsOfALanguage()
+        {
+            using (var folder = new TestFolder())
+            {
+                string device = MakeDevice(folder, "");
+                string list = folder.Combine("db", "SlateModuleList.xml");
+                File.WriteAllText(list, File.ReadAllText(list).Replace("<moduletype>IO</moduletype>", "<moduletype>CommonTexts</moduletype>"));
+                string io = folder.Combine("db", "IO.xml");
+                File.WriteAllText(io, File.ReadAllText(io).Replace("</data>", "<feature><id>r5300</id><description>Texts</description><type>cfg</type><register_fields><R_Type>RT_CONFIG</R_Type>" +
+                    "<RT_IsVerified>True</RT_IsVerified><R_Description>Texts</R_Description><R_Value></R_Value><R_ValueMax></R_ValueMax><R_ValueMin></R_ValueMin><R_DataType>U16</R_DataType>" +
+                    "<R_EnumID>EN_ONOFF</R_EnumID><categoryName>CAT_General</categoryName><categorySort>1</categorySort></register_fields><configuration><value>1</value></configuration></feature></data>"));
+                System.Func<SlateDeviceService, SlateRegisterBase> texts = service =>
+                {
+                    service.SetLanguage(Profile(service, "en"));
+                    return (SlateRegisterBase)service.ActualDesignerDevice.DesignerModules[1].GetDesignerRegister(5300);
+                };
+                WithService(device, service =>
+                {
+                    SlateRegisterBase register = texts(service);
+                    register.Enums = register.Enums.Concat(new[] { new SlateEnumItem(3, new SlateStringEnum(5300, SlateStringTypes.RegisterEnumValue, 3, "") { DesignerText = "Gamma" },
+                        new SlateStringEnum(5300, SlateStringTypes.RegisterEnumHMIOnly, 3, "")) }).ToArray();
+                    service.SaveCustomStrings();
+                });
+                WithService(device, service =>
+                {
+                    SlateRegisterBase register = texts(service);
+                    Assert.Equal("1 Off;2 On;3 Gamma", string.Join(";", register.Enums.Select(e => e.Value + " " + e.NameString.DesignerText)));
+                    register.Enums = register.Enums.Take(2).ToArray();
+                    service.SaveCustomStrings();
+                    Assert.DoesNotContain("Gamma", File.ReadAllText(Path.Combine(device, "SlateStrings_en_OEM.xml")));
                 });
             }
         }
