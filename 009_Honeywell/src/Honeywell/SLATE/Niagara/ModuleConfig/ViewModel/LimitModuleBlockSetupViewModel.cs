@@ -38,6 +38,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
             // registers rather than a previously opened window.
             _limitBlocks = null;
             _selectedLimitBlock = null;
+            RefreshBindings();
         }
 
         /// <summary>

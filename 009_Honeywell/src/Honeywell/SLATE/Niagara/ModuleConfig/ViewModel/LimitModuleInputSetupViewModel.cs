@@ -51,6 +51,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
             _limitInputs = null;
             _selectedLimitInput = null;
             _selectedUnitsCategory = null;
+            RefreshBindings();
         }
 
         /// <summary>
