@@ -72,7 +72,7 @@ namespace Tests.SlateTextEdit
                 "<R_Description>State of 'burner'</R_Description><R_DataType>Enum8</R_DataType><R_EnumID>7</R_EnumID></register_fields>" +
                 "<data><register>13</register></data></feature>" +
                 "<feature><id>f3</id><resources>r</resources></feature>" +
-                "<event><code>5</code><name>Lockout</name></event><alert><code>3</code><name>Low Fire</name><desc>Low fire alert</desc></alert></data></doc>");
+                "<event><code>5</code><name>Lockout</name><desc>Burner locked out</desc></event><alert><code>3</code><name>Low Fire</name><desc>Low fire alert</desc></alert></data></doc>");
         }
 
         /// <summary>A copy of the built program in the scratch folder, as the brief's older programs are run.</summary>
@@ -102,7 +102,7 @@ namespace Tests.SlateTextEdit
                 Assert.EndsWith("Loading Table BC_1\n\nCompleted succesfully", run.Output.Trim());
                 string db = folder.Combine("db", "SlateStringsDB.db");
                 Assert.Equal("BC_1;Encoding", Databases.Query(db, "SELECT name FROM sqlite_master ORDER BY name"));
-                Assert.Equal("12005|5|12|0|Lockout;13003|3|13|0|Low Fire;14005|5|14|0|Lockout;15003|3|15|0|Low fire alert;" +
+                Assert.Equal("12005|5|12|0|Lockout;13003|3|13|0|Low Fire;14005|5|14|0|Burner locked out;15003|3|15|0|Low fire alert;" +
                     "12001000|12|1|0|Flame Signal;12002000|12|2|0|FlmSig;12004000|12|4|0|No description available for this register;" +
                     "12005000|12|5|0|Unsigned16;12006000|12|6|0|Volts;12007000|12|7|0|V;13001000|13|1|0|Burner State;13002000|13|2|0|BState;" +
                     "13004000|13|4|0|State of 'burner';13005000|13|5|0|Enum8;13010000|13|10|0|Off;13010001|13|10|1|On;13011000|13|11|0|Burner off;" +
@@ -112,6 +112,21 @@ namespace Tests.SlateTextEdit
                 Assert.Equal("0.20", strings.Root.Element("version").Element("edit_tool_version").Value);
                 Assert.Equal(18, strings.Root.Element("strings").Elements("string").Count(s => s.Element("module").Value == "BC.1"));
                 Assert.Contains(strings.Descendants("string"), s => s.Element("id").Value == "0000012005" && s.Element("value").Value == "Lockout");
+            }
+        }
+
+        [Fact]
+        public void CompileDBReportsAFailedStringDatabase()
+        {
+            using (var folder = new TestFolder())
+            {
+                string exe = CopyProgram(folder);
+                MakeDevice(folder.Path, Path.GetDirectoryName(exe));
+                WriteFeatures(folder.Path);
+                string features = folder.Combine("db", "BC.xml");
+                File.WriteAllText(features, File.ReadAllText(features).Replace("<register>13</register>", "<register>12</register>"));
+
+                Assert.EndsWith("Completed with Errors", TestFolder.Run(exe, folder.Path, "-compileDB").Output.Trim());
             }
         }
 
@@ -144,6 +159,22 @@ namespace Tests.SlateTextEdit
                 Assert.Equal("18", Databases.Query(copy, "SELECT COUNT(*) FROM BC_1"));
                 Assert.Equal("\nSlate Text Editing Program Version 0.20\n\nReadDeviceInfoXML...\nReadAXToolVersionXML...\nReadSelectedModuleListXML...\n" +
                     "ReadModuleTypesListXML...\nBuild All Profiles...\nCreateDeviceSystemDatabase...\n\n", File.ReadAllText(Path.Combine(dev, "SlateCompile.txt")));
+            }
+        }
+
+        [Fact]
+        public void CompileGoesOnPastAProfileDatabaseItCannotOpen()
+        {
+            using (var folder = new TestFolder())
+            {
+                string exe = CopyProgram(folder);
+                string dev = MakeDevice(folder.Path, Path.GetDirectoryName(exe));
+                WriteFeatures(folder.Path);
+                Assert.Equal(0, TestFolder.Run(exe, folder.Path, "-compileDB").ExitCode);
+                Directory.CreateDirectory(Path.Combine(dev, "SlateStrings_es_OEM.db"));
+
+                Assert.Equal("Completed with Errors", TestFolder.Run(exe, folder.Path, "-compile").Error.Trim());
+                Assert.Equal("Encoding;m0;m1;m2", Databases.Query(Path.Combine(dev, "SlateStrings_fr_OEM.db"), "SELECT name FROM sqlite_master ORDER BY name"));
             }
         }
 

@@ -440,8 +440,8 @@ namespace SlateTextEdit
         /// Copies the default string database into the device folder and adds a Modules table
         /// listing each selected module number with its string table name. An existing copy is
         /// deleted first because File.Copy without overwrite throws when the target exists. Any
-        /// failure, including a repeated module number on the primary key, is only written to the
-        /// console, and the remaining rows are skipped.
+        /// failure, including a repeated module number on the primary key, is written to the
+        /// console and flags the run as failed, and the remaining rows are skipped.
         /// </summary>
         private void CreateDeviceSystemDatabase()
         {
@@ -479,6 +479,8 @@ namespace SlateTextEdit
             {
                 sException = ex.Message;
                 Console.WriteLine("CreateDeviceSystemDatabase : " + sException);
+                myDatabase?.CloseDatabase();
+                bCommandLineError = true;
             }
         }
 
@@ -816,7 +818,7 @@ namespace SlateTextEdit
                         string sEventCode = xmlEvent["code"].InnerText;
                         int iEventCode = Convert.ToInt32(sEventCode);
                         string sEventName = xmlEvent["name"].InnerText;
-                        string sEventDesc = xmlEvent["name"].InnerText;
+                        string sEventDesc = (xmlEvent["desc"] ?? xmlEvent["name"]).InnerText;
 
                         // Event ids have no register part. The name row is 12000 + code (type 12)
                         // and the second row is 14000 + code (type 14). Codes must stay below
@@ -910,6 +912,8 @@ namespace SlateTextEdit
             {
                 sException = ex.Message;
                 Console.WriteLine("BuildStringDatabase : " + sException);
+                myDatabase?.CloseDatabase();
+                bCommandLineError = true;
             }
 
 
@@ -1706,7 +1710,7 @@ namespace SlateTextEdit
                         ShowError("BuildAllProfiles Error : " + sException);
                         bError = true;
                     }
-                    myDatabase.CloseDatabase();
+                    myDatabase?.CloseDatabase();
                 }
             }
             ReadModuleEditStringsListXML(sModuleTextXMLFileName);

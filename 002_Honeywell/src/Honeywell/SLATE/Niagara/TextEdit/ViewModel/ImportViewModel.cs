@@ -88,6 +88,7 @@ namespace Honeywell.SLATE.Niagara.TextEdit.ViewModel
             set
             {
                 _selectedLanguage = value;
+                RaisePropertyChanged();
                 DispatcherHelper.CheckBeginInvokeOnUI(RefreshModuleContainers);
             }
         }
