@@ -283,13 +283,16 @@ namespace SLATE_Migration_Tool
 					DirectoryInfo installationDirectory;
 					while ((line = process.StandardOutput.ReadLine()) != null)
 					{
-						// This message means a station is still running. The export is abandoned
-						// immediately without waiting for the process to exit.
+						// This message means a station is still running. The export is abandoned:
+						// its remaining output is read until the process exits, and it is released.
 						if (line.Contains("Please stop the station and try again."))
 						{
 							string warning = line.Replace("Exception caught:", "").Trim();
 							ShowMessage(warning, "Warning");
 							SetStatus(DEFAULT_STATUS);
+							process.StandardOutput.ReadToEnd();
+							process.WaitForExit();
+							process.Dispose();
 							return false;
 						}
 						output += line;
@@ -527,11 +530,16 @@ namespace SLATE_Migration_Tool
 
 		private bool MigrateProjects(string sourcePath)
 		{
+			if (!File.Exists(sourcePath))
+			{
+				return false;
+			}
 			string targetPath = Path.Combine(SLATE_TOOL_DIRECTORY, PROJECTS_XML);
 			// Before the target is overwritten, the current projects file is copied beside itself
 			// with a timestamp, e.g. C:\SLATETools\_SLATEprojects.xml becomes
 			// C:\SLATETools\_SLATEprojects.yyyy-MM-dd_HH-mm-ss.xml. Copy returns without doing
-			// anything when no target exists yet, so a first migration makes no backup. Replace
+			// anything when no target exists yet, so a first migration makes no backup. A missing
+			// source migrates nothing and returns false. Replace
 			// acts on every ".xml" in the path, not only the extension.
 			Copy(targetPath, targetPath.Replace(".xml", ".") + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".xml", true);
 			Copy(sourcePath, targetPath, true);
@@ -715,7 +723,7 @@ namespace SLATE_Migration_Tool
 			if (!Directory.Exists(sourcePath) && Directory.Exists(SLATE_TOOL_DIRECTORY))
 			{
 				Directory.CreateDirectory(sourcePath);
-				return true;
+				return false;
 			}
 			foreach (string directory in Directory.GetDirectories(sourcePath, "*", SearchOption.AllDirectories))
 			{
@@ -777,9 +785,9 @@ namespace SLATE_Migration_Tool
 			Thread.Sleep(1000);
 			string backupPath = targetPath + "\\backup_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
 			// The existing files must be moved out before the copy. The backup's _settings.xml is
-			// compared afterwards with the new one, so this order cannot change.
-			BackupWebEditorDirectory(targetPath, backupPath);
-			bool hasErrors = CopyDirectory(sourcePath, targetPath);
+			// compared afterwards with the new one, so this order cannot change. Nothing is copied
+			// when some files could not be backed up.
+			bool hasErrors = BackupWebEditorDirectory(targetPath, backupPath) || CopyDirectory(sourcePath, targetPath);
 			// Projects whose web project id was in the old settings but not in the new ones have
 			// their web_project fields cleared. This needs both the backup and the freshly copied
 			// settings in place.
