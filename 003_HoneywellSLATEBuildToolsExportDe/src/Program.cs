@@ -41,6 +41,7 @@ namespace Honeywell.SLATE.BuildTools.ExportDevices
 
             // ExportN3Station puts each station in its own folder under AXData.
             string exportPathStations = Path.Combine(_exportPath, "AXData");
+            Directory.CreateDirectory(_exportPath);
 
             UpdateLog(DateTime.Now.ToString() + " Export started.");
             UpdateLog("  Source Directory: " + _stationsPath);

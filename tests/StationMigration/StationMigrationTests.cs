@@ -37,8 +37,7 @@ namespace Tests.StationMigration
                 Assert.DoesNotContain("Exception", log);
                 Assert.Equal(log, run.Output);
 
-                // A single station folder exports just that station.
-                Directory.CreateDirectory(folder.Combine("one"));
+                // A single station folder exports just that station, into a folder that the run creates.
                 run = Run(folder, "ExportDevices.exe", "one", Path.Combine(stations, "A"));
                 Assert.Equal(0, run.ExitCode);
                 Assert.Equal(new[] { "A" }, Directory.GetDirectories(folder.Combine("one", "AXData")).Select(Path.GetFileName));
