@@ -62,7 +62,7 @@ namespace SlateReports
                 foreach (XmlNode oNode in oNodes)
                 {
                     // The row is added before its cells are filled. A failure partway through
-                    // leaves that row partly filled, and no later nodes are read.
+                    // leaves that row partly filled, no later nodes are read, and the error is shown.
                     MainGrid.Sheets[0].RowCount = iGridCellRows + 1;
                     MainGrid.Sheets[0].Cells[iGridCellRows, 0].Text = oNode["id"].InnerText;
                     MainGrid.Sheets[0].Cells[iGridCellRows, 1].Text = oNode["name"].InnerText;
@@ -87,7 +87,7 @@ namespace SlateReports
             }
             catch (System.Exception ex)
             {
-                var sTemppp = ex.Message;
+                MessageBox.Show("ShowBACnetObjects Error : " + ex.Message, "SLATE Reports Error");
             }
         }
 

@@ -193,8 +193,8 @@ namespace SlateReports
             {
                 // Any bad entry stops the load here. Causes include a missing element, a
                 // non-numeric number or size, or a key absent from either dictionary. Rows already
-                // added stay visible and no message is shown.
-                string message = exception.Message;
+                // added stay visible and the error is shown.
+                MessageBox.Show("ShowModbusRegisters Error : " + exception.Message, "SLATE Reports Error");
             }
         }
 

@@ -22,7 +22,7 @@ namespace Honeywell.SLATE.Niagara.Reports.ViewModel
         private string CompileOutputPath => Path.Combine(Device.DevicePath, "SlateCompile.txt");
         private void ShowErrors()
         {
-            if (!File.Exists(CompileOutputPath)) return;
+            if (!File.Exists(CompileOutputPath)) { LogText = "System not built"; return; }
 
             var sb = new StringBuilder();
             // This flag is set only by Loaded, so it must run before the errors are shown. The
@@ -57,6 +57,7 @@ namespace Honeywell.SLATE.Niagara.Reports.ViewModel
         public override void Loaded(object sender, RoutedEventArgs eventArgs)
         {
             base.Loaded(sender, eventArgs);
+            _internalWireSheetError = false;
             if (File.Exists(CompileOutputPath))
             {
                 var errDetected = false;
@@ -66,11 +67,12 @@ namespace Honeywell.SLATE.Niagara.Reports.ViewModel
                 StatusText = "Build System detected no errors";
                 foreach (var line in lines)
                 {
-                    // These lines set only the flag and are skipped for the status, so a log whose
-                    // only problem is an internal wiresheet error still reports no errors.
+                    // These lines set the flag and count as errors for the status.
                     if (line.Contains("Internal Wiresheet Error"))
                     {
                         _internalWireSheetError = true;
+                        StatusText = "Build System detected Errors";
+                        errDetected = true;
                         continue;
                     }
                     if (!errDetected && line.Contains("Warning:"))
@@ -91,8 +93,8 @@ namespace Honeywell.SLATE.Niagara.Reports.ViewModel
                 StatusText = "System not built";
             }
             // Runs after the scan so that the internal wiresheet flag is already set. Errors are
-            // the default view.
-            ShowErrors();
+            // the default view; the full log is shown while its option stays checked.
+            if (_isFullBuildSystemLogChecked) ShowLog(); else ShowErrors();
         }
 
         #endregion Commands
