@@ -1,6 +1,6 @@
 using System;
 
-namespace Honeywell.SLATE.Common.WPF.Helpers
+namespace System.Runtime.CompilerServices
 {
     /// <summary>
     /// Defined here so the C# compiler's caller-info attributes, looked up by name, can be used on

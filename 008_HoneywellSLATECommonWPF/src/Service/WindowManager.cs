@@ -149,14 +149,24 @@ namespace Honeywell.SLATE.Common.WPF.Service
                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                     {
                         // The window type needs a public parameterless constructor. The instance
-                        // is created and added on the UI thread after the lock is released.
-                        var newWindow = Activator.CreateInstance(windowType) as Window;
-                        _openedWindows.Add(newWindow);
+                        // is created and added on the UI thread, under the lock again, unless an
+                        // earlier queued call has opened a window of this type meanwhile.
+                        Window newWindow;
+                        lock (_lock)
+                        {
+                            if (_openedWindows.Any(w => w.GetType() == windowType)) return;
+                            newWindow = Activator.CreateInstance(windowType) as Window;
+                            _openedWindows.Add(newWindow);
+                        }
 
                         if (parent != null && _windowsMap.ContainsKey(parent))
                         {
-                            var owningWindow = _openedWindows
-                                .FirstOrDefault(w => w.GetType() == _windowsMap[parent]);
+                            Window owningWindow;
+                            lock (_lock)
+                            {
+                                owningWindow = _openedWindows
+                                    .FirstOrDefault(w => w.GetType() == _windowsMap[parent]);
+                            }
                             // With a known parent the window opens as a modal child centred on the
                             // parent and left out of the taskbar; ShowDialog blocks until it
                             // closes.

@@ -31,10 +31,10 @@ namespace Honeywell.SLATE.Common.WPF.Service
 
         #region Closing windows logic
         /// <summary>
-        /// default(T) means no window is closing; if default(T) is itself a mapped key, that key's
-        /// first close attempt is skipped.
+        /// Key of the window being closed, null while none is, so every mapped key, default(T)
+        /// included, can be closed.
         /// </summary>
-        private T _closingWindow;
+        private object _closingWindow;
         #endregion
         
         public WindowManagerGeneric(IWindowConfiguration<T> config)
@@ -91,7 +91,7 @@ namespace Honeywell.SLATE.Common.WPF.Service
                 {
                     // Removed even when Close threw, so the type can be opened again.
                     _openedWindows.Remove(windowToClose);
-                    _closingWindow = default(T);
+                    _closingWindow = null;
                 }
             }
         }
@@ -150,17 +150,27 @@ namespace Honeywell.SLATE.Common.WPF.Service
                 {
                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                     {
-                        // Runs on the UI thread after the lock is released; the window type needs
-                        // a parameterless constructor.
-                        var newWindow = Activator.CreateInstance(windowType) as Window;
-                        _openedWindows.Add(newWindow);
+                        // Runs on the UI thread, under the lock again, unless an earlier queued call
+                        // has opened a window of this type meanwhile; the window type needs a
+                        // parameterless constructor.
+                        Window newWindow;
+                        lock (_lock)
+                        {
+                            if (_openedWindows.Any(w => w.GetType() == windowType)) return;
+                            newWindow = Activator.CreateInstance(windowType) as Window;
+                            _openedWindows.Add(newWindow);
+                        }
 
                         // The parent must be a mapped key to get modal, owner-centred display;
                         // otherwise the window opens modeless and centred on screen.
                         if (parent != null && _windowsMap.ContainsKey(parent))
                         {
-                            var owningWindow = _openedWindows
-                                .FirstOrDefault(w => w.GetType() == _windowsMap[parent]);
+                            Window owningWindow;
+                            lock (_lock)
+                            {
+                                owningWindow = _openedWindows
+                                    .FirstOrDefault(w => w.GetType() == _windowsMap[parent]);
+                            }
                             newWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                             newWindow.Owner = owningWindow;
                             newWindow.ShowInTaskbar = false;

@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight;
-using Honeywell.SLATE.Common.WPF.Helpers;
+using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using System.Windows;
 
