@@ -90,7 +90,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
                 }
 
                 _selectedLimitBlock = value;
-                RaisePropertyChanged();
+                RefreshBindings();
             }
         }
 
