@@ -172,15 +172,15 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
             // Wraps from the first screen to the last; with 5 categories, index 0 goes to 4.
             _categoryNumber = _categoryNumber == 0 ? Categories.Length - 1 : _categoryNumber - 1;
             SelectedCategory = Categories[_categoryNumber];
-        }));
+        }, () => SelectedModule?.ConfigurableCategories.Length > 0));
 
         public RelayCommand GoToNext => _goToNext ?? (_goToNext = new RelayCommand(() =>
         {
             // Wraps from the last screen to the first; with 5 categories, index 4 goes to 0. With
-            // no categories the modulo divides by zero and throws.
+            // no categories neither command runs, keys included.
             _categoryNumber = (_categoryNumber + 1) % Categories.Length;
             SelectedCategory = Categories[_categoryNumber];
-        }));
+        }, () => SelectedModule?.ConfigurableCategories.Length > 0));
 
         public RelayCommand<EventArgs> KeyDown => _keyDown ?? (_keyDown = new RelayCommand<EventArgs>(args =>
         {
