@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -436,6 +437,33 @@ namespace Tests.SlateModuleConfig
                     {
                         Assert.Equal("9", Sheet(page).Cells[1, 2].Text);
                         page.Close();
+                    });
+                    main.Close();
+                });
+            }
+        }
+
+        /// <summary>A save that validation refuses, answered Yes at Next or at closing, keeps the page and its edits.</summary>
+        [Fact]
+        public void RefusedSaveKeepsThePageAndItsEdits()
+        {
+            using (var folder = new TestFolder())
+            {
+                MakeDevice(folder);
+                OnWindowThread(() =>
+                {
+                    MainForm main = Start(folder);
+                    Configure(main, 0, page =>
+                    {
+                        Unprotect(page, 1, 2);
+                        Sheet(page).Cells[1, 2].Text = "300";
+                        Action<Form> yes = Message("Do you wish to save your changes", DialogResult.Yes), refused = Message("Is out of range");
+                        Dialogs(() => Get<Button>(page, "buttonNext").PerformClick(), yes, refused);
+                        Assert.EndsWith("Configuration Screen 1 of 2 - General", page.Text);
+                        Assert.Equal("300", Sheet(page).Cells[1, 2].Text);
+                        Dialogs(() => page.Close(), yes, refused);
+                        Assert.True(page.Visible);
+                        Dialogs(() => page.Close(), Message("Do you wish to save your changes", DialogResult.No));
                     });
                     main.Close();
                 });

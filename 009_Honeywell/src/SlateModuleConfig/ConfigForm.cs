@@ -94,8 +94,8 @@ namespace SlateModuleConfig
 
         private void ConfigForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			// buttonSave.Enabled is the unsaved-changes flag. It is cleared whatever the answer,
-			// so a "No" drops the grid edits.
+			// buttonSave.Enabled is the unsaved-changes flag. A "No" clears it and drops the grid
+			// edits; a save that validation refuses leaves it set and keeps the form open.
 			if (buttonSave.Enabled == true)
 			{
 				DialogResult dialogResult;
@@ -106,6 +106,11 @@ namespace SlateModuleConfig
 				{
 					// save our work
 					SaveData();
+					if (buttonSave.Enabled == true)
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 
 				buttonSave.Enabled = false;
@@ -126,6 +131,10 @@ namespace SlateModuleConfig
 				{
 					// save our work
 					SaveData();
+					if (buttonSave.Enabled == true)
+					{
+						return;
+					}
 				}
 
 				// Clearing Save here keeps FormClosing from asking a second time when Close runs.
@@ -151,6 +160,10 @@ namespace SlateModuleConfig
 				{
 					// save our work
 					SaveData();
+					if (buttonSave.Enabled == true)
+					{
+						return;
+					}
 				}
 
 				buttonSave.Enabled = false;
@@ -181,6 +194,10 @@ namespace SlateModuleConfig
 				{
 					// save our work
 					SaveData();
+					if (buttonSave.Enabled == true)
+					{
+						return;
+					}
 				}
 
 				buttonSave.Enabled = false;
