@@ -652,6 +652,44 @@ namespace Tests.SlateModuleConfig
             }
         }
 
+        /// <summary>
+        /// On a culture with a decimal comma, a dotted F32 value compiles as written and a file of tool version 0.23 is
+        /// converted; the texts of registers above 2147 are found and saved under their ids; the wizard button goes
+        /// with the selection.
+        /// </summary>
+        [Fact]
+        public void CommaCultureHighTextIdsAndWizardButton()
+        {
+            using (var folder = new TestFolder())
+            {
+                string device = MakeDevice(folder);
+                AddModuleType(folder, "LM.1", "");
+                Edit(folder.Combine("db", "SlateStrings.xml"), "</strings>", "<string><module>SB.1</module><id>3000001000</id><value>High text</value></string></strings>");
+                Edit(Path.Combine(device, "SlateModuleConfig.xml"), "0.42", "0.23");
+                OnWindowThread(() =>
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    MainForm main = Start(folder);
+                    Assert.True(File.Exists(Path.Combine(device, "SlateModuleConfig.xml.bak")));
+                    ListViewItem limit = Get<ListView>(main, "listView").Items[1];
+                    limit.Selected = true;
+                    limit.Selected = false;
+                    Assert.False(Get<Button>(main, "buttonWizard").Visible);
+
+                    Assert.Equal("High text", main.GetSlateTextString(1, 3000, 1, 0));
+                    main.ReadModuleEditStringsListXML("SlateStrings_OEM.xml");
+                    main.SetSlateTextString(1, 3000, 10, 5, "Enum text");
+                    main.SaveSlateModuleTextXML("SlateStrings_OEM.xml");
+                    Assert.Contains("<string_id>3000010005</string_id>", File.ReadAllText(Path.Combine(device, "SlateStrings_OEM.xml")));
+
+                    Dialogs(() => Call(main, "CompileConfigurationFiles"));
+                    main.Close();
+                });
+                // Gain (r4) 1.5 in module 1, little-endian.
+                Assert.True(IndexOf(File.ReadAllBytes(Path.Combine(device, "m01config.dat")), 0x04, 0x00, 0x0C, 0x00, 0x04, 0x00, 0x00, 0x00, 0xC0, 0x3F) > 0);
+            }
+        }
+
         private static string Enum(string id, string name, int value)
         {
             return "<Enum><E_EnumID>" + id + "</E_EnumID><E_Name>" + name + "</E_Name><E_Value>" + value + "</E_Value><E_Description>" + name + " desc</E_Description></Enum>";

@@ -1922,7 +1922,7 @@ namespace SlateModuleConfig
                 XmlNode docNode = xmlSlateModuleConfigDoc.DocumentElement;
                 XmlNode versionNode = docNode["version"];
                 string sConfigToolVersion = versionNode["configuration_tool_version"].InnerText;
-                float fToolVersion = Convert.ToSingle(sConfigToolVersion);
+                float fToolVersion = Convert.ToSingle(sConfigToolVersion, System.Globalization.CultureInfo.InvariantCulture);
 
                 // Files saved by tool versions below 0.24 use the old category/config layout. They
                 // are converted once and then saved again in the register layout. The version text
@@ -2705,7 +2705,7 @@ namespace SlateModuleConfig
             // Key layout is register × 1000000 + type × 1000 + enum, zero-padded to 10 digits. For
             // example, register 12, type 3, enum 4 gives 12003004, which becomes "0012003004".
             // type and enum must stay below 1000 or their fields overlap.
-            long lDictionarykey = iRegister*1000000 + iType*1000 + iEnum;
+            long lDictionarykey = (long)iRegister*1000000 + iType*1000 + iEnum;
             string sDictionarykey = lDictionarykey.ToString("D10");
             if (dictEditModuleStrings.ContainsKey(iModule.ToString() + "$" + sDictionarykey))
             {
@@ -2736,7 +2736,7 @@ namespace SlateModuleConfig
         /// </summary>
         public void SetSlateTextString(int iModule, int iRegister, int iType, int iEnum, string sTextString)
         {
-            long lDictionarykey = iRegister * 1000000 + iType * 1000 + iEnum;
+            long lDictionarykey = (long)iRegister * 1000000 + iType * 1000 + iEnum;
             string sDictionarykey = lDictionarykey.ToString("D10");
             if (dictEditModuleStrings.ContainsKey(iModule.ToString() + "$" + sDictionarykey))
             {
@@ -3014,8 +3014,8 @@ namespace SlateModuleConfig
                         return;
                     }
                 }
-                buttonWizard.Visible = false;
             }
+            buttonWizard.Visible = false;
         }
 
         private void buttonWizard_Click(object sender, EventArgs e)
@@ -3480,8 +3480,9 @@ namespace SlateModuleConfig
 
         public void WriteConfigValue(string sRegisterValue, string sRegisterType, int iEndianess)
         {
-            // Values are parsed with Convert in the current culture. A value that does not parse
-            // or does not fit the type throws, which ends the whole compile in
+            // Values are parsed with Convert; F32 values take '.' as the decimal point in any
+            // culture, as ConfigForm's ValidateData reads them. A value that does not parse or
+            // does not fit the type throws, which ends the whole compile in
             // CompileConfigurationFiles' catch. The message there names the register key and the
             // value.
             switch (sRegisterType)
@@ -3542,7 +3543,7 @@ namespace SlateModuleConfig
                     }
                 case MR_TYPE_F32:
                     {
-                        float fValue = Convert.ToSingle(sRegisterValue);
+                        float fValue = Convert.ToSingle(sRegisterValue, System.Globalization.CultureInfo.InvariantCulture);
                         WriteConfigF32(fValue, iEndianess);
                         break;
                     }
