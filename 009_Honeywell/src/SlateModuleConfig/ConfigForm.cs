@@ -812,6 +812,7 @@ namespace SlateModuleConfig
 			oTemp.sHelp = this.MainGrid.Sheets[0].Cells[iHelpRow, 4].Text;
 			oTemp.StartPosition = FormStartPosition.CenterParent;
 			oTemp.ShowDialog();
+			oTemp.Dispose();
 		}
 
 		/// <summary>

@@ -47,6 +47,7 @@ namespace SlateModuleConfig
 			// Blocks until the setup dialog closes. With no owner given, the active window,
 			// normally this one, becomes the parent it is centred on.
 			limitInputSetupForm.ShowDialog();
+			limitInputSetupForm.Dispose();
 		}
 
 		private void buttonLimitBlockSetup_Click(object sender, EventArgs e)
@@ -56,6 +57,7 @@ namespace SlateModuleConfig
 			limitBlockSetupForm.sModuleNumber = this.sModuleNumber;
 			limitBlockSetupForm.StartPosition = FormStartPosition.CenterParent;
 			limitBlockSetupForm.ShowDialog();
+			limitBlockSetupForm.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)

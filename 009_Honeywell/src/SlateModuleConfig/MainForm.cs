@@ -444,7 +444,7 @@ namespace SlateModuleConfig
 
         /// <summary>
         /// The loads run in dependency order, each reporting its own failure through ShowError and
-        /// letting the next one continue.
+        /// letting the next one continue; without the device info the form closes at once.
         /// </summary>
         private void MainForm_Load(object sender, EventArgs e)
         {
@@ -459,6 +459,7 @@ namespace SlateModuleConfig
             if (!ReadDeviceInfoXML())
             {
                 Close();
+                return;
             }
 
             ReadAXToolVersionXML();
@@ -3345,6 +3346,10 @@ namespace SlateModuleConfig
             {
                 string sException = e.Message;
                 ShowError("Compile Configuration XML Error : " + sException + " RegisterID = " + sRegisterKey + " RegisterValue = " + sLastRegisterValue);
+                if (streamConfigFile != null)
+                {
+                    CloseConfigFile();
+                }
             }
         }
 
