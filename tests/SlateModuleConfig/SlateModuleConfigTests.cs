@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -442,6 +443,33 @@ namespace Tests.SlateModuleConfig
             }
         }
 
+        /// <summary>A save that validation refuses, answered Yes at Next or at closing, keeps the page and its edits.</summary>
+        [Fact]
+        public void RefusedSaveKeepsThePageAndItsEdits()
+        {
+            using (var folder = new TestFolder())
+            {
+                MakeDevice(folder);
+                OnWindowThread(() =>
+                {
+                    MainForm main = Start(folder);
+                    Configure(main, 0, page =>
+                    {
+                        Unprotect(page, 1, 2);
+                        Sheet(page).Cells[1, 2].Text = "300";
+                        Action<Form> yes = Message("Do you wish to save your changes", DialogResult.Yes), refused = Message("Is out of range");
+                        Dialogs(() => Get<Button>(page, "buttonNext").PerformClick(), yes, refused);
+                        Assert.EndsWith("Configuration Screen 1 of 2 - General", page.Text);
+                        Assert.Equal("300", Sheet(page).Cells[1, 2].Text);
+                        Dialogs(() => page.Close(), yes, refused);
+                        Assert.True(page.Visible);
+                        Dialogs(() => page.Close(), Message("Do you wish to save your changes", DialogResult.No));
+                    });
+                    main.Close();
+                });
+            }
+        }
+
         /// <summary>
         /// Export writes a module's changed registers to a .cfg that Import reads into another module of the same
         /// type (and saves); a module of another type refuses it.
@@ -621,6 +649,44 @@ namespace Tests.SlateModuleConfig
                 {
                     Assert.True(IndexOf(limit, record) > 0, BitConverter.ToString(record));
                 }
+            }
+        }
+
+        /// <summary>
+        /// On a culture with a decimal comma, a dotted F32 value compiles as written and a file of tool version 0.23 is
+        /// converted; the texts of registers above 2147 are found and saved under their ids; the wizard button goes
+        /// with the selection.
+        /// </summary>
+        [Fact]
+        public void CommaCultureHighTextIdsAndWizardButton()
+        {
+            using (var folder = new TestFolder())
+            {
+                string device = MakeDevice(folder);
+                AddModuleType(folder, "LM.1", "");
+                Edit(folder.Combine("db", "SlateStrings.xml"), "</strings>", "<string><module>SB.1</module><id>3000001000</id><value>High text</value></string></strings>");
+                Edit(Path.Combine(device, "SlateModuleConfig.xml"), "0.42", "0.23");
+                OnWindowThread(() =>
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    MainForm main = Start(folder);
+                    Assert.True(File.Exists(Path.Combine(device, "SlateModuleConfig.xml.bak")));
+                    ListViewItem limit = Get<ListView>(main, "listView").Items[1];
+                    limit.Selected = true;
+                    limit.Selected = false;
+                    Assert.False(Get<Button>(main, "buttonWizard").Visible);
+
+                    Assert.Equal("High text", main.GetSlateTextString(1, 3000, 1, 0));
+                    main.ReadModuleEditStringsListXML("SlateStrings_OEM.xml");
+                    main.SetSlateTextString(1, 3000, 10, 5, "Enum text");
+                    main.SaveSlateModuleTextXML("SlateStrings_OEM.xml");
+                    Assert.Contains("<string_id>3000010005</string_id>", File.ReadAllText(Path.Combine(device, "SlateStrings_OEM.xml")));
+
+                    Dialogs(() => Call(main, "CompileConfigurationFiles"));
+                    main.Close();
+                });
+                // Gain (r4) 1.5 in module 1, little-endian.
+                Assert.True(IndexOf(File.ReadAllBytes(Path.Combine(device, "m01config.dat")), 0x04, 0x00, 0x0C, 0x00, 0x04, 0x00, 0x00, 0x00, 0xC0, 0x3F) > 0);
             }
         }
 
