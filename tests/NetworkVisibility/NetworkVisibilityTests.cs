@@ -264,8 +264,12 @@ namespace Tests.NetworkVisibility
                 {
                     Check(form, "checkBoxProtectData", false);
                     Sheet(form).Cells[1, fModBus.COL_ObjectID].Text = setpoint;
+                    Handle(form, "MainGrid_EditChange", new EditorNotifyEventArgs(null, 1, fModBus.COL_ObjectID));
 
                     Assert.Equal(new[] { message }, WithModals(() => Handle(form, "buttonSave_Click"), DialogResult.OK));
+                    // Close answers Yes to saving: the refused save keeps the form and its edits open.
+                    Assert.Equal(new[] { "Do you want to save changes?", message }, WithModals(() => Handle(form, "buttonClose_Click"), DialogResult.Yes));
+                    Assert.True(form.Visible);
                     Assert.False(File.Exists(device + "SlateNetworkConfigModbus.xml"));
                 }
             }

@@ -81,9 +81,9 @@ namespace Tests.Support
         }
 
         // Calls one of the form's event handlers, as its control does.
-        public static void Handle(Form form, string handler)
+        public static void Handle(Form form, string handler, EventArgs args = null)
         {
-            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, args ?? EventArgs.Empty });
         }
 
         // A click on a cell, as the user gives before typing into it.

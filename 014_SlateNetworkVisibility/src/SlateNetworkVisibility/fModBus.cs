@@ -97,7 +97,10 @@ namespace SlateNetworkVisibility
             {
                 if(MessageBox.Show("Do you want to save changes?", "Save Changes", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    SaveSlateNetworkVisibilityModbusXML();
+                    if(!SaveSlateNetworkVisibilityModbusXML())
+                    {
+                        return;
+                    }
                 }
             }
             this.Close();
@@ -226,12 +229,12 @@ namespace SlateNetworkVisibility
             }
         }
 
-        public void SaveSlateNetworkVisibilityModbusXML()
+        public bool SaveSlateNetworkVisibilityModbusXML()
         {
             // An empty grid writes no file and leaves bModifiedFlag unchanged.
             if(MainGrid.Sheets[0].RowCount == 0)
             {
-                return;
+                return true;
             }
 
             try
@@ -257,7 +260,7 @@ namespace SlateNetworkVisibility
                 if(bError)
                 {
                     MessageBox.Show("Error: Modbus Register is not a valid number.");
-                    return;
+                    return false;
                 }
 
                 // check for duplicate Register numbers
@@ -293,7 +296,7 @@ namespace SlateNetworkVisibility
                     {
                         MainGrid.Sheets[0].ActiveRowIndex = iDuplicateRow;
                     }
-                    return;
+                    return false;
                 }
                 // The dictionary is reused for the overlap pass with different keys, so it must
                 // start empty.
@@ -345,7 +348,7 @@ namespace SlateNetworkVisibility
                     {
                         MainGrid.Sheets[0].ActiveRowIndex = iOverlapRow;
                     }
-                    return;
+                    return false;
                 }
 
                 // The file holds a version element followed by one modbus_register element per
@@ -413,7 +416,9 @@ namespace SlateNetworkVisibility
                 // box.
                 string err = ex.Message;
                 MessageBox.Show("SaveSlateNetworkVisibilityModbusXML XML Error : " + err);
+                return false;
             }
+            return true;
         }
 
         private void buttonResequence_Click(object sender, EventArgs e)

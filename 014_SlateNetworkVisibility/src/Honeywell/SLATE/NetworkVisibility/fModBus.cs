@@ -75,14 +75,17 @@ namespace Honeywell.SLATE.NetworkVisibility
 
         private void buttonClose_Click(object sender, EventArgs e)
         {
-            // Prompts only when there are unsaved edits. The form closes whether or not the save
-            // passes validation.
+            // Prompts only when there are unsaved edits. A save that fails validation or writing
+            // keeps the form open.
             if (bModifiedFlag == true)
             {
                 DialogResult dlgResult = MessageBox.Show("Do you want to save changes?", "Save Changes", MessageBoxButtons.YesNo);
                 if (dlgResult == DialogResult.Yes)
                 {
-                    SaveSlateNetworkVisibilityModbusXML();
+                    if (SaveSlateNetworkVisibilityModbusXML() == false)
+                    {
+                        return;
+                    }
                 }
             }
             this.Close();
@@ -195,12 +198,12 @@ namespace Honeywell.SLATE.NetworkVisibility
             }
         }
 
-        public void SaveSlateNetworkVisibilityModbusXML()
+        public bool SaveSlateNetworkVisibilityModbusXML()
         {
             // With an empty grid, nothing is validated and no file is written.
             if (MainGrid.Sheets[0].RowCount == 0)
             {
-                return;
+                return true;
             }
             try
             {
@@ -222,7 +225,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                 if (bErrFlag)
                 {
                     MessageBox.Show("Error: Modbus Register is not a valid number.");
-                    return;
+                    return false;
                 }
 
                 // Check for duplicate numbers
@@ -257,7 +260,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                     {
                         MainGrid.Sheets[0].ActiveRowIndex = iDuplicateRow;
                     }
-                    return;
+                    return false;
                 }
 
                 // Check for overlapping addresses
@@ -304,7 +307,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                     {
                         MainGrid.Sheets[0].ActiveRowIndex = iOveralpRow;
                     }
-                    return;
+                    return false;
                 }
 
                 // Build the XML file
@@ -368,7 +371,9 @@ namespace Honeywell.SLATE.NetworkVisibility
             {
                 string sError = exp.Message;
                 MessageBox.Show("SaveSlateNetworkVisibilityModbusXML XML Error : " + sError);
+                return false;
             }
+            return true;
         }
 
         private void buttonResequence_Click(object sender, EventArgs e)
