@@ -173,8 +173,10 @@ namespace Tests.NetworkVisibility
             }
         }
 
-        [Fact]
-        public void BACnetRefusesARepeatedId()
+        [Theory]
+        [InlineData("100", "Object ID \"100\" on row #2 is already used.\n\nCannot save multiple rows with the same Object ID.")]
+        [InlineData("", "Object ID \"\" on row #2 is not a valid number.")]
+        public void BACnetRefusesARepeatedOrBadId(string id, string refusal)
         {
             using (var folder = new TestFolder())
             {
@@ -183,13 +185,12 @@ namespace Tests.NetworkVisibility
                 {
                     Check(form, "checkBoxProtectData", false);
                     ClickCell(form, 1, 0);
-                    Sheet(form).Cells[1, 0].Text = "100";
+                    Sheet(form).Cells[1, 0].Text = id;
 
                     List<string> messages = WithModals(() => Handle(form, "buttonSave_Click"), DialogResult.OK);
                     // Close answers Yes to saving: the refused save keeps the form open.
                     messages.AddRange(WithModals(() => Handle(form, "buttonClose_Click"), DialogResult.Yes));
 
-                    string refusal = "Object ID \"100\" on row #2 is already used.\n\nCannot save multiple rows with the same Object ID.";
                     Assert.Equal(new[] { refusal, "Do you want to save changes?", refusal }, messages);
                     Assert.True(form.Visible);
                     Assert.False(File.Exists(device + "SlateNetworkConfigBACnet.xml"));

@@ -148,7 +148,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             // Check to see if there are changes that were not saved
             if( bModifiedFlag == true )
             {
-                // Answering No closes without saving; Yes with a duplicate ID keeps the form open.
+                // Answering No closes without saving; Yes with a duplicate or invalid ID keeps the form open.
                 if( MessageBox.Show( "Do you want to save changes?", "Save Changes", MessageBoxButtons.YesNo ) == DialogResult.Yes )
                 {
                     // Save the BACnet XML program file
@@ -325,9 +325,13 @@ namespace Honeywell.SLATE.NetworkVisibility
             List<int> ids = new List<int>();
             for (int i = 0; i < iGridCellRows; i++)
             {
-                // Int32.Parse throws on empty or non-numeric text; this runs before the try block
-                // below.
-                int objectID = Int32.Parse(MainGrid.Sheets[0].Cells[i, COL_ObjectID].Text);
+                // Empty or non-numeric text is refused like a repeated ID.
+                int objectID;
+                if( !Int32.TryParse(MainGrid.Sheets[0].Cells[i, COL_ObjectID].Text, out objectID) )
+                {
+                    MessageBox.Show("Object ID \"" + MainGrid.Sheets[0].Cells[i, COL_ObjectID].Text + "\" on row #" + (i+1) + " is not a valid number.");
+                    return false;
+                }
                 if( ids.Contains( objectID ) )
                 {
                     // The later of the two rows is reported, numbered from 1: a clash on i = 4
@@ -336,8 +340,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                                     "\""+ objectID + "\""+
                                     " on row #" + (i+1) + " is already used.\n\n" +
                                     "Cannot save multiple rows with the same Object ID.");
-                    // This is the only path returning false; it keeps buttonClose from closing the
-                    // form.
+                    // Returning false keeps buttonClose from closing the form.
                     return false;
                 }
                 ids.Add( objectID );
