@@ -79,6 +79,23 @@ namespace Tests.NetworkVisibility
         }
 
         [Fact]
+        public void VisibilityShowsReadOnlyAndPasswordWhateverHiddenHolds()
+        {
+            using (var folder = new TestFolder())
+            {
+                // Counter: hidden "none" with its read-only and password levels; Label: Hidden, read-only and password "none".
+                string device = MakeDevice(folder);
+                File.WriteAllText(device + "SlateNetworkVisibility.xml", File.ReadAllText(TestFolder.DataPath("netvis/case2/input/dev/SlateNetworkVisibility.xml"))
+                    .Replace("<hidden/>", "<hidden>none</hidden>").Replace("<readonly/>", "<readonly>none</readonly>").Replace("<password/>", "<password>none</password>"));
+                using (fVisibility form = Open(new fVisibility { fMainForm = MainOf(device) }))
+                {
+                    Assert.Equal(",,,Read Only,", Column(form, fVisibility.COL_ObjectReadOnly));
+                    Assert.Equal(",,,Operator,", Column(form, fVisibility.COL_ObjectPassword));
+                }
+            }
+        }
+
+        [Fact]
         public void VisibilityRefusesARangeThatIsNoNumber()
         {
             using (var folder = new TestFolder())

@@ -215,6 +215,23 @@ namespace Tests.SlateNetworkVisibility
         }
 
         [Fact]
+        public void VisibilityShowsReadOnlyAndPasswordWhateverHiddenHolds()
+        {
+            using (var folder = new TestFolder())
+            {
+                // Counter: hidden "none" with its read-only and password levels; Label: Hidden, read-only and password "none".
+                string device = MakeDevice(folder, "case2", folder.Path);
+                File.WriteAllText(device + "SlateNetworkVisibility.xml", File.ReadAllText(device + "SlateNetworkVisibility.xml")
+                    .Replace("<hidden/>", "<hidden>none</hidden>").Replace("<readonly/>", "<readonly>none</readonly>").Replace("<password/>", "<password>none</password>"));
+                using (fVisibility form = Open(new fVisibility { fMainForm = MainOf(device) }))
+                {
+                    Assert.Equal(",,,Read Only,", Column(form, fVisibility.COL_ObjectReadOnly));
+                    Assert.Equal(",,,Operator,", Column(form, fVisibility.COL_ObjectPassword));
+                }
+            }
+        }
+
+        [Fact]
         public void VisibilityHidesByDefaultAndSetsSelectedRows()
         {
             using (var folder = new TestFolder())

@@ -142,13 +142,13 @@ namespace SlateNetworkVisibility
                 else {
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectHidden].Text = fMainForm.listModuleRegister[i].sHidden;
                 }
-                if (fMainForm.listModuleRegister[i].sHidden == "none") { MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectReadOnly].Text = ""; }
+                if (fMainForm.listModuleRegister[i].sReadOnly == "none") { MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectReadOnly].Text = ""; }
 
                 else
                 {
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectReadOnly].Text = fMainForm.listModuleRegister[i].sReadOnly;
                 }
-                if (fMainForm.listModuleRegister[i].sHidden == "none") { MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectPassword].Text = ""; }
+                if (fMainForm.listModuleRegister[i].sPassword == "none") { MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectPassword].Text = ""; }
 
                 else
                 {

@@ -168,19 +168,18 @@ namespace Honeywell.SLATE.NetworkVisibility
                 MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectResource].Text = data.sObjectResource;
                 MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectShortDescription].Text = data.sName;
 
-                // A register marked "none" shows blank Hidden, ReadOnly and Password cells,
-                // whatever its other fields hold.
+                // A Hidden, ReadOnly or Password value of "none" shows as a blank cell.
                 if (data.sHidden == "none")
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectHidden].Text = "";
                 else
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectHidden].Text = data.sHidden;
 
-                if (data.sHidden == "none")
+                if (data.sReadOnly == "none")
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectReadOnly].Text = "";
                 else
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectReadOnly].Text = data.sReadOnly;
 
-                if (data.sHidden == "none")
+                if (data.sPassword == "none")
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectPassword].Text = "";
                 else
                     MainGrid.Sheets[0].Cells[iGridCellRows, COL_ObjectPassword].Text = data.sPassword;
