@@ -43,7 +43,7 @@ namespace Tests.NetworkVisibility
             using (var folder = new TestFolder())
             {
                 string device = MakeDevice(folder);
-                StartsAndStays(folder.Path, "\"" + Exe + "\" \"" + device + "\"");
+                StartsAndStays(folder.Path, device, "\"" + Exe + "\" \"" + device + "\"");
             }
         }
 

@@ -126,8 +126,8 @@ namespace Tests.SlateNetworkVisibility
             using (var folder = new TestFolder())
             {
                 string exe = CopyProgram(folder);
-                MakeDevice(folder, "case1", Path.GetDirectoryName(exe));
-                StartsAndStays(folder.Path, "\"" + exe + "\"");
+                string device = MakeDevice(folder, "case1", Path.GetDirectoryName(exe));
+                StartsAndStays(folder.Path, device, "\"" + exe + "\"");
             }
         }
 

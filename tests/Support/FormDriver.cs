@@ -45,12 +45,14 @@ namespace Tests.Support
 
         /// <summary>
         /// Starts the program as a process in the folder and checks that its main window loads (its Load deletes the
-        /// legacy SlateNetworkVisibilityBACnet.xml of the working folder) and stays up.
+        /// legacy SlateNetworkVisibilityBACnet.xml of the device folder, not the one of the working folder) and stays up.
         /// </summary>
-        public static void StartsAndStays(string folder, string arguments)
+        public static void StartsAndStays(string folder, string device, string arguments)
         {
-            string marker = System.IO.Path.Combine(folder, "SlateNetworkVisibilityBACnet.xml");
+            string marker = System.IO.Path.Combine(device, "SlateNetworkVisibilityBACnet.xml");
+            string kept = System.IO.Path.Combine(folder, "SlateNetworkVisibilityBACnet.xml");
             System.IO.File.WriteAllText(marker, "<doc/>");
+            System.IO.File.WriteAllText(kept, "<doc/>");
             var info = new ProcessStartInfo("mono", arguments)
             {
                 WorkingDirectory = folder,
@@ -59,7 +61,7 @@ namespace Tests.Support
             };
             using (Process process = Process.Start(info))
             {
-                Pump(() => !System.IO.File.Exists(marker) || process.HasExited);
+                Pump(() => !System.IO.File.Exists(marker) || !System.IO.File.Exists(kept) || process.HasExited);
                 Thread.Sleep(2000);
                 bool running = !process.HasExited;
                 if (running)
@@ -67,6 +69,7 @@ namespace Tests.Support
                     process.Kill();
                 }
                 Assert.True(running, process.StandardError.ReadToEnd());
+                Assert.True(System.IO.File.Exists(kept));
             }
         }
 

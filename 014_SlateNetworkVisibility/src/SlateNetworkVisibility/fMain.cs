@@ -396,15 +396,6 @@ namespace SlateNetworkVisibility
         {
             TopMost = true;
 
-            if (File.Exists(sDevicePath + "SlateNetworkVisibilityBACnet.xml"))
-            {
-                File.Delete(sDevicePath + "SlateNetworkVisibilityBACnet.xml");
-            }
-            if (File.Exists(sDevicePath + "SlateNetworkVisibilityModbus.xml"))
-            {
-                File.Delete(sDevicePath + "SlateNetworkVisibilityModbus.xml");
-            }
-
 
             buttonCompile.Visible = false;
 
@@ -418,6 +409,14 @@ namespace SlateNetworkVisibility
             {
                 ShowError("No Device Information File");
                 return;
+            }
+            if (File.Exists(sDevicePath + "SlateNetworkVisibilityBACnet.xml"))
+            {
+                File.Delete(sDevicePath + "SlateNetworkVisibilityBACnet.xml");
+            }
+            if (File.Exists(sDevicePath + "SlateNetworkVisibilityModbus.xml"))
+            {
+                File.Delete(sDevicePath + "SlateNetworkVisibilityModbus.xml");
             }
             ReadAXToolVersionXML(); // need to know compiler version for correct symbolic names
                        

@@ -187,15 +187,14 @@ namespace Honeywell.SLATE.NetworkVisibility
         private void fMain_Load(object sender, EventArgs e)
         {
             TopMost = true;
-            // Old generated BACnet and Modbus output files are deleted every time this form opens.
-            // sDevicePath is still empty at this point because ReadDeviceInfoXML has not run yet.
-            FilesystemHelper.DeleteFile(Path.Combine(sDevicePath, SlateNetworkVisibilityBACnet));
-            FilesystemHelper.DeleteFile(Path.Combine(sDevicePath, SlateNetworkVisibilityModbus));
             if (ReadDeviceInfoXML() == false)
             {
                 ShowError("No Device Information File");
                 return;
             }
+            // Old generated BACnet and Modbus output files are deleted every time this form opens.
+            FilesystemHelper.DeleteFile(Path.Combine(sDevicePath, SlateNetworkVisibilityBACnet));
+            FilesystemHelper.DeleteFile(Path.Combine(sDevicePath, SlateNetworkVisibilityModbus));
 
             // The file name is added straight onto sDevicePath with no separator, so sDevicePath
             // must already end with a directory separator.
