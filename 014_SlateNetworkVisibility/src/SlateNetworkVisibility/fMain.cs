@@ -427,6 +427,7 @@ namespace SlateNetworkVisibility
                 buttonModBus.Enabled = false;
                 System.Windows.Forms.MessageBox.Show("Build System before configuring network visibility", "SLATE Network Visibility Error");
                 Close();
+                return;
             }
 
             // In mosted cases command line compile happens after the build system builds the

@@ -205,6 +205,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                 buttonModBus.Enabled = false;
                 MessageBox.Show("Build System before configuring network visibility", "SLATE Network Visibility Error");
                 Close();
+                return;
             }
 
             if (!File.Exists(Path.Combine(sDevicePath, "modules.xml")))
