@@ -113,6 +113,7 @@ namespace SlateNetworkVisibility
             fVisibilitySelectDialog.fBACnetForm = this;
             fVisibilitySelectDialog.StartPosition = FormStartPosition.CenterParent;
             fVisibilitySelectDialog.ShowDialog();
+            fVisibilitySelectDialog.Dispose();
         }
 
         

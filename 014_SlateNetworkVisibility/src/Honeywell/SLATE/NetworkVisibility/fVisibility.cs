@@ -150,6 +150,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             fMultiSelect.fBACnetForm = this;
             fMultiSelect.StartPosition = FormStartPosition.CenterParent;
             fMultiSelect.ShowDialog();
+            fMultiSelect.Dispose();
         }
      
         /// <summary>
