@@ -346,7 +346,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                 ids.Add( objectID );
             }
 
-            // Failures in this block are shown in a message and the method still returns true.
+            // Failures in this block are shown in a message and the method returns false.
             try
             {
                 // Create the xml file
@@ -428,6 +428,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                 // Show the resulting error message
                 string sMessage = ex.Message;
                 MessageBox.Show("SaveSlateNetworkAccessXML XML Error : " + sMessage);
+                return false;
             }
 
             // Return success
