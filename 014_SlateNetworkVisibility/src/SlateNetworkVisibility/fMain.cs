@@ -1497,7 +1497,7 @@ namespace SlateNetworkVisibility
             {
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityXML XML Error : " + sString);
+                ShowError("LoadSlateNetworkVisibilityXML XML Error : " + sString);
 
             }
         }
@@ -1543,7 +1543,7 @@ namespace SlateNetworkVisibility
             {
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityBACnetXML XML Error : " + sString);
+                ShowError("LoadSlateNetworkVisibilityBACnetXML XML Error : " + sString);
 
             }
         }
@@ -2027,7 +2027,7 @@ namespace SlateNetworkVisibility
             {
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityModbusXML XML Error : " + sString);
+                ShowError("LoadSlateNetworkVisibilityModbusXML XML Error : " + sString);
 
             }
         }
@@ -2105,7 +2105,7 @@ namespace SlateNetworkVisibility
 
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("SaveSlateNetworkVisibilityModbusXML XML Error : " + sString);
+                ShowError("SaveSlateNetworkVisibilityModbusXML XML Error : " + sString);
             }
         }
 
