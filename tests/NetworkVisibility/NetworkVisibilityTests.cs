@@ -43,7 +43,7 @@ namespace Tests.NetworkVisibility
             using (var folder = new TestFolder())
             {
                 string device = MakeDevice(folder);
-                StartsAndStays(folder.Path, "\"" + Exe + "\" \"" + device + "\"");
+                StartsAndStays(folder.Path, device, "\"" + Exe + "\" \"" + device + "\"");
             }
         }
 
@@ -74,6 +74,23 @@ namespace Tests.NetworkVisibility
                 {
                     Assert.Equal(",,Hidden,,Hidden", Column(form, fVisibility.COL_ObjectHidden));
                     Assert.Equal(",,,Read Only,", Column(form, fVisibility.COL_ObjectReadOnly));
+                }
+            }
+        }
+
+        [Fact]
+        public void VisibilityShowsReadOnlyAndPasswordWhateverHiddenHolds()
+        {
+            using (var folder = new TestFolder())
+            {
+                // Counter: hidden "none" with its read-only and password levels; Label: Hidden, read-only and password "none".
+                string device = MakeDevice(folder);
+                File.WriteAllText(device + "SlateNetworkVisibility.xml", File.ReadAllText(TestFolder.DataPath("netvis/case2/input/dev/SlateNetworkVisibility.xml"))
+                    .Replace("<hidden/>", "<hidden>none</hidden>").Replace("<readonly/>", "<readonly>none</readonly>").Replace("<password/>", "<password>none</password>"));
+                using (fVisibility form = Open(new fVisibility { fMainForm = MainOf(device) }))
+                {
+                    Assert.Equal(",,,Read Only,", Column(form, fVisibility.COL_ObjectReadOnly));
+                    Assert.Equal(",,,Operator,", Column(form, fVisibility.COL_ObjectPassword));
                 }
             }
         }
@@ -173,8 +190,10 @@ namespace Tests.NetworkVisibility
             }
         }
 
-        [Fact]
-        public void BACnetRefusesARepeatedId()
+        [Theory]
+        [InlineData("100", "Object ID \"100\" on row #2 is already used.\n\nCannot save multiple rows with the same Object ID.")]
+        [InlineData("", "Object ID \"\" on row #2 is not a valid number.")]
+        public void BACnetRefusesARepeatedOrBadId(string id, string refusal)
         {
             using (var folder = new TestFolder())
             {
@@ -183,13 +202,12 @@ namespace Tests.NetworkVisibility
                 {
                     Check(form, "checkBoxProtectData", false);
                     ClickCell(form, 1, 0);
-                    Sheet(form).Cells[1, 0].Text = "100";
+                    Sheet(form).Cells[1, 0].Text = id;
 
                     List<string> messages = WithModals(() => Handle(form, "buttonSave_Click"), DialogResult.OK);
                     // Close answers Yes to saving: the refused save keeps the form open.
                     messages.AddRange(WithModals(() => Handle(form, "buttonClose_Click"), DialogResult.Yes));
 
-                    string refusal = "Object ID \"100\" on row #2 is already used.\n\nCannot save multiple rows with the same Object ID.";
                     Assert.Equal(new[] { refusal, "Do you want to save changes?", refusal }, messages);
                     Assert.True(form.Visible);
                     Assert.False(File.Exists(device + "SlateNetworkConfigBACnet.xml"));
@@ -264,8 +282,12 @@ namespace Tests.NetworkVisibility
                 {
                     Check(form, "checkBoxProtectData", false);
                     Sheet(form).Cells[1, fModBus.COL_ObjectID].Text = setpoint;
+                    Handle(form, "MainGrid_EditChange", new EditorNotifyEventArgs(null, 1, fModBus.COL_ObjectID));
 
                     Assert.Equal(new[] { message }, WithModals(() => Handle(form, "buttonSave_Click"), DialogResult.OK));
+                    // Close answers Yes to saving: the refused save keeps the form and its edits open.
+                    Assert.Equal(new[] { "Do you want to save changes?", message }, WithModals(() => Handle(form, "buttonClose_Click"), DialogResult.Yes));
+                    Assert.True(form.Visible);
                     Assert.False(File.Exists(device + "SlateNetworkConfigModbus.xml"));
                 }
             }

@@ -126,8 +126,8 @@ namespace Tests.SlateNetworkVisibility
             using (var folder = new TestFolder())
             {
                 string exe = CopyProgram(folder);
-                MakeDevice(folder, "case1", Path.GetDirectoryName(exe));
-                StartsAndStays(folder.Path, "\"" + exe + "\"");
+                string device = MakeDevice(folder, "case1", Path.GetDirectoryName(exe));
+                StartsAndStays(folder.Path, device, "\"" + exe + "\"");
             }
         }
 
@@ -210,6 +210,23 @@ namespace Tests.SlateNetworkVisibility
                 {
                     Assert.Equal(",,Hidden,,Hidden", Column(form, fVisibility.COL_ObjectHidden));
                     Assert.Equal(",,,Read Only,", Column(form, fVisibility.COL_ObjectReadOnly));
+                }
+            }
+        }
+
+        [Fact]
+        public void VisibilityShowsReadOnlyAndPasswordWhateverHiddenHolds()
+        {
+            using (var folder = new TestFolder())
+            {
+                // Counter: hidden "none" with its read-only and password levels; Label: Hidden, read-only and password "none".
+                string device = MakeDevice(folder, "case2", folder.Path);
+                File.WriteAllText(device + "SlateNetworkVisibility.xml", File.ReadAllText(device + "SlateNetworkVisibility.xml")
+                    .Replace("<hidden/>", "<hidden>none</hidden>").Replace("<readonly/>", "<readonly>none</readonly>").Replace("<password/>", "<password>none</password>"));
+                using (fVisibility form = Open(new fVisibility { fMainForm = MainOf(device) }))
+                {
+                    Assert.Equal(",,,Read Only,", Column(form, fVisibility.COL_ObjectReadOnly));
+                    Assert.Equal(",,,Operator,", Column(form, fVisibility.COL_ObjectPassword));
                 }
             }
         }
@@ -328,8 +345,12 @@ namespace Tests.SlateNetworkVisibility
                 {
                     Check(form, "checkBoxProtectData", false);
                     Sheet(form).Cells[1, fModBus.COL_ObjectID].Text = setpoint;
+                    Handle(form, "MainGrid_EditChange", new EditorNotifyEventArgs(null, 1, fModBus.COL_ObjectID));
 
                     Assert.Equal(new[] { message }, WithModals(() => Handle(form, "buttonSave_Click"), DialogResult.OK));
+                    // Close answers Yes to saving: the refused save keeps the form and its edits open.
+                    Assert.Equal(new[] { "Do you want to save changes?", message }, WithModals(() => Handle(form, "buttonClose_Click"), DialogResult.Yes));
+                    Assert.True(form.Visible);
                     Assert.False(File.Exists(device + "SlateNetworkConfigModbus.xml"));
                 }
             }

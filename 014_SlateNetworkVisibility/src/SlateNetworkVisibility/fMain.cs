@@ -396,15 +396,6 @@ namespace SlateNetworkVisibility
         {
             TopMost = true;
 
-            if (File.Exists(sDevicePath + "SlateNetworkVisibilityBACnet.xml"))
-            {
-                File.Delete(sDevicePath + "SlateNetworkVisibilityBACnet.xml");
-            }
-            if (File.Exists(sDevicePath + "SlateNetworkVisibilityModbus.xml"))
-            {
-                File.Delete(sDevicePath + "SlateNetworkVisibilityModbus.xml");
-            }
-
 
             buttonCompile.Visible = false;
 
@@ -419,6 +410,14 @@ namespace SlateNetworkVisibility
                 ShowError("No Device Information File");
                 return;
             }
+            if (File.Exists(sDevicePath + "SlateNetworkVisibilityBACnet.xml"))
+            {
+                File.Delete(sDevicePath + "SlateNetworkVisibilityBACnet.xml");
+            }
+            if (File.Exists(sDevicePath + "SlateNetworkVisibilityModbus.xml"))
+            {
+                File.Delete(sDevicePath + "SlateNetworkVisibilityModbus.xml");
+            }
             ReadAXToolVersionXML(); // need to know compiler version for correct symbolic names
                        
             if (!File.Exists(sDevicePath + sModuleRegisterDocName))
@@ -428,6 +427,7 @@ namespace SlateNetworkVisibility
                 buttonModBus.Enabled = false;
                 System.Windows.Forms.MessageBox.Show("Build System before configuring network visibility", "SLATE Network Visibility Error");
                 Close();
+                return;
             }
 
             // In mosted cases command line compile happens after the build system builds the
@@ -1497,7 +1497,7 @@ namespace SlateNetworkVisibility
             {
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityXML XML Error : " + sString);
+                ShowError("LoadSlateNetworkVisibilityXML XML Error : " + sString);
 
             }
         }
@@ -1543,7 +1543,7 @@ namespace SlateNetworkVisibility
             {
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityBACnetXML XML Error : " + sString);
+                ShowError("LoadSlateNetworkVisibilityBACnetXML XML Error : " + sString);
 
             }
         }
@@ -2027,7 +2027,7 @@ namespace SlateNetworkVisibility
             {
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityModbusXML XML Error : " + sString);
+                ShowError("LoadSlateNetworkVisibilityModbusXML XML Error : " + sString);
 
             }
         }
@@ -2105,7 +2105,7 @@ namespace SlateNetworkVisibility
 
                 string sString;
                 sString = x.Message;
-                MessageBox.Show("SaveSlateNetworkVisibilityModbusXML XML Error : " + sString);
+                ShowError("SaveSlateNetworkVisibilityModbusXML XML Error : " + sString);
             }
         }
 
