@@ -13,16 +13,15 @@ namespace Honeywell.SLATE.StationPacker
         {
             var helper = new SlateCommandLineHelper();
             string devPath = helper.GetDevicePath();
-            string logHeader = null;
             // The logger is created before the try block so that errors from loading or packing
             // the device can still be written to SlateCompile.txt in the device folder.
-            var logger = new DeviceBuildLogger(Path.Combine(devPath, @"SlateCompile.txt"), logHeader);
+            var logger = new DeviceBuildLogger(Path.Combine(devPath, @"SlateCompile.txt"), null);
 
             try
             {
                 var provider = new SlateDeviceDataProvider(new SlateCommandLineHelper());
-                var kompileDevice = new SlateStationPacker(provider.LoadSlateDevice(), logger);
-                kompileDevice.Build();
+                var stationPacker = new SlateStationPacker(provider.LoadSlateDevice(), logger);
+                stationPacker.Build();
             }
             catch (Exception e)
             {
