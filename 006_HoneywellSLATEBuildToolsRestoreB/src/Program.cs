@@ -77,9 +77,9 @@ namespace Honeywell.SLATE.BuildTools.RestoreBackup
             msg = (msg == "-") ? "------------------------------------------------------------------------" : msg;
             // The log file is opened in append mode on every call, so log entries from earlier
             // runs are kept in the same file under the import folder.
-            StreamWriter Tex = new StreamWriter(_logFilePath, true);
-            Tex.WriteLine(msg);
-            Tex.Close();
+            StreamWriter logFile = new StreamWriter(_logFilePath, true);
+            logFile.WriteLine(msg);
+            logFile.Close();
             Console.WriteLine(msg);
         }
 
