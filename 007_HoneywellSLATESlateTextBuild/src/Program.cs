@@ -12,14 +12,12 @@ namespace Honeywell.SLATE.SlateTextBuild
         static void Main(string[] args)
         {
             BuildResult buildResult = BuildResult.Success;
-            string errorMessage = string.Empty;
 
             SlateCommandLineHelper slateCommandLineHelper = new SlateCommandLineHelper();
             string devicePath = slateCommandLineHelper.GetDevicePath();
-            string logContext = null;
 
             // The compile log is SlateCompile.txt in the device folder.
-            DeviceBuildLogger deviceBuildLogger = new DeviceBuildLogger(Path.Combine(devicePath, @"SlateCompile.txt"), logContext);
+            DeviceBuildLogger deviceBuildLogger = new DeviceBuildLogger(Path.Combine(devicePath, @"SlateCompile.txt"), null);
 
             try
             {
@@ -31,8 +29,7 @@ namespace Honeywell.SLATE.SlateTextBuild
             catch (Exception ex)
             {
                 buildResult = BuildResult.Error;
-                errorMessage = ex.Message;
-                deviceBuildLogger.LogError(errorMessage);
+                deviceBuildLogger.LogError(ex.Message);
             }
 
             SlateCommandLineHelper.WriteResultToConsole(deviceBuildLogger.BuildResult);
