@@ -16,11 +16,8 @@ namespace Honeywell.SLATE.NetworkVisibilityBuild
             // Get the device's base folder.
             string devicePath = commandLineHelper.GetDevicePath();
 
-            // Passed to the logger as null.
-            string buildBaseDirectory = null;
-
             // Create the logger.
-            var buildLogger = new DeviceBuildLogger(Path.Combine(devicePath, "SlateCompile.txt"), buildBaseDirectory);
+            var buildLogger = new DeviceBuildLogger(Path.Combine(devicePath, "SlateCompile.txt"), null);
 
             // Any exception from building is caught here so the process still prints the build
             // result; the failure shows up only in the log and the exit code.
