@@ -28,8 +28,7 @@ namespace Honeywell.SLATE.SlateCompiler
             String logPath = Path.Combine(devicePath, "SlateCompile.txt");
             // The logger is given no secondary log, so output goes only to SlateCompile.txt in the
             // device folder.
-            String secondaryLogPath = null;
-            DeviceBuildLogger deviceBuildLogger = new DeviceBuildLogger(logPath, secondaryLogPath);
+            DeviceBuildLogger deviceBuildLogger = new DeviceBuildLogger(logPath, null);
 
             // Any exception from loading or building is caught, logged and mapped to exit code -1,
             // so the process never ends with an unhandled exception from these steps.
