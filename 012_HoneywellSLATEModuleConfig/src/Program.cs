@@ -20,11 +20,10 @@ namespace Honeywell.SLATE.ModuleConfig
       SlateCommandLineHelper cli = new SlateCommandLineHelper();
 
       string devicePath = cli.GetDevicePath();
-      string odbcConnectionString = null;
 
       // The logger is built before the try block so failures while loading or building can still
       // be logged. The compile log always goes to SlateCompile.txt inside the device folder.
-      DeviceBuildLogger logger = new DeviceBuildLogger(Path.Combine(devicePath, "SlateCompile.txt"), odbcConnectionString);
+      DeviceBuildLogger logger = new DeviceBuildLogger(Path.Combine(devicePath, "SlateCompile.txt"), null);
 
       try
       {
