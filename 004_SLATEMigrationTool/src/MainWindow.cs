@@ -129,7 +129,7 @@ namespace SLATE_Migration_Tool
 			}
 		}
 
-		private bool IsNiargaraRunning()
+		private bool IsNiagaraRunning()
 		{
 			bool isRunning = false;
 			// The old tool can run as either wb or wb_w. It only counts when the main window title
@@ -205,21 +205,21 @@ namespace SLATE_Migration_Tool
 				return;
 			}
 			string sourcePath = sourceStationsPath.Text;
-			bool succeded = false;
+			bool succeeded = false;
 			ShowInProcess(true);
 			await Task.Run(() =>
 			{
 				SetStatus("Checking if SLATE AX Tool is running");
-				if (IsNiargaraRunning())
+				if (IsNiagaraRunning())
 				{
 					ShowMessage("Please close the SLATE AX Tool first.", "Alert");
 					return;
 				}
-				succeded = MigrateStations(sourcePath);
+				succeeded = MigrateStations(sourcePath);
 			});
 			ShowInProcess(false);
 			SetStatus(DEFAULT_STATUS);
-			if (succeded)
+			if (succeeded)
 			{
 				ShowMessage("Station migration completed.", "Information");
 			}
@@ -468,7 +468,7 @@ namespace SLATE_Migration_Tool
 			await Task.Run(() =>
 			{
 				SetStatus("Checking if SLATE AX Tool is running");
-				if (IsNiargaraRunning())
+				if (IsNiagaraRunning())
 				{
 					ShowMessage("Please close the SLATE AX Tool first.", "Alert");
 					return;
