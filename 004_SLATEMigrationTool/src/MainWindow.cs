@@ -366,7 +366,7 @@ namespace SLATE_Migration_Tool
 			return false;
 		}
 
-		private string AddHypens(string text)
+		private string AddQuotes(string text)
 		{
 			return "\"" + text + "\"";
 		}
