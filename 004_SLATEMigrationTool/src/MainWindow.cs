@@ -287,8 +287,7 @@ namespace SLATE_Migration_Tool
 						// its remaining output is read until the process exits, and it is released.
 						if (line.Contains("Please stop the station and try again."))
 						{
-							string warning = line.Replace("Exception caught:", "").Trim();
-							ShowMessage(warning, "Warning");
+							ShowMessage(line.Replace("Exception caught:", "").Trim(), "Warning");
 							SetStatus(DEFAULT_STATUS);
 							process.StandardOutput.ReadToEnd();
 							process.WaitForExit();
@@ -306,8 +305,7 @@ namespace SLATE_Migration_Tool
 						{
 							missingFiles = "Some devices are missing their files.\n\n";
 						}
-						string exportMessage = string.Format("Export of stations completed with error(s).\n\n{0}For more information see the log file:\n{1}\\exportlog.txt", missingFiles, exportDirectory);
-						ShowMessage(exportMessage, "Information");
+						ShowMessage(string.Format("Export of stations completed with error(s).\n\n{0}For more information see the log file:\n{1}\\exportlog.txt", missingFiles, exportDirectory), "Information");
 					}
 					arguments = new Argument(exportDirectory).Add(targetPath);
 					// For a source like ...\Niagara\Niagara-3.8.38\stations, the grandparent is
@@ -339,16 +337,14 @@ namespace SLATE_Migration_Tool
 					process.WaitForExit();
 					if (output.Contains("Exception") || output.Contains("Error"))
 					{
-						string importMessage = string.Format("Import of stations completed with error(s).\n\nFor more information see the log file:\n{0}\\importlog.txt", exportDirectory);
-						ShowMessage(importMessage, "Information");
+						ShowMessage(string.Format("Import of stations completed with error(s).\n\nFor more information see the log file:\n{0}\\importlog.txt", exportDirectory), "Information");
 						importFailed = true;
 					}
 					if (!importFailed)
 					{
 						if (output.Contains("already exists"))
 						{
-							string existsMessage = string.Format("Station migration completed.\n\nSome stations or devices already exists in:\n{0}\n\nFor more information see the log file:\n{1}\\importlog.txt", targetPath, exportDirectory);
-							ShowMessage(existsMessage, "Information");
+							ShowMessage(string.Format("Station migration completed.\n\nSome stations or devices already exists in:\n{0}\n\nFor more information see the log file:\n{1}\\importlog.txt", targetPath, exportDirectory), "Information");
 							return false;
 						}
 						return true;
