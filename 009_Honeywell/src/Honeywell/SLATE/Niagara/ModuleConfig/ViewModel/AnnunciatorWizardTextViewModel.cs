@@ -18,7 +18,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
     {
         #region Private fields
 
-        private readonly AnnunciatorWizardViewModel _moduleConfigViewModel;
+        private readonly AnnunciatorWizardViewModel _annunciatorWizardViewModel;
         private bool _isTextChanged;
         private RelayCommand _textChanged;
         private RelayCommand _saveStrings;
@@ -28,9 +28,9 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
 
         #region Constructor
 
-        public AnnunciatorWizardTextViewModel(SlateDeviceService deviceService, IWindowManager windowManager, AnnunciatorWizardViewModel moduleConfigViewModel) : base(deviceService, windowManager)
+        public AnnunciatorWizardTextViewModel(SlateDeviceService deviceService, IWindowManager windowManager, AnnunciatorWizardViewModel annunciatorWizardViewModel) : base(deviceService, windowManager)
         {
-            _moduleConfigViewModel = moduleConfigViewModel;
+            _annunciatorWizardViewModel = annunciatorWizardViewModel;
         }
         
         #endregion
@@ -80,18 +80,18 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
 
         public IEnumerable<Analyzer.AnnunciatorInput> AnalyzerInputs
         {
-            get { return _moduleConfigViewModel.AnalyzerInputs; }
+            get { return _annunciatorWizardViewModel.AnalyzerInputs; }
         }
 
         public IEnumerable<Analyzer.DiagnosticText> DiagnosticTexts
         {
             // Read from the parent each time, so it follows the currently selected analyzer.
-            get { return _moduleConfigViewModel.SelectedAnalyzer.DiagnosticTexts; }
+            get { return _annunciatorWizardViewModel.SelectedAnalyzer.DiagnosticTexts; }
         }
 
         #endregion
 
-        public string Title { get { return "Edit Annunciator Text - " + SelectedModule.Name + " - " + _moduleConfigViewModel.SelectedAnalyzer.Name; } }
+        public string Title { get { return "Edit Annunciator Text - " + SelectedModule.Name + " - " + _annunciatorWizardViewModel.SelectedAnalyzer.Name; } }
 
         #region Private methods
 
