@@ -266,11 +266,11 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
             }
             set
             {
-                var temp = value ? EnableText : DisableText;
-                var r = _module.GetDesignerRegister(GetAnalyzerRegisterNumber(AnalyzerOffset.ImpliedFinal));
+                var optionText = value ? EnableText : DisableText;
+                var register = _module.GetDesignerRegister(GetAnalyzerRegisterNumber(AnalyzerOffset.ImpliedFinal));
                 // If no enum item carries the matching text, FirstOrDefault yields null and that
                 // null is assigned as the selection.
-                r.SelectedEnumItem = r.Enums.FirstOrDefault(e => e.NameString.DesignerText == temp);
+                register.SelectedEnumItem = register.Enums.FirstOrDefault(e => e.NameString.DesignerText == optionText);
             }
         }
 

@@ -71,9 +71,9 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
 			}
 
 			DiagnosticTexts.Clear();
-			foreach (var input in SelectedAnalyzer.DiagnosticTexts)
+			foreach (var diagnosticText in SelectedAnalyzer.DiagnosticTexts)
 			{
-				DiagnosticTexts.Add(input);
+				DiagnosticTexts.Add(diagnosticText);
 			}
 		}
 
