@@ -98,8 +98,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
             public AnnunciatorInput(ISlateModuleDesigner module, uint inputIndex, uint analyzerIndex)
             {
                 InputIndex = inputIndex;
-                // The stride 24 here duplicates AnalyzerOffset.Offset and must change with it.
-                _valueRegister = module.GetDesignerRegister((ulong) ((byte) InputConfigOffset.Start + analyzerIndex*24 + InputIndex));
+                _valueRegister = module.GetDesignerRegister((ulong) ((byte) InputConfigOffset.Start + analyzerIndex*(uint) AnalyzerOffset.Offset + InputIndex));
                 // Null when the register is missing or has no Name string; Text then throws on
                 // access.
                 _nameString = module.GetDesignerRegister((ulong) ((byte) InputStateOffset.Start + InputIndex*(byte) InputStateOffset.Offset))?.RegisterStrings.FirstOrDefault(s => s.StringType == SlateStringTypes.Name);

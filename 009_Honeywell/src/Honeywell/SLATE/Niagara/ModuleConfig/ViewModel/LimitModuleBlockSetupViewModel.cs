@@ -103,7 +103,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
             {
                 // Enable option value 3 is the one that links the block to a burner, matching the
                 // check in SelectedEnableOption.
-                return SelectedEnableOption.Value == 3;
+                return SelectedEnableOption.Value == (int)LimitBlockConfig.BlockEnableOptions.BurnerControlNotification;
             }
         }
 
@@ -128,7 +128,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig.ViewModel
                 // Choosing option 3 links the first burner at once; any other option resets the
                 // burner register so no stale link stays behind. If there are no burners, null is
                 // passed and the register is reset.
-                if (value.Value == 3)
+                if (value.Value == (int)LimitBlockConfig.BlockEnableOptions.BurnerControlNotification)
                 {
                     SelectedBurner = Burners.FirstOrDefault();
                 }
