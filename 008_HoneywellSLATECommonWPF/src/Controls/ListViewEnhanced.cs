@@ -19,9 +19,9 @@ namespace Honeywell.SLATE.Common.WPF.Controls
             if (!sizeInfo.WidthChanged) //ignore
                 return;
 
-            var c = View as GridView;
+            var gridView = View as GridView;
 
-            if (c == null) //ignore
+            if (gridView == null) //ignore
                 return;
 
             //Collect list of gridenhanced columns that does not need to change its width and set their width to fixed width
@@ -29,7 +29,7 @@ namespace Honeywell.SLATE.Common.WPF.Controls
             var columnsToResize = new List<GridViewColumn>();
 
             var totalFixedWidth = 0d;
-            foreach (GridViewColumn column in c.Columns)
+            foreach (GridViewColumn column in gridView.Columns)
             {
                 var gridViewColumnEnhanced = column as GridViewColumnEnhanced;
                 // A column counts as fixed only when it is a GridViewColumnEnhanced with
