@@ -22,7 +22,7 @@ namespace Honeywell.Common
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
         }
 
-        public static bool CheckSingleInstace(Mutex mutex, int broadcastMsg)
+        public static bool CheckSingleInstance(Mutex mutex, int broadcastMsg)
         {
             // Zero timeout makes this a non-blocking test; the mutex is released at once, so only
             // ownership by another process makes it fail.

@@ -20,7 +20,7 @@ namespace Honeywell.SLATE.Niagara.DeviceInfo
         {
             // A second copy signals the first with WM_SHOWME and quits with exit code 0 without
             // creating an App.
-            if (!Bootstrap.CheckSingleInstace(AppMutex, NativeMethods.WM_SHOWME))
+            if (!Bootstrap.CheckSingleInstance(AppMutex, NativeMethods.WM_SHOWME))
             {
                 Environment.Exit(0);
             }
