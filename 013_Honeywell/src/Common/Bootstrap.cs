@@ -31,9 +31,9 @@ namespace Honeywell.Common
                 mutex.ReleaseMutex();
                 return true;
             }
-            // 0xFFFF is HWND_BROADCAST, so every top-level window receives the message and a
+            // Posted to HWND_BROADCAST, so every top-level window receives the message and a
             // running copy can bring itself forward.
-            NativeMethods.PostMessage((IntPtr)0xFFFF, broadcastMsg, IntPtr.Zero, IntPtr.Zero);
+            NativeMethods.PostMessage((IntPtr)NativeMethods.HWND_BROADCAST, broadcastMsg, IntPtr.Zero, IntPtr.Zero);
             return false;
         }
 
