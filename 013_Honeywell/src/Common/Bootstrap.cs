@@ -41,8 +41,7 @@ namespace Honeywell.Common
         {
             try
             {
-                var ex = e.ExceptionObject as Exception;
-                ShowMessage(ex);
+                ShowMessage(e.ExceptionObject as Exception);
             }
             finally
             {
