@@ -22,7 +22,7 @@ namespace Honeywell.Common
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
         }
 
-        public static bool CheckSingleInstace(Mutex mutex, int broadcastMsg)
+        public static bool CheckSingleInstance(Mutex mutex, int broadcastMsg)
         {
             // Zero timeout makes this a non-blocking test; the mutex is released at once, so only
             // ownership by another process makes it fail.
@@ -31,9 +31,9 @@ namespace Honeywell.Common
                 mutex.ReleaseMutex();
                 return true;
             }
-            // 0xFFFF is HWND_BROADCAST, so every top-level window receives the message and a
+            // Posted to HWND_BROADCAST, so every top-level window receives the message and a
             // running copy can bring itself forward.
-            NativeMethods.PostMessage((IntPtr)0xFFFF, broadcastMsg, IntPtr.Zero, IntPtr.Zero);
+            NativeMethods.PostMessage((IntPtr)NativeMethods.HWND_BROADCAST, broadcastMsg, IntPtr.Zero, IntPtr.Zero);
             return false;
         }
 
@@ -41,8 +41,7 @@ namespace Honeywell.Common
         {
             try
             {
-                var ex = e.ExceptionObject as Exception;
-                ShowMessage(ex);
+                ShowMessage(e.ExceptionObject as Exception);
             }
             finally
             {
