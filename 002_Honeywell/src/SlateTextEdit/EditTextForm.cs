@@ -453,7 +453,7 @@ namespace SlateTextEdit
                 {
 
                     // create a new node
-                    XmlNode moduleNode = xmlEdit.CreateNode(XmlNodeType.Element, "string", null);
+                    XmlNode stringNode = xmlEdit.CreateNode(XmlNodeType.Element, "string", null);
                     XmlNode childNode = xmlEdit.CreateNode(XmlNodeType.Element, "module_number", null);
                     // iModuleIndex is a position in listSelectedModuleData, so that list must not
                     // be reordered between insert and save.
@@ -463,11 +463,11 @@ namespace SlateTextEdit
                     XmlNode child3Node = xmlEdit.CreateNode(XmlNodeType.Element, "string_value", null);
                     child3Node.InnerText = fMainForm.listEditModuleStrings[i].sStringValue;
 
-                    moduleNode.AppendChild(childNode);
-                    moduleNode.AppendChild(child2Node);
-                    moduleNode.AppendChild(child3Node);
+                    stringNode.AppendChild(childNode);
+                    stringNode.AppendChild(child2Node);
+                    stringNode.AppendChild(child3Node);
 
-                    editDocument.AppendChild(moduleNode);
+                    editDocument.AppendChild(stringNode);
 
                 }
             }

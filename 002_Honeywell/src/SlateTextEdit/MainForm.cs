@@ -117,7 +117,7 @@ namespace SlateTextEdit
         /// Written into SlateStrings.xml as edit_tool_version.
         /// </summary>
         public static string                    sTextEditingToolVersion     = "0.20"; 
-        public static string                    sTextEditingToolVersionnDate= "08-20-15";
+        public static string                    sTextEditingToolVersionDate = "08-20-15";
 
         [DllImport("kernel32.dll")]
         static extern bool AttachConsole(int dwProcessId);
@@ -129,7 +129,7 @@ namespace SlateTextEdit
         public bool                             bModified                   = false;
 
         public string                           sAXToolVersion              = "~unknown~";
-        public string                           sVersion                    = "   [Version " + sTextEditingToolVersion + " " + sTextEditingToolVersionnDate + "]";
+        public string                           sVersion                    = "   [Version " + sTextEditingToolVersion + " " + sTextEditingToolVersionDate + "]";
 
         public int                              iSelectedModuleCount        = 0;
         public int                              iModuleTypesCount           = 0;
@@ -1199,22 +1199,22 @@ namespace SlateTextEdit
                 xmlDoc.Load(sDatabasePath + sEnumTypesDocXML);
                 enums = xmlDoc.SelectNodes("/doc/data/Enum");
                 int iEnumsCount = enums.Count;
-                foreach (XmlNode enumm in enums)
+                foreach (XmlNode xmlEnum in enums)
                 {
-                    EnumTypeData enumtypes = new EnumTypeData();
-                    enumtypes.sEnumID               = enumm["E_EnumID"].InnerText;
-                    enumtypes.sEnumValue            = enumm["E_Value"].InnerText;
-                    enumtypes.sEnumName             = enumm["E_Name"].InnerText;
-                    enumtypes.sEnumSymName          = enumm["E_SymName"].InnerText;
-                    if (enumm["E_Description"] != null)
+                    EnumTypeData enumType = new EnumTypeData();
+                    enumType.sEnumID                = xmlEnum["E_EnumID"].InnerText;
+                    enumType.sEnumValue             = xmlEnum["E_Value"].InnerText;
+                    enumType.sEnumName              = xmlEnum["E_Name"].InnerText;
+                    enumType.sEnumSymName           = xmlEnum["E_SymName"].InnerText;
+                    if (xmlEnum["E_Description"] != null)
                     {
-                        enumtypes.sEnumDescription  = enumm["E_Description"].InnerText;
+                        enumType.sEnumDescription   = xmlEnum["E_Description"].InnerText;
                     }
                     else
                     {
-                        enumtypes.sEnumDescription  = enumtypes.sEnumName;
+                        enumType.sEnumDescription   = enumType.sEnumName;
                     }
-                    listEnumTypes.Add(enumtypes);
+                    listEnumTypes.Add(enumType);
                     iEnumTypesCount++;
                 }
             }
@@ -1319,15 +1319,15 @@ namespace SlateTextEdit
             }
             try
             {
-                XmlNodeList                 xmlConversions;
-                xmlConversions = xmlSlateModuleListDoc.SelectNodes("/doc/data/module");
-                int iConversionsCount       = xmlConversions.Count;
+                XmlNodeList                 xmlModules;
+                xmlModules = xmlSlateModuleListDoc.SelectNodes("/doc/data/module");
+                int iModulesCount           = xmlModules.Count;
 
-                foreach (XmlNode xmlConverstion in xmlConversions)
+                foreach (XmlNode xmlModule in xmlModules)
                 {
-                    if (xmlConverstion["identifier"].InnerText == sModuleType)
+                    if (xmlModule["identifier"].InnerText == sModuleType)
                     {
-                       xmlSlateModuleTextDoc.Load(sDatabasePath + xmlConverstion["strings"].InnerText);
+                       xmlSlateModuleTextDoc.Load(sDatabasePath + xmlModule["strings"].InnerText);
    
                         return true;
                     }
