@@ -122,19 +122,19 @@ namespace SlateTextEdit
                 int iStringType = fMainForm.listDefaultModuleStrings[i].iStringType;
                 switch (iStringType)
                 {
-                    case 1000:
-                    case 2000:
-                    case 4000:
+                    case MainForm.KEY_REGISTER_NAME:
+                    case MainForm.KEY_REGISTER_SHORT_NAME:
+                    case MainForm.KEY_REGISTER_DESCRIPTION:
 
-                    case 5000:
-                    case 6000:
-                    case 7000:
+                    case MainForm.KEY_REGISTER_DATA_TYPE:
+                    case MainForm.KEY_REGISTER_UNITS_NAME:
+                    case MainForm.KEY_REGISTER_UNITS_SHORT_NAME:
 
-                    case 10000:
-                    case 11000:
+                    case MainForm.KEY_REGISTER_ENUM_NAME:
+                    case MainForm.KEY_REGISTER_ENUM_DESCRIPTION:
 
-                    case 12000:
-                    case 13000:
+                    case MainForm.KEY_MODULE_EVENTS:
+                    case MainForm.KEY_MODULE_ALERTS:
                         // internal strings enclosed in '@' are not shown
                         string sDefaultValue = fMainForm.listDefaultModuleStrings[i].sStringValue;
                         // Default texts enclosed in '@' are internal and get no row. A lone "@"
@@ -150,47 +150,47 @@ namespace SlateTextEdit
                             bool bListStyle = false;
                             switch (fMainForm.listDefaultModuleStrings[i].iStringType)
                             {
-                                case 1000:
+                                case MainForm.KEY_REGISTER_NAME:
                                     sType = "Name";
                                     bListStyle = false;
                                     break;
-                                case 2000:
+                                case MainForm.KEY_REGISTER_SHORT_NAME:
                                     sType = "Short Name";
                                     bListStyle = false;
                                     break;
-                                case 4000:
+                                case MainForm.KEY_REGISTER_DESCRIPTION:
                                     sType = "Description";
                                     bListStyle = false;
                                     break;
 
-                                case 5000:
+                                case MainForm.KEY_REGISTER_DATA_TYPE:
                                     sType = "Data Type";
                                     bListStyle = false;
                                     break;
-                                case 6000:
+                                case MainForm.KEY_REGISTER_UNITS_NAME:
                                     sType = "Units Name";
                                     bListStyle = false;
                                     break;
-                                case 7000:
+                                case MainForm.KEY_REGISTER_UNITS_SHORT_NAME:
                                     sType = "Short Units Name";
                                     bListStyle = false;
                                     break;
 
-                                case 10000:
+                                case MainForm.KEY_REGISTER_ENUM_NAME:
                                     sType = "Enum";
                                     bListStyle = true;
                                     break;
-                                case 11000:
+                                case MainForm.KEY_REGISTER_ENUM_DESCRIPTION:
                                     sType = "Enum Description";
                                     bListStyle = true;
                                     break;
 
-                                case 12000:
+                                case MainForm.KEY_MODULE_EVENTS:
                                     sType = "Event";
                                     bListStyle = true;
                                     break;
 
-                                case 13000:
+                                case MainForm.KEY_MODULE_ALERTS:
                                     sType = "Alert";
                                     bListStyle = true;
                                     break;
@@ -221,39 +221,39 @@ namespace SlateTextEdit
                                 // For FBEp rows, the Text Index column holds the rebased ID while
                                 // the key keeps the original ID. Import and export match on this
                                 // column, but saving writes the original ID from the key.
-                                MainGrid.Sheets[0].Cells[iGridCellRows, 5].Text = sRegisterBase + sRegisterRest;
-                                MainGrid.Sheets[0].Cells[iGridCellRows, 0].Text = sRegisterBase;
+                                MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextID].Text = sRegisterBase + sRegisterRest;
+                                MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextRegister].Text = sRegisterBase;
 
                                 // added this section so that type description can contain the base register for the module type
                                 string sStringID = fMainForm.listDefaultModuleStrings[i].sStringID.Substring(7, 3);
                                 if (bListStyle)
                                 {
-                                    MainGrid.Sheets[0].Cells[iGridCellRows, 1].Text = sType + " " + sStringID;
+                                    MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextRegType].Text = sType + " " + sStringID;
                                 }
                                 else
                                 {
-                                    MainGrid.Sheets[0].Cells[iGridCellRows, 1].Text = sType;
+                                    MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextRegType].Text = sType;
                                 }
                             }
                             else
                             {
                                 string sRegisterBase = fMainForm.listDefaultModuleStrings[i].sStringID.Substring(0, 4);
-                                MainGrid.Sheets[0].Cells[iGridCellRows, 5].Text = fMainForm.listDefaultModuleStrings[i].sStringID;
-                                MainGrid.Sheets[0].Cells[iGridCellRows, 0].Text = sRegisterBase;
+                                MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextID].Text = fMainForm.listDefaultModuleStrings[i].sStringID;
+                                MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextRegister].Text = sRegisterBase;
 
                                 // added this section so that type description can contain the base register for the module type
                                 string sStringID = fMainForm.listDefaultModuleStrings[i].sStringID.Substring(7, 3);
                                 if (bListStyle)
                                 {
-                                    MainGrid.Sheets[0].Cells[iGridCellRows, 1].Text = sType + " " + sStringID;
+                                    MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextRegType].Text = sType + " " + sStringID;
                                 }
                                 else
                                 {
-                                    MainGrid.Sheets[0].Cells[iGridCellRows, 1].Text = sType;
+                                    MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextRegType].Text = sType;
                                 }
                             }
 
-                            MainGrid.Sheets[0].Cells[iGridCellRows, 2].Text = fMainForm.listDefaultModuleStrings[i].sStringValue;
+                            MainGrid.Sheets[0].Cells[iGridCellRows, COL_TextDefault].Text = fMainForm.listDefaultModuleStrings[i].sStringValue;
 
                             string sKey = "";
                             if (sModuleID.StartsWith("FBEp"))
