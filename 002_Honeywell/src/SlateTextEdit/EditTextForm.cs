@@ -362,7 +362,7 @@ namespace SlateTextEdit
                 // if we find a 'new' string, it may exist in the import file and thus ok
                 if (fMainForm.dictEditModuleStrings.ContainsKey(sKey))
                 {
-                    int iStringIndex = (int)fMainForm.dictEditModuleStrings[sKey];
+                    int iStringIndex = fMainForm.dictEditModuleStrings[sKey];
                     fMainForm.listEditModuleStrings[iStringIndex].sStringValue = sModuleString;
                 }
                 else

@@ -292,8 +292,7 @@ namespace SlateTextEdit
         /// </summary>
         public static bool isDebugMode()
         {
-            var    rt = false;
-            return (rt);
+            return false;
         }
 
         /// <summary>
@@ -518,8 +517,7 @@ namespace SlateTextEdit
         /// </summary>
         private void StdOut(string sText)
         {
-            System.IO.TextWriter STDOUT = Console.Error;
-            STDOUT.WriteLine(sText);
+            Console.Error.WriteLine(sText);
         }
 
         /// <summary>
