@@ -24,7 +24,7 @@ namespace Honeywell.Common
         /// <summary>
         /// Checks whether no other instance holds the mutex; otherwise broadcasts the given message.
         /// </summary>
-        public static bool CheckSingleInstace(Mutex mutex, int broadcastMsg)
+        public static bool CheckSingleInstance(Mutex mutex, int broadcastMsg)
         {
             // code to check for multiple instances
             if (mutex.WaitOne(TimeSpan.Zero, true))

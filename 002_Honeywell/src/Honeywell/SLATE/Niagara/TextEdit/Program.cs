@@ -18,7 +18,7 @@ namespace Honeywell.SLATE.Niagara.TextEdit
         {
             // When another instance already holds the mutex, it is sent WM_SHOWME and this process
             // exits without creating a second App.
-            if (!Bootstrap.CheckSingleInstace(AppMutex, NativeMethods.WM_SHOWME))
+            if (!Bootstrap.CheckSingleInstance(AppMutex, NativeMethods.WM_SHOWME))
             {
                 Environment.Exit(0);
             }

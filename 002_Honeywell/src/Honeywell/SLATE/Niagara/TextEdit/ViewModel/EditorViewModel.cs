@@ -267,7 +267,7 @@ namespace Honeywell.SLATE.Niagara.TextEdit.ViewModel
             // check if we reached max
             if (i > UInt16.MaxValue)
             {
-                bool maxReached = false;
+                bool reuseIndex = false;
                 i = 1;
                 foreach (ushort c in SelectedCommonTexts.Select(t => t.Value).OrderBy(t => t))
                 {
@@ -277,13 +277,13 @@ namespace Honeywell.SLATE.Niagara.TextEdit.ViewModel
                             String.Format("Max. commont text index reached. Do you want to reuse index {0}?", i));
                         if (r == MessageBoxResult.Yes)
                         {
-                            maxReached = true;
+                            reuseIndex = true;
                         }
                         break;
                     }
                     ++i;
                 }
-                if (!maxReached)
+                if (!reuseIndex)
                 {
                     WindowManager.ShowDialog(DialogTypes.Error, "Max. number of commont texts reached.");
                     return;
