@@ -155,20 +155,20 @@ namespace SlateReports
                         // The row count is raised before the cells are written, so a failure part
                         // way leaves a partly filled last row.
                         this.MainGrid.Sheets[0].RowCount = this.iGridCellRows + 1;
-                        string innerText = node["number"].InnerText;
-                        int num = Convert.ToInt32(innerText);
-                        string str2 = node["data_size"].InnerText;
-                        int num2 = Convert.ToInt32(str2);
+                        string sRegisterNumber = node["number"].InnerText;
+                        int iRegisterNumber = Convert.ToInt32(sRegisterNumber);
+                        string sDataSize = node["data_size"].InnerText;
+                        int iDataSize = Convert.ToInt32(sDataSize);
                         // Each register holds two data_size units, rounded up. For example, number
                         // 100 with data_size 5 gives 3 registers and shows "100 - 102".
-                        int num3 = (num2 + 1) / 2;
+                        int iRegisterCount = (iDataSize + 1) / 2;
                         // A data_size of zero or below would give no registers, so at least one is
                         // always shown.
-                        if (num3 < 1)
+                        if (iRegisterCount < 1)
                         {
-                            num3 = 1;
+                            iRegisterCount = 1;
                         }
-                        this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 0].Text = innerText + " - " + (num + num3 - 1);
+                        this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 0].Text = sRegisterNumber + " - " + (iRegisterNumber + iRegisterCount - 1);
                         this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 1].Text = node["name"].InnerText;
                         this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 2].Text = node["resource"].InnerText;
                         string key = node["data_type"].InnerText;
