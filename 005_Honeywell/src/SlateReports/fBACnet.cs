@@ -104,8 +104,8 @@ namespace SlateReports
             dialog.Title = "Save BACnet Interface Report";
             dialog.FileName = fMainForm.sDeviceName + "_BACnet.xls";
 
-            string sLocation = dialog.ShowDialog().ToString();
-            if (dialog.FileName != "" && sLocation == "OK")
+            string sDialogResult = dialog.ShowDialog().ToString();
+            if (dialog.FileName != "" && sDialogResult == "OK")
             {
                 MainGrid.SaveExcel(dialog.FileName, FarPoint.Excel.ExcelSaveFlags.SaveAsFiltered);
             }

@@ -103,10 +103,10 @@ namespace SlateReports
             dialog.Title = "Save I/O Block Resource Report";
             dialog.FileName = fMainForm.sDeviceName + "_IOResources.xls";
 
-            string sLocation = dialog.ShowDialog().ToString();
+            string sDialogResult = dialog.ShowDialog().ToString();
             // The grid is saved only when the dialog returns OK with a non-empty file name; Cancel
             // writes nothing.
-            if (dialog.FileName != "" && sLocation == "OK")
+            if (dialog.FileName != "" && sDialogResult == "OK")
             {
                 MainGrid.SaveExcel(dialog.FileName, FarPoint.Excel.ExcelSaveFlags.SaveAsFiltered);
             }

@@ -205,15 +205,15 @@ namespace SlateReports
 
         private void buttonExport_Click(object sender, EventArgs e)
         {
-            SaveFileDialog o = new SaveFileDialog();
-            o.Filter = "Excel Files (.xls)|*.xls|All Files (*.*)|*.*";
-            o.Title = "Save Modbus Interface Report";
-            o.FileName = this.fMainForm.sDeviceName + "_Modbus.xls";
-            string str = o.ShowDialog().ToString();
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = "Excel Files (.xls)|*.xls|All Files (*.*)|*.*";
+            dialog.Title = "Save Modbus Interface Report";
+            dialog.FileName = this.fMainForm.sDeviceName + "_Modbus.xls";
+            string sDialogResult = dialog.ShowDialog().ToString();
             // Saves only when the dialog returns OK with a file name.
-            if ((o.FileName != "") && (str == "OK"))
+            if ((dialog.FileName != "") && (sDialogResult == "OK"))
             {
-                this.MainGrid.SaveExcel(o.FileName, ExcelSaveFlags.SaveAsFiltered);
+                this.MainGrid.SaveExcel(dialog.FileName, ExcelSaveFlags.SaveAsFiltered);
             }
         }
     }
