@@ -157,8 +157,7 @@ namespace SlateReports
                         this.MainGrid.Sheets[0].RowCount = this.iGridCellRows + 1;
                         string sRegisterNumber = node["number"].InnerText;
                         int iRegisterNumber = Convert.ToInt32(sRegisterNumber);
-                        string sDataSize = node["data_size"].InnerText;
-                        int iDataSize = Convert.ToInt32(sDataSize);
+                        int iDataSize = Convert.ToInt32(node["data_size"].InnerText);
                         // Each register holds two data_size units, rounded up. For example, number
                         // 100 with data_size 5 gives 3 registers and shows "100 - 102".
                         int iRegisterCount = (iDataSize + 1) / 2;
