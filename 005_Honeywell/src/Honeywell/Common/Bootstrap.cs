@@ -46,9 +46,9 @@ namespace Honeywell.Common
                 mutex.ReleaseMutex();
                 return true;
             }
-            // 0xFFFF is HWND_BROADCAST, so every top-level window receives broadcastMsg. This lets
+            // With HWND_BROADCAST every top-level window receives broadcastMsg. This lets
             // the running instance react to the second launch.
-            NativeMethods.PostMessage((IntPtr)0xFFFF, broadcastMsg, IntPtr.Zero, IntPtr.Zero);
+            NativeMethods.PostMessage((IntPtr)NativeMethods.HWND_BROADCAST, broadcastMsg, IntPtr.Zero, IntPtr.Zero);
             return false;
         }
 
