@@ -28,13 +28,13 @@ namespace Honeywell.Common
         }
 
         /// <summary>
-        /// Checks the single instace.
+        /// Checks the single instance.
         /// </summary>
         ///
         /// <param name="mutex">The mutex.</param>
         /// <param name="broadcastMsg">The broadcase MSG.</param>
         /// <returns>true if instance is single, false otherwise.</returns>
-        public static bool CheckSingleInstace(Mutex mutex, int broadcastMsg)
+        public static bool CheckSingleInstance(Mutex mutex, int broadcastMsg)
         {
             // A zero timeout makes this a non-blocking probe; the boolean is 'exitContext'. A true
             // result means this process holds the mutex.

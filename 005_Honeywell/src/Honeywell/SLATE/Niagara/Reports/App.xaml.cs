@@ -54,7 +54,7 @@ namespace Honeywell.SLATE.Niagara.Reports
         [STAThread]
         public static void Main(string[] args)
         {
-            var firstInstance = Bootstrap.CheckSingleInstace(AppMutex, NativeMethods.WM_SHOWME);
+            var firstInstance = Bootstrap.CheckSingleInstance(AppMutex, NativeMethods.WM_SHOWME);
             // A second launch exits with code 0 after signalling the first instance through the
             // broadcast.
             if (!firstInstance)

@@ -7,7 +7,7 @@ using Honeywell.SLATE.Common.Helpers;
 namespace Honeywell.SLATE.Niagara.ModuleConfig
 {
     /// <summary>
-    /// Entry point, allowing only single instance of application. Uses <see cref="Bootstrap.CheckSingleInstace"/> 
+    /// Entry point, allowing only single instance of application. Uses <see cref="Bootstrap.CheckSingleInstance"/> 
     /// at the beginning of the application runtime to check, if applications isn't already/parallel running.
     /// If so, send an WM-message (<see cref="NativeMethods.WM_SHOWME"/>) to the other instance of application, 
     /// then switch focus to this extant window and shutdown this program.
@@ -29,7 +29,7 @@ namespace Honeywell.SLATE.Niagara.ModuleConfig
         {
             // When another instance already owns the mutex, this one exits with code zero before
             // any WPF object is created.
-            if (!Bootstrap.CheckSingleInstace(AppMutex, NativeMethods.WM_SHOWME))
+            if (!Bootstrap.CheckSingleInstance(AppMutex, NativeMethods.WM_SHOWME))
             {
                 Environment.Exit(0);
                 return;
