@@ -49,7 +49,7 @@ namespace SlateReports
             this.MainGrid.Margin = new System.Windows.Forms.Padding(2);
             this.MainGrid.Name = "MainGrid";
             this.MainGrid.Sheets.AddRange(new FarPoint.Win.Spread.SheetView[] { this.MainGrid_Sheet1 });
-            this.MainGrid.Size = new System.Drawing.Size(0x400, 0x17d);
+            this.MainGrid.Size = new System.Drawing.Size(1024, 381);
             this.MainGrid.TabIndex = 0;
             this.MainGrid.SetViewportTopRow(0, 0, 3);
             this.MainGrid_Sheet1.Reset();
@@ -97,24 +97,24 @@ namespace SlateReports
             this.MainGrid_Sheet1.RowHeader.Columns.Default.Resizable = false;
             this.MainGrid_Sheet1.ReferenceStyle = FarPoint.Win.Spread.Model.ReferenceStyle.A1;
             this.buttonExport.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.buttonExport.Location = new System.Drawing.Point(0x26b, 0x18c);
+            this.buttonExport.Location = new System.Drawing.Point(619, 396);
             this.buttonExport.Name = "buttonExport";
-            this.buttonExport.Size = new System.Drawing.Size(0xdd, 0x1d);
+            this.buttonExport.Size = new System.Drawing.Size(221, 29);
             this.buttonExport.TabIndex = 15;
             this.buttonExport.Text = "Save to Excel Spreadsheet .xls File";
             this.buttonExport.UseVisualStyleBackColor = true;
             this.buttonExport.Click += new System.EventHandler(this.buttonExport_Click);
             this.buttonClose.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.buttonClose.Location = new System.Drawing.Point(0x188, 0x18c);
+            this.buttonClose.Location = new System.Drawing.Point(392, 396);
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.Size = new System.Drawing.Size(120, 0x1d);
+            this.buttonClose.Size = new System.Drawing.Size(120, 29);
             this.buttonClose.TabIndex = 14;
             this.buttonClose.Text = "Close";
             this.buttonClose.UseVisualStyleBackColor = true;
             this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
             base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            base.ClientSize = new System.Drawing.Size(0x3fa, 0x1b5);
+            base.ClientSize = new System.Drawing.Size(1018, 437);
             base.Controls.Add(this.buttonExport);
             base.Controls.Add(this.buttonClose);
             base.Controls.Add(this.MainGrid);
@@ -155,20 +155,19 @@ namespace SlateReports
                         // The row count is raised before the cells are written, so a failure part
                         // way leaves a partly filled last row.
                         this.MainGrid.Sheets[0].RowCount = this.iGridCellRows + 1;
-                        string innerText = node["number"].InnerText;
-                        int num = Convert.ToInt32(innerText);
-                        string str2 = node["data_size"].InnerText;
-                        int num2 = Convert.ToInt32(str2);
+                        string sRegisterNumber = node["number"].InnerText;
+                        int iRegisterNumber = Convert.ToInt32(sRegisterNumber);
+                        int iDataSize = Convert.ToInt32(node["data_size"].InnerText);
                         // Each register holds two data_size units, rounded up. For example, number
                         // 100 with data_size 5 gives 3 registers and shows "100 - 102".
-                        int num3 = (num2 + 1) / 2;
+                        int iRegisterCount = (iDataSize + 1) / 2;
                         // A data_size of zero or below would give no registers, so at least one is
                         // always shown.
-                        if (num3 < 1)
+                        if (iRegisterCount < 1)
                         {
-                            num3 = 1;
+                            iRegisterCount = 1;
                         }
-                        this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 0].Text = innerText + " - " + (num + num3 - 1);
+                        this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 0].Text = sRegisterNumber + " - " + (iRegisterNumber + iRegisterCount - 1);
                         this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 1].Text = node["name"].InnerText;
                         this.MainGrid.Sheets[0].Cells[this.iGridCellRows, 2].Text = node["resource"].InnerText;
                         string key = node["data_type"].InnerText;
@@ -205,15 +204,15 @@ namespace SlateReports
 
         private void buttonExport_Click(object sender, EventArgs e)
         {
-            SaveFileDialog o = new SaveFileDialog();
-            o.Filter = "Excel Files (.xls)|*.xls|All Files (*.*)|*.*";
-            o.Title = "Save Modbus Interface Report";
-            o.FileName = this.fMainForm.sDeviceName + "_Modbus.xls";
-            string str = o.ShowDialog().ToString();
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = "Excel Files (.xls)|*.xls|All Files (*.*)|*.*";
+            dialog.Title = "Save Modbus Interface Report";
+            dialog.FileName = this.fMainForm.sDeviceName + "_Modbus.xls";
+            string sDialogResult = dialog.ShowDialog().ToString();
             // Saves only when the dialog returns OK with a file name.
-            if ((o.FileName != "") && (str == "OK"))
+            if ((dialog.FileName != "") && (sDialogResult == "OK"))
             {
-                this.MainGrid.SaveExcel(o.FileName, ExcelSaveFlags.SaveAsFiltered);
+                this.MainGrid.SaveExcel(dialog.FileName, ExcelSaveFlags.SaveAsFiltered);
             }
         }
     }
