@@ -52,7 +52,7 @@ namespace SlateModuleConfig
         public string sDeviceInfoDocXML = "SlateDeviceInfo.xml";
         public string sConfigurationDocXML = "SlateModuleConfig.xml";
         public string sSelectedModuleDocXML = "modules.xml";
-        public string sModuleBinindgsDocXML = "modulebindings.xml";
+        public string sModuleBindingsDocXML = "modulebindings.xml";
         public string sModuleTypesDocXML = "SlateModuleList.xml";
         public string sEnumTypesDocXML = "SlateEnums.xml";
         public string sUnitTypesDocXML = "SlateUnits.xml";
@@ -1153,7 +1153,7 @@ namespace SlateModuleConfig
         {
             // Without a bindings file no register is changed from its definition default at this
             // step.
-            if (!File.Exists(sDevicePath + sModuleBinindgsDocXML))
+            if (!File.Exists(sDevicePath + sModuleBindingsDocXML))
             {
                 return;
             }
@@ -1166,7 +1166,7 @@ namespace SlateModuleConfig
                 // Each block applies one binding to the registers of the selected modules. A
                 // failure in one block is reported inside ConfigureRegisterForFeature without
                 // stopping the others.
-                xmlBindingInfoDoc.Load(sDevicePath + sModuleBinindgsDocXML);
+                xmlBindingInfoDoc.Load(sDevicePath + sModuleBindingsDocXML);
 
                 if (xmlBindingInfoDoc == null)
                 {
