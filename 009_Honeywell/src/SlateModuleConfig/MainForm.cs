@@ -2515,22 +2515,22 @@ namespace SlateModuleConfig
                     ConfigRootNode.AppendChild(textprofileNode);
                 }
 
-                XmlNode textprofileNode2 = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "text_profile", null);
-                XmlNode nameNode2 = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_name", null);
-                nameNode2.InnerText = "English System Default";
-                XmlNode profilelanguageidNode2 = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_language_id", null);
-                profilelanguageidNode2.InnerText = "en";
-                XmlNode profiletypeNode2 = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_type", null);
-                profiletypeNode2.InnerText = "SYSTEM";
-                XmlNode profiledbeNode2 = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_db_name", null);
-                profiledbeNode2.InnerText = "SlateStringsDB.db";
+                XmlNode systemProfileNode = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "text_profile", null);
+                XmlNode systemNameNode = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_name", null);
+                systemNameNode.InnerText = "English System Default";
+                XmlNode systemLanguageIdNode = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_language_id", null);
+                systemLanguageIdNode.InnerText = "en";
+                XmlNode systemTypeNode = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_type", null);
+                systemTypeNode.InnerText = "SYSTEM";
+                XmlNode systemDbNameNode = xmlTextProfilesDoc.CreateNode(XmlNodeType.Element, "profile_db_name", null);
+                systemDbNameNode.InnerText = "SlateStringsDB.db";
 
-                textprofileNode2.AppendChild(nameNode2);
-                textprofileNode2.AppendChild(profilelanguageidNode2);
-                textprofileNode2.AppendChild(profiletypeNode2);
-                textprofileNode2.AppendChild(profiledbeNode2);
+                systemProfileNode.AppendChild(systemNameNode);
+                systemProfileNode.AppendChild(systemLanguageIdNode);
+                systemProfileNode.AppendChild(systemTypeNode);
+                systemProfileNode.AppendChild(systemDbNameNode);
 
-                ConfigRootNode.AppendChild(textprofileNode2);
+                ConfigRootNode.AppendChild(systemProfileNode);
 
                 xmlTextProfilesDoc.Save(sDevicePath + sSlateTextProfilesDocXML);
             }
@@ -3092,12 +3092,12 @@ namespace SlateModuleConfig
         {
         }
 
-        private int gListView1LostFocusItem = -1;
+        private int gListViewLostFocusItem = -1;
         private void listView_Leave(object sender, EventArgs e)
         {
             if (listView.FocusedItem != null)
             {
-                gListView1LostFocusItem = listView.FocusedItem.Index;
+                gListViewLostFocusItem = listView.FocusedItem.Index;
             }
         }
 
@@ -3107,11 +3107,11 @@ namespace SlateModuleConfig
             {
                 // The item that was focused when the list lost focus is drawn light blue once,
                 // then the marker is cleared.
-                if (gListView1LostFocusItem == e.Item.Index) // Item that had focus when the list lost focus
+                if (gListViewLostFocusItem == e.Item.Index) // Item that had focus when the list lost focus
                 {
                     e.Item.ForeColor = Color.Black;
                     e.Item.BackColor = Color.LightBlue;
-                    gListView1LostFocusItem = -1;
+                    gListViewLostFocusItem = -1;
                 }
                 else if (listView.Focused)  // list has focus
                 {
@@ -3385,25 +3385,25 @@ namespace SlateModuleConfig
         /// </summary>
         public int GetRegisterTypeSize(string sRegType)
         {
-            int iRegType = 0;
+            int iRegSize = 0;
             switch (sRegType)
             {
-                case MR_TYPE_BOOL: { iRegType = 1; break; }
-                case MR_TYPE_ENUMSINGLE: { iRegType = 2; break; }
-                case MR_TYPE_ENUMMULTI: { iRegType = 2; break; }
-                case MR_TYPE_U8: { iRegType = 1; break; }
-                case MR_TYPE_S8: { iRegType = 1; break; }
-                case MR_TYPE_U16: { iRegType = 2; break; }
-                case MR_TYPE_S16: { iRegType = 2; break; }
-                case MR_TYPE_U32: { iRegType = 4; break; }
-                case MR_TYPE_S32: { iRegType = 4; break; }
-                case MR_TYPE_F32: { iRegType = 4; break; }
-                case MR_TYPE_STRING: { iRegType = 255; break; }
-                case MR_TYPE_LABELVALUE: { iRegType = 255; break; }
-                case MR_TYPE_SAFETYPACKAGE: { iRegType = 20; break; }
+                case MR_TYPE_BOOL: { iRegSize = 1; break; }
+                case MR_TYPE_ENUMSINGLE: { iRegSize = 2; break; }
+                case MR_TYPE_ENUMMULTI: { iRegSize = 2; break; }
+                case MR_TYPE_U8: { iRegSize = 1; break; }
+                case MR_TYPE_S8: { iRegSize = 1; break; }
+                case MR_TYPE_U16: { iRegSize = 2; break; }
+                case MR_TYPE_S16: { iRegSize = 2; break; }
+                case MR_TYPE_U32: { iRegSize = 4; break; }
+                case MR_TYPE_S32: { iRegSize = 4; break; }
+                case MR_TYPE_F32: { iRegSize = 4; break; }
+                case MR_TYPE_STRING: { iRegSize = 255; break; }
+                case MR_TYPE_LABELVALUE: { iRegSize = 255; break; }
+                case MR_TYPE_SAFETYPACKAGE: { iRegSize = 20; break; }
 
             }
-            return iRegType;
+            return iRegSize;
         }
 
         /// <summary>
