@@ -251,24 +251,24 @@ namespace SlateModuleConfig
 		private void ShowModuleFeatureConfigItems()
 		{
 			String sCategory;
-			String sTemp;
+			String sCategoryTitle;
 
 			try
 			{
 				// get the currently selected category name
 				sCategory = this.fMainForm.GetCategoryNamefromIndex(iScreenIndex);
-				sTemp = sCategory;
+				sCategoryTitle = sCategory;
 				// The "CAT_" prefix is removed only for display. Rows are still matched on the
 				// full category name.
-				if (sTemp.StartsWith("CAT_") == true)
+				if (sCategoryTitle.StartsWith("CAT_") == true)
 				{
-					sTemp = sTemp.Substring(4);
+					sCategoryTitle = sCategoryTitle.Substring(4);
 				}
 
 				// The title reuses txtDeviceName, which UpdateScreenTitle fills in.
 				this.Text = this.txtDeviceName.Text + " Configuration Screen " + iScreenIndex.ToString() + " of "
-					+ iTotalScreens.ToString() + " - " + sTemp;
-				this.txtCategory.Text = "Configuration Screen : " + sTemp;
+					+ iTotalScreens.ToString() + " - " + sCategoryTitle;
+				this.txtCategory.Text = "Configuration Screen : " + sCategoryTitle;
 
 				// iGridCellRows counts only the rows filled for this page. ValidateData and
 				// SaveData loop over exactly these rows.
@@ -299,9 +299,9 @@ namespace SlateModuleConfig
 						// example "m" + "2" + "r7" gives "m2r7".
 						this.MainGrid.Sheets[0].Cells[iGridCellRows, 1].Text = "m" + sModuleNumber + ModuleRegisterDataRow.RegisterID;
 					
-						ButtonCellType cellType2 = new ButtonCellType();
-                        cellType2.Text = "   " + ModuleRegisterDataRow.RegisterID + " - Help";
-						this.MainGrid.Sheets[0].Cells[iGridCellRows, 3].CellType = cellType2;
+						ButtonCellType helpCellType = new ButtonCellType();
+                        helpCellType.Text = "   " + ModuleRegisterDataRow.RegisterID + " - Help";
+						this.MainGrid.Sheets[0].Cells[iGridCellRows, 3].CellType = helpCellType;
 
 						this.MainGrid.Sheets[0].Cells[iGridCellRows, 4].Text = ModuleRegisterDataRow.RegisterDescription;
 
@@ -803,16 +803,16 @@ namespace SlateModuleConfig
 			// index into listModuleRegisterData.
 			String sRegisterIndex = this.MainGrid.Sheets[0].Cells[iHelpRow, 5].Text;
 
-			ConfigHelpForm oTemp = new ConfigHelpForm();
-			oTemp.fMainForm = fMainForm;
-			oTemp.fConfigForm = this;
-			oTemp.sRegisterIndex = sRegisterIndex;
-			oTemp.sRegisterID = this.MainGrid.Sheets[0].Cells[iHelpRow, 1].Text;
-			oTemp.sRegisterName = this.MainGrid.Sheets[0].Cells[iHelpRow, 0].Text;
-			oTemp.sHelp = this.MainGrid.Sheets[0].Cells[iHelpRow, 4].Text;
-			oTemp.StartPosition = FormStartPosition.CenterParent;
-			oTemp.ShowDialog();
-			oTemp.Dispose();
+			ConfigHelpForm helpForm = new ConfigHelpForm();
+			helpForm.fMainForm = fMainForm;
+			helpForm.fConfigForm = this;
+			helpForm.sRegisterIndex = sRegisterIndex;
+			helpForm.sRegisterID = this.MainGrid.Sheets[0].Cells[iHelpRow, 1].Text;
+			helpForm.sRegisterName = this.MainGrid.Sheets[0].Cells[iHelpRow, 0].Text;
+			helpForm.sHelp = this.MainGrid.Sheets[0].Cells[iHelpRow, 4].Text;
+			helpForm.StartPosition = FormStartPosition.CenterParent;
+			helpForm.ShowDialog();
+			helpForm.Dispose();
 		}
 
 		/// <summary>
