@@ -327,8 +327,7 @@ namespace SlateModuleConfig
 							{
 								// A non-numeric size throws here. The catch below then stops
 								// filling the page at this row.
-								int iLength = int.Parse(ModuleRegisterDataRow.RegisterMaxSize);
-								cellType.MaxLength = iLength;
+								cellType.MaxLength = int.Parse(ModuleRegisterDataRow.RegisterMaxSize);
 							}
 							else
 							{
@@ -443,10 +442,9 @@ namespace SlateModuleConfig
 			}
 			catch(System.Exception ex)
 			{
-				String sError = ex.Message;
 				// Any error ends the page fill at the row reached and is reported through the main
 				// form.
-				this.fMainForm.ShowError("ShowModuleFeatureConfigItems XML Error : " + sError);
+				this.fMainForm.ShowError("ShowModuleFeatureConfigItems XML Error : " + ex.Message);
 			}
 		}
 
@@ -481,8 +479,7 @@ namespace SlateModuleConfig
 			}
 			catch(System.Exception ex)
 			{
-				String sError = ex.Message;
-				this.fMainForm.ShowError("GetEnumValueFromEnumText Error : " + sError);
+				this.fMainForm.ShowError("GetEnumValueFromEnumText Error : " + ex.Message);
 			}
 
 			return sRetVal;

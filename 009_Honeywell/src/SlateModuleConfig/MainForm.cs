@@ -561,8 +561,7 @@ namespace SlateModuleConfig
         private void StdOut(string sText)
         {
             // Status text goes to standard error, not standard output.
-            System.IO.TextWriter errorWriter = Console.Error;
-            errorWriter.WriteLine(sText);
+            Console.Error.WriteLine(sText);
         }
 
         //****************************************************************
@@ -616,8 +615,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadAXToolVersionXML " + strFileErrMsg);
+                ShowError("ReadAXToolVersionXML " + e.Message);
                 return false;
             }
         }
@@ -665,8 +663,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("Can't Read Device Info File, execute program from Niagara AX" + strFileErrMsg);
+                ShowError("Can't Read Device Info File, execute program from Niagara AX" + e.Message);
                 return false;
             }
         }
@@ -723,8 +720,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("No Modules Selected!" + strFileErrMsg);
+                ShowError("No Modules Selected!" + e.Message);
                 listSelectedModuleData.Clear();
                 dictSelectedModuleData.Clear();
                 iSelectedModuleCount = 0;
@@ -771,8 +767,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadModuleTypesListXML Error : " + strFileErrMsg);
+                ShowError("ReadModuleTypesListXML Error : " + e.Message);
                 listModuleTypes.Clear();
                 dictModuleTypes.Clear();
                 iModuleTypesCount = 0;
@@ -1065,10 +1060,9 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
                 // One failure in any module definition clears the register and feature lists for
                 // every module, not just the failing one.
-                ShowError("LoadDefaultModuleData Error : " + sException);
+                ShowError("LoadDefaultModuleData Error : " + e.Message);
                 listModuleRegisterData.Clear();
                 dictModuleRegisterData.Clear();
                 listModuleFeatureData.Clear();
@@ -1186,8 +1180,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("MergeIOBlockConfigData " + strFileErrMsg);
+                ShowError("MergeIOBlockConfigData " + e.Message);
                 return;
             }
         }
@@ -1673,8 +1666,7 @@ namespace SlateModuleConfig
             {
                 // An exception here is reported and only this block is skipped.
                 // MergeIOBlockConfigData goes on with the next block.
-                string sException = e.Message;
-                ShowError("ConfigureRegisterForFeature " + sException);
+                ShowError("ConfigureRegisterForFeature " + e.Message);
             }
         }
 
@@ -1716,8 +1708,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("No Modules Selected!" + strFileErrMsg);
+                ShowError("No Modules Selected!" + e.Message);
             }
         }
 
@@ -1732,8 +1723,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadSlateModuleListXML XML Error : " + strFileErrMsg);
+                ShowError("ReadSlateModuleListXML XML Error : " + e.Message);
             }
         }
 
@@ -1748,8 +1738,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadSlateEnumXML XML Error : " + strFileErrMsg);
+                ShowError("ReadSlateEnumXML XML Error : " + e.Message);
             }
         }
 
@@ -1765,8 +1754,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadSlateUnitsXML XML Error : " + strFileErrMsg);
+                ShowError("ReadSlateUnitsXML XML Error : " + e.Message);
             }
         }
 
@@ -1778,8 +1766,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadSystemDataXML" + strFileErrMsg);
+                ShowError("ReadSystemDataXML" + e.Message);
             }
         }
 
@@ -1808,8 +1795,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadSlateModuleXML XML Error : " + strFileErrMsg);
+                ShowError("ReadSlateModuleXML XML Error : " + e.Message);
             }
             return false;
         }
@@ -1879,8 +1865,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadBlockMapListXML Error : " + strFileErrMsg);
+                ShowError("ReadBlockMapListXML Error : " + e.Message);
                 listWiresheetBlocks.Clear();
                 dictWiresheetBlocks.Clear();
                 dictWiresheetIOBlocks.Clear();
@@ -1899,8 +1884,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadConfigXMLFile XML Error : " + strFileErrMsg);
+                ShowError("ReadConfigXMLFile XML Error : " + e.Message);
             }
         }
 
@@ -1978,8 +1962,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("LoadModuleConfigData Error : " + sException);
+                ShowError("LoadModuleConfigData Error : " + e.Message);
             }
         }
 
@@ -2044,8 +2027,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("LoadConfigToLists Error : " + sException);
+                ShowError("LoadConfigToLists Error : " + e.Message);
             }
         }
 
@@ -2091,8 +2073,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadModuleStringsXML Error : " + strFileErrMsg);
+                ShowError("ReadModuleStringsXML Error : " + e.Message);
                 listDefaultModuleStrings.Clear();
                 dictDefaultModuleStrings.Clear();
                 iStringNumber = 0;
@@ -2202,8 +2183,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("SaveModuleRegisterListToXML Error : " + sException);
+                ShowError("SaveModuleRegisterListToXML Error : " + e.Message);
             }
         }
 
@@ -2407,8 +2387,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("SaveModuleRegisterListToXML Error : " + sException);
+                ShowError("SaveModuleRegisterListToXML Error : " + e.Message);
             }
         }
 
@@ -2445,8 +2424,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadTextStringProfilesXML Error : " + strFileErrMsg);
+                ShowError("ReadTextStringProfilesXML Error : " + e.Message);
                 listProfileData.Clear();
                 iProfileNumber = 0;
             }
@@ -2536,8 +2514,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                MessageBox.Show("SaveSlateTextProfiles XML Error : " + sException);
+                MessageBox.Show("SaveSlateTextProfiles XML Error : " + e.Message);
             }
         }
 
@@ -2628,8 +2605,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("ReadModuleEditStringsListXML Error : " + strFileErrMsg);
+                ShowError("ReadModuleEditStringsListXML Error : " + e.Message);
                 listEditModuleStrings.Clear();
                 dictEditModuleStrings.Clear();
             }
@@ -2691,8 +2667,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                MessageBox.Show("SaveSlateModuleTextXML XML Error : " + sException);
+                MessageBox.Show("SaveSlateModuleTextXML XML Error : " + e.Message);
             }
             Cursor.Current = Cursors.Default;
         }
@@ -2711,8 +2686,7 @@ namespace SlateModuleConfig
             if (dictEditModuleStrings.ContainsKey(iModule.ToString() + "$" + sDictionarykey))
             {
                 int iStringIndex = dictEditModuleStrings[iModule.ToString() + "$" + sDictionarykey];
-                string sString = listEditModuleStrings[iStringIndex].sStringValue;
-                return sString;
+                return listEditModuleStrings[iStringIndex].sStringValue;
             }
             else
             {
@@ -2723,8 +2697,7 @@ namespace SlateModuleConfig
                     if (dictDefaultModuleStrings.ContainsKey(sModuleType + "$" + sDictionarykey))
                     {
                         int iStringIndex = dictDefaultModuleStrings[sModuleType + "$" + sDictionarykey];
-                        string sString = listDefaultModuleStrings[iStringIndex].sStringValue;
-                        return sString;
+                        return listDefaultModuleStrings[iStringIndex].sStringValue;
                     }
                 }
             }
@@ -2820,8 +2793,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("GetComboBoxEnums Error : " + sException);
+                ShowError("GetComboBoxEnums Error : " + e.Message);
                 return null;
             }
         }
@@ -2850,8 +2822,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("LoadComboBoxEnums Error : Enum ID = " + sEnumID + " " + sException);
+                ShowError("LoadComboBoxEnums Error : Enum ID = " + sEnumID + " " + e.Message);
             }
         }
 
@@ -2900,15 +2871,13 @@ namespace SlateModuleConfig
                 {
                     if ((node["E_EnumID"].InnerText == sEnumID) && (node["E_Value"].InnerText == sValue))
                     {
-                        string sEnum = node["E_Name"].InnerText;
-                        return sEnum;
+                        return node["E_Name"].InnerText;
                     }
                 }
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("GetEnumFromValue Error : " + sException);
+                ShowError("GetEnumFromValue Error : " + e.Message);
                 return "Enum Not Found";
             }
 
@@ -2938,8 +2907,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("GetEnumValueFromEnumText Error : " + sException);
+                ShowError("GetEnumValueFromEnumText Error : " + e.Message);
             }
             return sValue;
         }
@@ -2965,11 +2933,9 @@ namespace SlateModuleConfig
                 // Module 0 is not listed. It is reached only through module 1's import and export.
                 if (sModuleNumber != "0")
                 {
-                    ListViewItem objitem;
                     // Four values but three columns: the UUID is kept as subitem 3 without being
                     // shown, and the configure and wizard handlers read it from there.
-                    objitem = new ListViewItem(new[] { sModuleName, sType, sModuleNumber, sModuleUUID });
-                    listView.Items.Add(objitem);
+                    listView.Items.Add(new ListViewItem(new[] { sModuleName, sType, sModuleNumber, sModuleUUID }));
                 }
             }
         }
@@ -3344,8 +3310,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string sException = e.Message;
-                ShowError("Compile Configuration XML Error : " + sException + " RegisterID = " + sRegisterKey + " RegisterValue = " + sLastRegisterValue);
+                ShowError("Compile Configuration XML Error : " + e.Message + " RegisterID = " + sRegisterKey + " RegisterValue = " + sLastRegisterValue);
                 if (streamConfigFile != null)
                 {
                     CloseConfigFile();
@@ -3463,8 +3428,7 @@ namespace SlateModuleConfig
             }
             catch (Exception e)
             {
-                string strFileErrMsg = e.Message;
-                ShowError("OpenConfigFile Error : " + strFileErrMsg);
+                ShowError("OpenConfigFile Error : " + e.Message);
             }
         }
 
