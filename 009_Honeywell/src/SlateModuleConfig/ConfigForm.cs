@@ -541,7 +541,7 @@ namespace SlateModuleConfig
 						case "F32":
 							// NumberStyles.Any with invariant info reads "1,000" and "1e3" both as
 							// 1000. Only '.' is read as a decimal point.
-							bSuccess = double.TryParse(Convert.ToString(sValue), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dValue);
+							bSuccess = double.TryParse(sValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dValue);
 							if (bSuccess == false)
 							{
 								System.Windows.Forms.MessageBox.Show("Register " + sRegDisplay +
@@ -554,13 +554,13 @@ namespace SlateModuleConfig
 							break;
 					}
 					
-					bSuccess = double.TryParse(Convert.ToString(sMinValue), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMinValue);
+					bSuccess = double.TryParse(sMinValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMinValue);
 					if (bSuccess == false)
 					{
 						this.fMainForm.ShowError("Internal Module MinValue XML Error : " + sIndex);
 					}
 					
-					bSuccess = double.TryParse(Convert.ToString(sMaxValue), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMaxValue);
+					bSuccess = double.TryParse(sMaxValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMaxValue);
 					if (bSuccess == false)
 					{
 						this.fMainForm.ShowError("Internal Module MaxValue XML Error : " + sIndex);
