@@ -171,8 +171,8 @@ namespace SlateModuleConfig
 			string sInputUnits = "";
 			switch (iType)
 			{
-				case 2: case 5: case 17: sInputUnits = "Volts"; break;
-				case 3: case 7: case 16: case 19: sInputUnits = "Ohms"; break;
+				case TYPE_POTENTIOMETER: case 5: case TYPE_BRIDGE: sInputUnits = "Volts"; break;
+				case 3: case 7: case TYPE_RTD: case 19: sInputUnits = "Ohms"; break;
 				case 4: case 20: sInputUnits = "mV"; break;
 				case 6: sInputUnits = "mA"; break;
 				case 8: sInputUnits = "%DC"; break;
