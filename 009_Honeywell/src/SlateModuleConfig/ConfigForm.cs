@@ -251,24 +251,24 @@ namespace SlateModuleConfig
 		private void ShowModuleFeatureConfigItems()
 		{
 			String sCategory;
-			String sTemp;
+			String sCategoryTitle;
 
 			try
 			{
 				// get the currently selected category name
 				sCategory = this.fMainForm.GetCategoryNamefromIndex(iScreenIndex);
-				sTemp = sCategory;
+				sCategoryTitle = sCategory;
 				// The "CAT_" prefix is removed only for display. Rows are still matched on the
 				// full category name.
-				if (sTemp.StartsWith("CAT_") == true)
+				if (sCategoryTitle.StartsWith("CAT_") == true)
 				{
-					sTemp = sTemp.Substring(4);
+					sCategoryTitle = sCategoryTitle.Substring(4);
 				}
 
 				// The title reuses txtDeviceName, which UpdateScreenTitle fills in.
 				this.Text = this.txtDeviceName.Text + " Configuration Screen " + iScreenIndex.ToString() + " of "
-					+ iTotalScreens.ToString() + " - " + sTemp;
-				this.txtCategory.Text = "Configuration Screen : " + sTemp;
+					+ iTotalScreens.ToString() + " - " + sCategoryTitle;
+				this.txtCategory.Text = "Configuration Screen : " + sCategoryTitle;
 
 				// iGridCellRows counts only the rows filled for this page. ValidateData and
 				// SaveData loop over exactly these rows.
@@ -299,9 +299,9 @@ namespace SlateModuleConfig
 						// example "m" + "2" + "r7" gives "m2r7".
 						this.MainGrid.Sheets[0].Cells[iGridCellRows, 1].Text = "m" + sModuleNumber + ModuleRegisterDataRow.RegisterID;
 					
-						ButtonCellType cellType2 = new ButtonCellType();
-                        cellType2.Text = "   " + ModuleRegisterDataRow.RegisterID + " - Help";
-						this.MainGrid.Sheets[0].Cells[iGridCellRows, 3].CellType = cellType2;
+						ButtonCellType helpCellType = new ButtonCellType();
+                        helpCellType.Text = "   " + ModuleRegisterDataRow.RegisterID + " - Help";
+						this.MainGrid.Sheets[0].Cells[iGridCellRows, 3].CellType = helpCellType;
 
 						this.MainGrid.Sheets[0].Cells[iGridCellRows, 4].Text = ModuleRegisterDataRow.RegisterDescription;
 
@@ -327,8 +327,7 @@ namespace SlateModuleConfig
 							{
 								// A non-numeric size throws here. The catch below then stops
 								// filling the page at this row.
-								int iLength = int.Parse(ModuleRegisterDataRow.RegisterMaxSize);
-								cellType.MaxLength = iLength;
+								cellType.MaxLength = int.Parse(ModuleRegisterDataRow.RegisterMaxSize);
 							}
 							else
 							{
@@ -443,10 +442,9 @@ namespace SlateModuleConfig
 			}
 			catch(System.Exception ex)
 			{
-				String sError = ex.Message;
 				// Any error ends the page fill at the row reached and is reported through the main
 				// form.
-				this.fMainForm.ShowError("ShowModuleFeatureConfigItems XML Error : " + sError);
+				this.fMainForm.ShowError("ShowModuleFeatureConfigItems XML Error : " + ex.Message);
 			}
 		}
 
@@ -481,8 +479,7 @@ namespace SlateModuleConfig
 			}
 			catch(System.Exception ex)
 			{
-				String sError = ex.Message;
-				this.fMainForm.ShowError("GetEnumValueFromEnumText Error : " + sError);
+				this.fMainForm.ShowError("GetEnumValueFromEnumText Error : " + ex.Message);
 			}
 
 			return sRetVal;
@@ -544,7 +541,7 @@ namespace SlateModuleConfig
 						case "F32":
 							// NumberStyles.Any with invariant info reads "1,000" and "1e3" both as
 							// 1000. Only '.' is read as a decimal point.
-							bSuccess = double.TryParse(Convert.ToString(sValue), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dValue);
+							bSuccess = double.TryParse(sValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dValue);
 							if (bSuccess == false)
 							{
 								System.Windows.Forms.MessageBox.Show("Register " + sRegDisplay +
@@ -557,13 +554,13 @@ namespace SlateModuleConfig
 							break;
 					}
 					
-					bSuccess = double.TryParse(Convert.ToString(sMinValue), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMinValue);
+					bSuccess = double.TryParse(sMinValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMinValue);
 					if (bSuccess == false)
 					{
 						this.fMainForm.ShowError("Internal Module MinValue XML Error : " + sIndex);
 					}
 					
-					bSuccess = double.TryParse(Convert.ToString(sMaxValue), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMaxValue);
+					bSuccess = double.TryParse(sMaxValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dMaxValue);
 					if (bSuccess == false)
 					{
 						this.fMainForm.ShowError("Internal Module MaxValue XML Error : " + sIndex);
@@ -803,16 +800,16 @@ namespace SlateModuleConfig
 			// index into listModuleRegisterData.
 			String sRegisterIndex = this.MainGrid.Sheets[0].Cells[iHelpRow, 5].Text;
 
-			ConfigHelpForm oTemp = new ConfigHelpForm();
-			oTemp.fMainForm = fMainForm;
-			oTemp.fConfigForm = this;
-			oTemp.sRegisterIndex = sRegisterIndex;
-			oTemp.sRegisterID = this.MainGrid.Sheets[0].Cells[iHelpRow, 1].Text;
-			oTemp.sRegisterName = this.MainGrid.Sheets[0].Cells[iHelpRow, 0].Text;
-			oTemp.sHelp = this.MainGrid.Sheets[0].Cells[iHelpRow, 4].Text;
-			oTemp.StartPosition = FormStartPosition.CenterParent;
-			oTemp.ShowDialog();
-			oTemp.Dispose();
+			ConfigHelpForm helpForm = new ConfigHelpForm();
+			helpForm.fMainForm = fMainForm;
+			helpForm.fConfigForm = this;
+			helpForm.sRegisterIndex = sRegisterIndex;
+			helpForm.sRegisterID = this.MainGrid.Sheets[0].Cells[iHelpRow, 1].Text;
+			helpForm.sRegisterName = this.MainGrid.Sheets[0].Cells[iHelpRow, 0].Text;
+			helpForm.sHelp = this.MainGrid.Sheets[0].Cells[iHelpRow, 4].Text;
+			helpForm.StartPosition = FormStartPosition.CenterParent;
+			helpForm.ShowDialog();
+			helpForm.Dispose();
 		}
 
 		/// <summary>
