@@ -15,13 +15,13 @@ namespace SlateNetworkVisibility
         public bool bCommandLine = false;
         public bool bCommandLineError = false;
         public bool bDebugOn = false;
-        public bool bNetworkVisibityDocExists = false;
+        public bool bNetworkVisibilityDocExists = false;
         public static string sNetworkVisibilityToolVersion = "0.30";
-        public static string sNetworkVisibilityToolVersionnDate = "10-22-15";
+        public static string sNetworkVisibilityToolVersionDate = "10-22-15";
 
         // AX Tool build version
         public string sAXToolVersion = "~unknown~";
-        public string sVersion = "   [Version " + sNetworkVisibilityToolVersion + " " + sNetworkVisibilityToolVersionnDate + "]";
+        public string sVersion = "   [Version " + sNetworkVisibilityToolVersion + " " + sNetworkVisibilityToolVersionDate + "]";
         public string sCompilerVersion = "unknown";
 
         public string sExecutionPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -915,9 +915,9 @@ namespace SlateNetworkVisibility
 
 
                 XmlNodeList xmlModuleVersionList = xmlDoc.SelectNodes("/doc/version");
-                foreach (XmlNode xmlregverion in xmlModuleVersionList)
+                foreach (XmlNode xmlregversion in xmlModuleVersionList)
                 {
-                    sCompilerVersion = xmlregverion["compiler_version"].InnerText;
+                    sCompilerVersion = xmlregversion["compiler_version"].InnerText;
                 }
 
 
@@ -1230,7 +1230,7 @@ namespace SlateNetworkVisibility
         public void AssignRegisterNumbers()
         {
             string sRegKey;
-            int iRegVisbilitytoolModNumber = 0;
+            int iRegVisibilityToolModNumber = 0;
             int iRegNum;
             // Forget what was read and regenerate all the numbers again.
             dictSortModuleRegisterModbus.Clear();
@@ -1491,7 +1491,7 @@ namespace SlateNetworkVisibility
                         listModuleRegister[iKeyInt].sSetting = x["setting"].InnerText;
                     }
                 }
-                bNetworkVisibityDocExists = true;
+                bNetworkVisibilityDocExists = true;
             }
             catch (Exception x)
             {

@@ -414,7 +414,7 @@ namespace SlateNetworkVisibility
                 // The path is the two strings joined as they are, with no separator added.
                 doc.Save(fMainForm.sDevicePath + fMainForm.sNetworkVisibilityDocName);
                 // The flag clears and Save disables only after the file has been written.
-                fMainForm.bNetworkVisibityDocExists = true;
+                fMainForm.bNetworkVisibilityDocExists = true;
                 bModifiedFlag = false;
                 buttonSave.Enabled = false;
             }

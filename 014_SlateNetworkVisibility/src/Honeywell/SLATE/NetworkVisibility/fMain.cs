@@ -17,8 +17,8 @@ namespace Honeywell.SLATE.NetworkVisibility
         private const string SlateNetworkVisibilityModbus = "SlateNetworkVisibilityModbus.xml";
 
         public static string sNetworkVisibilityToolVersion = "0.32";
-        public static string sNetworkVisibilityToolVersionnDate = "4/23/24";
-        public string sVersion = "   [Version " + sNetworkVisibilityToolVersion + " " + sNetworkVisibilityToolVersionnDate + "]";
+        public static string sNetworkVisibilityToolVersionDate = "4/23/24";
+        public string sVersion = "   [Version " + sNetworkVisibilityToolVersion + " " + sNetworkVisibilityToolVersionDate + "]";
 
         public string sStationName = "";
         public string sDeviceName = "";
@@ -446,10 +446,10 @@ namespace Honeywell.SLATE.NetworkVisibility
 
         private int GetModbusRegisterCount(string sRegisterSize, string sRegisterDataType)
         {
-            int i_sRegisterSize;
+            int iRegisterSize;
             try
             {
-                i_sRegisterSize = Convert.ToInt32(sRegisterSize);
+                iRegisterSize = Convert.ToInt32(sRegisterSize);
             }
             catch (Exception)
             {
@@ -463,8 +463,8 @@ namespace Honeywell.SLATE.NetworkVisibility
             if (sRegisterDataType == MR_TYPE_STRING_ENUM.ToString() || sRegisterDataType == MR_TYPE_LABELVALUE_ENUM.ToString())
 
             {
-                int iTemp = i_sRegisterSize / 2;
-                if (iTemp * 2 == i_sRegisterSize) { return iTemp; }
+                int iTemp = iRegisterSize / 2;
+                if (iTemp * 2 == iRegisterSize) { return iTemp; }
                 else
                 {
                     return iTemp + 1;
@@ -472,9 +472,9 @@ namespace Honeywell.SLATE.NetworkVisibility
             }
             // Sizes of 0, 1 and 2 fit in one register and a size of 4 takes two. Any other size is
             // returned unchanged as the register count.
-            if (i_sRegisterSize == 0 || i_sRegisterSize == 1 || i_sRegisterSize == 2) { return 1; }
-            if (i_sRegisterSize == 4) { return 2; }
-            return i_sRegisterSize;
+            if (iRegisterSize == 0 || iRegisterSize == 1 || iRegisterSize == 2) { return 1; }
+            if (iRegisterSize == 4) { return 2; }
+            return iRegisterSize;
 
         }
 
@@ -565,22 +565,22 @@ namespace Honeywell.SLATE.NetworkVisibility
             {
                 doc.Load(this.sDevicePath + "SlateNetworkVisibility.xml");
                 XmlNodeList nodeRegistervisibility = doc.SelectNodes("/doc/register_visibility");
-                foreach (XmlNode RegsiterNode in nodeRegistervisibility)
+                foreach (XmlNode RegisterNode in nodeRegistervisibility)
                 {
-                    string regModuleUUIDVar = RegsiterNode["moduleUUID"].InnerText;
-                    string regRegisterNumberVar = RegsiterNode["register_number"].InnerText;
-                    string regNameVar = RegsiterNode["name"].InnerText;
+                    string regModuleUUIDVar = RegisterNode["moduleUUID"].InnerText;
+                    string regRegisterNumberVar = RegisterNode["register_number"].InnerText;
+                    string regNameVar = RegisterNode["name"].InnerText;
                     string sKey = (regModuleUUIDVar) + "$" + regNameVar + "$" + regRegisterNumberVar ;
                     ModuleRegisterData reg;
                     // Saved entries whose key no longer matches a register read from the register
                     // list are ignored.
                     if (this.dictModuleRegister.TryGetValue(sKey, out reg))
                     {
-                        reg.sHidden = RegsiterNode["hidden"].InnerText;
-                        reg.sReadOnly = RegsiterNode["readonly"].InnerText;
-                        reg.sPassword = RegsiterNode["password"].InnerText;
-                        reg.sRangeMin = RegsiterNode["rangemin"].InnerText;
-                        reg.sRangeMax = RegsiterNode["rangemax"].InnerText;
+                        reg.sHidden = RegisterNode["hidden"].InnerText;
+                        reg.sReadOnly = RegisterNode["readonly"].InnerText;
+                        reg.sPassword = RegisterNode["password"].InnerText;
+                        reg.sRangeMin = RegisterNode["rangemin"].InnerText;
+                        reg.sRangeMax = RegisterNode["rangemax"].InnerText;
                     }
                 }
             }
@@ -600,11 +600,11 @@ namespace Honeywell.SLATE.NetworkVisibility
             {
                 doc.Load(this.sDevicePath + "SlateNetworkConfigBACnet.xml");
                 XmlNodeList nodebacnetobject = doc.SelectNodes("/doc/bacnet_object");
-                foreach (XmlNode RegsiterNode in nodebacnetobject)
+                foreach (XmlNode RegisterNode in nodebacnetobject)
                 {
-                    string regModuleUUIDVar = RegsiterNode["moduleUUID"].InnerText;
-                    string regRegisterNumberVar = RegsiterNode["register_number"].InnerText;
-                    string regNameVar = RegsiterNode["original_name"].InnerText;
+                    string regModuleUUIDVar = RegisterNode["moduleUUID"].InnerText;
+                    string regRegisterNumberVar = RegisterNode["register_number"].InnerText;
+                    string regNameVar = RegisterNode["original_name"].InnerText;
 
                     string sKey = (regModuleUUIDVar) + "$" + regNameVar + "$" + regRegisterNumberVar;
                     ModuleRegisterData reg;
@@ -612,8 +612,8 @@ namespace Honeywell.SLATE.NetworkVisibility
                     {
                         // The saved object ID replaces the one assigned before. A value that is
                         // not numeric throws, and the load stops at that entry.
-                        reg.iObjectID = Convert.ToInt32(RegsiterNode["id"].InnerText);
-                        reg.sObjectName = RegsiterNode["name"].InnerText;
+                        reg.iObjectID = Convert.ToInt32(RegisterNode["id"].InnerText);
+                        reg.sObjectName = RegisterNode["name"].InnerText;
                     }
                 }
             }
@@ -639,18 +639,18 @@ namespace Honeywell.SLATE.NetworkVisibility
             {
                 doc.Load(this.sDevicePath + "SlateNetworkConfigModbus.xml");
                 XmlNodeList nodemodbusregister = doc.SelectNodes("/doc/modbus_register");
-                foreach (XmlNode RegsiterNode in nodemodbusregister)
+                foreach (XmlNode RegisterNode in nodemodbusregister)
                 {
-                    string regModuleUUIDVar = RegsiterNode["moduleUUID"].InnerText;
-                    string regRegisterNumberVar = RegsiterNode["register_number"].InnerText;
-                    string regNameVar = RegsiterNode["original_name"].InnerText;
+                    string regModuleUUIDVar = RegisterNode["moduleUUID"].InnerText;
+                    string regRegisterNumberVar = RegisterNode["register_number"].InnerText;
+                    string regNameVar = RegisterNode["original_name"].InnerText;
 
                     string sKey = regModuleUUIDVar + "$" + regNameVar + "$" + regRegisterNumberVar;
                     ModuleRegisterData reg;
                     if (this.dictModuleRegister.TryGetValue(sKey, out reg))
                     {
-                        reg.iObjectID = Convert.ToInt32(RegsiterNode["number"].InnerText);
-                        reg.sObjectName = RegsiterNode["name"].InnerText;
+                        reg.iObjectID = Convert.ToInt32(RegisterNode["number"].InnerText);
+                        reg.sObjectName = RegisterNode["name"].InnerText;
                     }
                 }
             }
