@@ -214,7 +214,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                     string modbusNumberStr = MainGrid.Sheets[0].Cells[iGridRow, COL_ObjectID].Text;
                     try
                     {
-                        int modbusNumer = Convert.ToInt32(modbusNumberStr);
+                        int modbusNumber = Convert.ToInt32(modbusNumberStr);
                     }
                     catch
                     {
@@ -266,7 +266,7 @@ namespace Honeywell.SLATE.NetworkVisibility
                 // Check for overlapping addresses
                 dictModbusNumber.Clear();
                 bool bOverlap = false;
-                int iOveralpRow = -1;
+                int iOverlapRow = -1;
                 sModbusNumber = "";
                 for(int iGridRow = 0; iGridRow < iGridCellRows; iGridRow++)
                 {
@@ -287,9 +287,9 @@ namespace Honeywell.SLATE.NetworkVisibility
                         if (dictModbusNumber.ContainsKey(key.ToString()))
                         {
                             bOverlap = true;
-                            if (iOveralpRow == -1)
+                            if (iOverlapRow == -1)
                             {
-                                iOveralpRow = iGridRow;
+                                iOverlapRow = iGridRow;
                             }
 
                             sModbusNumber = MainGrid.Sheets[0].Cells[iGridRow, COL_ObjectID].Text;
@@ -303,9 +303,9 @@ namespace Honeywell.SLATE.NetworkVisibility
                 if (bOverlap)
                 {
                     MessageBox.Show("Error: At least two Modbus Registers are overlapping because of register size.  Check register - " + sModbusNumber);
-                    if (iOveralpRow != -1)
+                    if (iOverlapRow != -1)
                     {
-                        MainGrid.Sheets[0].ActiveRowIndex = iOveralpRow;
+                        MainGrid.Sheets[0].ActiveRowIndex = iOverlapRow;
                     }
                     return false;
                 }
@@ -391,16 +391,16 @@ namespace Honeywell.SLATE.NetworkVisibility
         /// rows startingRow-1 through endingRow-1. Rows 0..startingRow-2 and endingRow..RowCount-1
         /// are gathered here.
         /// </summary>
-        private List<int> getAdressRangeInUse(int startingRow, int endingRow)
+        private List<int> getAddressRangeInUse(int startingRow, int endingRow)
         {
             int numRows = MainGrid.Sheets[0].RowCount;
             List<int> addressesInUse = new List<int>();
 
             // Set addresses before startingRow 
-            setAdressRangeInUse(addressesInUse, 0, startingRow - 1);
+            setAddressRangeInUse(addressesInUse, 0, startingRow - 1);
 
             // Set addresses after endingRow
-            setAdressRangeInUse(addressesInUse, endingRow, numRows ); 
+            setAddressRangeInUse(addressesInUse, endingRow, numRows ); 
 
             return addressesInUse; 
         }
@@ -409,7 +409,7 @@ namespace Honeywell.SLATE.NetworkVisibility
         /// endingRow is exclusive. Each row adds one address per 16-bit register it spans. For
         /// example, start 40 with byte size 3 gives (3+1)/2 = 2 registers, so 40 and 41 are added.
         /// </summary>
-        private void setAdressRangeInUse(List<int> addressesInUse, int startingRow, int endingRow)
+        private void setAddressRangeInUse(List<int> addressesInUse, int startingRow, int endingRow)
         {
             for (int row = startingRow; row < endingRow; row++)
             {
@@ -433,7 +433,7 @@ namespace Honeywell.SLATE.NetworkVisibility
         public bool ResequenceRegisters(int startingRegisterAddress, int startingRow, int endingRow)
         {
             // Get the addresses in use outside the range
-            List<int> addressesInUse = getAdressRangeInUse(startingRow, endingRow);
+            List<int> addressesInUse = getAddressRangeInUse(startingRow, endingRow);
 
             // Check for conflicts in the range
             int modbusRegisterNumber = startingRegisterAddress;
