@@ -170,7 +170,7 @@ namespace Honeywell.SLATE.NetworkVisibility
         private void MainGrid_ComboDropDown(object sender, EditorNotifyEventArgs e)
         {
             // Swaps the combo's drop-down list for a light-yellow ListBox.
-            FarPoint.Win.FpCombo cbo = (FarPoint.Win.FpCombo)(object)e.EditingControl;
+            FarPoint.Win.FpCombo cbo = (FarPoint.Win.FpCombo)e.EditingControl;
             System.Windows.Forms.ListBox lb = new System.Windows.Forms.ListBox();
             lb.BackColor = System.Drawing.Color.LightYellow;
             cbo.ListControl = lb;
