@@ -142,7 +142,7 @@ namespace Tests.NetworkVisibility
                     Assert.Equal(",Hidden,,,", Column(form, fVisibility.COL_ObjectHidden));
 
                     // Multiple Select Mode: rows 1 and 3 (the first and third) selected, then the Multi Selection dialog.
-                    Check(form, "checkBoxMutipleSelect", true);
+                    Check(form, "checkBoxMultipleSelect", true);
                     DataGridView grid = ((FpSpread)Field(form, "MainGrid")).Controls.OfType<DataGridView>().Single();
                     grid.ClearSelection();
                     grid.Rows[0].Selected = true;

@@ -247,7 +247,7 @@ namespace Tests.SlateNetworkVisibility
                     Assert.Equal(",Hidden,,,", Column(form, fVisibility.COL_ObjectHidden));
 
                     // Multiple Select Mode: the first and third rows selected, then the Multi Selection dialog.
-                    Check(form, "checkBoxMutipleSelect", true);
+                    Check(form, "checkBoxMultipleSelect", true);
                     DataGridView grid = ((FpSpread)Field(form, "MainGrid")).Controls.OfType<DataGridView>().Single();
                     grid.ClearSelection();
                     grid.Rows[0].Selected = true;

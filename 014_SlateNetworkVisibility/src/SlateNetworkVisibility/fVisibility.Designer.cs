@@ -29,7 +29,7 @@ namespace SlateNetworkVisibility
             this.buttonSave = new System.Windows.Forms.Button();
             this.buttonClose = new System.Windows.Forms.Button();
             this.buttonMultiSelect = new System.Windows.Forms.Button();
-            this.checkBoxMutipleSelect = new System.Windows.Forms.CheckBox();
+            this.checkBoxMultipleSelect = new System.Windows.Forms.CheckBox();
             this.checkBoxProtectData = new System.Windows.Forms.CheckBox();
             this.label1 = new System.Windows.Forms.Label();
             this.txtDevice = new System.Windows.Forms.Label();
@@ -181,17 +181,17 @@ namespace SlateNetworkVisibility
             this.buttonMultiSelect.Visible = false;
             this.buttonMultiSelect.Click += new System.EventHandler(this.buttonMultiSelect_Click);
             // 
-            // checkBoxMutipleSelect
+            // checkBoxMultipleSelect
             // 
-            this.checkBoxMutipleSelect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.checkBoxMutipleSelect.AutoSize = true;
-            this.checkBoxMutipleSelect.Location = new System.Drawing.Point(135, 595);
-            this.checkBoxMutipleSelect.Name = "checkBoxMutipleSelect";
-            this.checkBoxMutipleSelect.Size = new System.Drawing.Size(125, 17);
-            this.checkBoxMutipleSelect.TabIndex = 11;
-            this.checkBoxMutipleSelect.Text = "Multiple Select Mode";
-            this.checkBoxMutipleSelect.UseVisualStyleBackColor = true;
-            this.checkBoxMutipleSelect.CheckedChanged += new System.EventHandler(this.checkBoxMutipleSelect_CheckedChanged);
+            this.checkBoxMultipleSelect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.checkBoxMultipleSelect.AutoSize = true;
+            this.checkBoxMultipleSelect.Location = new System.Drawing.Point(135, 595);
+            this.checkBoxMultipleSelect.Name = "checkBoxMultipleSelect";
+            this.checkBoxMultipleSelect.Size = new System.Drawing.Size(125, 17);
+            this.checkBoxMultipleSelect.TabIndex = 11;
+            this.checkBoxMultipleSelect.Text = "Multiple Select Mode";
+            this.checkBoxMultipleSelect.UseVisualStyleBackColor = true;
+            this.checkBoxMultipleSelect.CheckedChanged += new System.EventHandler(this.checkBoxMultipleSelect_CheckedChanged);
             // 
             // checkBoxProtectData
             // 
@@ -271,7 +271,7 @@ namespace SlateNetworkVisibility
             this.Controls.Add(this.buttonSave);
             this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.buttonMultiSelect);
-            this.Controls.Add(this.checkBoxMutipleSelect);
+            this.Controls.Add(this.checkBoxMultipleSelect);
             this.Controls.Add(this.checkBoxProtectData);
             this.Controls.Add(this.MainGrid);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -294,7 +294,7 @@ namespace SlateNetworkVisibility
         private System.Windows.Forms.Button buttonSave;
         private System.Windows.Forms.Button buttonClose;
         private System.Windows.Forms.Button buttonMultiSelect;
-        private System.Windows.Forms.CheckBox checkBoxMutipleSelect;
+        private System.Windows.Forms.CheckBox checkBoxMultipleSelect;
         private System.Windows.Forms.CheckBox checkBoxProtectData;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label txtDevice;

@@ -174,7 +174,7 @@ namespace SlateNetworkVisibility
 
         private void MainGrid_SelectionChanged(object sender, FarPoint.Win.Spread.SelectionChangedEventArgs e)
         {
-            if (checkBoxMutipleSelect.Checked)
+            if (checkBoxMultipleSelect.Checked)
             {
                 if (this.MainGrid.Sheets[0].GetSelections().Length > 0)
                 {
@@ -251,8 +251,8 @@ namespace SlateNetworkVisibility
             {
                 MainGrid.Sheets[0].OperationMode = FarPoint.Win.Spread.OperationMode.ReadOnly;
                 // Protect mode and multiple select exclude each other. Unchecking here re-enters
-                // checkBoxMutipleSelect_CheckedChanged, which then leaves ReadOnly in place.
-                this.checkBoxMutipleSelect.Checked = false;
+                // checkBoxMultipleSelect_CheckedChanged, which then leaves ReadOnly in place.
+                this.checkBoxMultipleSelect.Checked = false;
                 this.buttonMultiSelect.Visible = false;
                 this.buttonHiddenByDefault.Enabled = false;
                 this.buttonHideAll.Enabled = false;
@@ -260,7 +260,7 @@ namespace SlateNetworkVisibility
             }
             else
             {
-                if (checkBoxMutipleSelect.Checked)
+                if (checkBoxMultipleSelect.Checked)
                 {
                     MainGrid.Sheets[0].OperationMode = FarPoint.Win.Spread.OperationMode.ExtendedSelect;
                 }
@@ -275,9 +275,9 @@ namespace SlateNetworkVisibility
             }
         }
 
-        private void checkBoxMutipleSelect_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxMultipleSelect_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.checkBoxMutipleSelect.Checked)
+            if (this.checkBoxMultipleSelect.Checked)
             {
                 MainGrid.Sheets[0].OperationMode = FarPoint.Win.Spread.OperationMode.ExtendedSelect;
                 // This re-enters checkBoxProtectData_CheckedChanged. Its else branch sees multiple

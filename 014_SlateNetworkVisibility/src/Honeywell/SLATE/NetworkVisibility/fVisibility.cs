@@ -198,7 +198,7 @@ namespace Honeywell.SLATE.NetworkVisibility
 
         private void MainGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (checkBoxMutipleSelect.Checked == true)
+            if (checkBoxMultipleSelect.Checked == true)
             {
                 // The Multi Selection button is shown only while something is selected in
                 // multi-select mode.
@@ -293,7 +293,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             {
                 MainGrid.Sheets[0].OperationMode = OperationMode.ReadOnly;
 
-                checkBoxMutipleSelect.Checked = false;
+                checkBoxMultipleSelect.Checked = false;
                 buttonMultiSelect.Visible = false;
 
                 buttonHiddenByDefault.Enabled = false;
@@ -304,7 +304,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             {
                 // When protection is lifted, the current multi-select choice decides between
                 // MultiSelect and Normal mode.
-                if (checkBoxMutipleSelect.Checked == true)
+                if (checkBoxMultipleSelect.Checked == true)
                 {
                     MainGrid.Sheets[0].OperationMode = OperationMode.MultiSelect;
                 }
@@ -324,9 +324,9 @@ namespace Honeywell.SLATE.NetworkVisibility
         /// Turning on multi-select also turns off protect mode, because a read-only grid cannot be
         /// edited. That change raises the protect handler, which enables the bulk buttons.
         /// </summary>
-        private void checkBoxMutipleSelect_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxMultipleSelect_CheckedChanged(object sender, EventArgs e)
         {
-            if (checkBoxMutipleSelect.Checked == true)
+            if (checkBoxMultipleSelect.Checked == true)
             {
                 MainGrid.Sheets[0].OperationMode = OperationMode.MultiSelect;
 
@@ -559,7 +559,7 @@ namespace Honeywell.SLATE.NetworkVisibility
         private System.Windows.Forms.Button buttonSave;
         private System.Windows.Forms.Button buttonClose;
         private System.Windows.Forms.Button buttonMultiSelect;
-        private System.Windows.Forms.CheckBox checkBoxMutipleSelect;
+        private System.Windows.Forms.CheckBox checkBoxMultipleSelect;
         private System.Windows.Forms.CheckBox checkBoxProtectData;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label txtDevice;
@@ -590,7 +590,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             this.buttonSave = new System.Windows.Forms.Button();
             this.buttonClose = new System.Windows.Forms.Button();
             this.buttonMultiSelect = new System.Windows.Forms.Button();
-            this.checkBoxMutipleSelect = new System.Windows.Forms.CheckBox();
+            this.checkBoxMultipleSelect = new System.Windows.Forms.CheckBox();
             this.checkBoxProtectData = new System.Windows.Forms.CheckBox();
             this.label1 = new System.Windows.Forms.Label();
             this.txtDevice = new System.Windows.Forms.Label();
@@ -739,17 +739,17 @@ namespace Honeywell.SLATE.NetworkVisibility
             this.buttonMultiSelect.Visible = false;
             this.buttonMultiSelect.Click += new System.EventHandler(this.buttonMultiSelect_Click);
             // 
-            // checkBoxMutipleSelect
+            // checkBoxMultipleSelect
             // 
-            this.checkBoxMutipleSelect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.checkBoxMutipleSelect.AutoSize = true;
-            this.checkBoxMutipleSelect.Location = new System.Drawing.Point(135, 595);
-            this.checkBoxMutipleSelect.Name = "checkBoxMutipleSelect";
-            this.checkBoxMutipleSelect.Size = new System.Drawing.Size(125, 17);
-            this.checkBoxMutipleSelect.TabIndex = 11;
-            this.checkBoxMutipleSelect.Text = "Multiple Select Mode";
-            this.checkBoxMutipleSelect.UseVisualStyleBackColor = true;
-            this.checkBoxMutipleSelect.CheckedChanged += new System.EventHandler(this.checkBoxMutipleSelect_CheckedChanged);
+            this.checkBoxMultipleSelect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.checkBoxMultipleSelect.AutoSize = true;
+            this.checkBoxMultipleSelect.Location = new System.Drawing.Point(135, 595);
+            this.checkBoxMultipleSelect.Name = "checkBoxMultipleSelect";
+            this.checkBoxMultipleSelect.Size = new System.Drawing.Size(125, 17);
+            this.checkBoxMultipleSelect.TabIndex = 11;
+            this.checkBoxMultipleSelect.Text = "Multiple Select Mode";
+            this.checkBoxMultipleSelect.UseVisualStyleBackColor = true;
+            this.checkBoxMultipleSelect.CheckedChanged += new System.EventHandler(this.checkBoxMultipleSelect_CheckedChanged);
             // 
             // checkBoxProtectData
             // 
@@ -833,7 +833,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             this.Controls.Add(this.buttonSave);
             this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.buttonMultiSelect);
-            this.Controls.Add(this.checkBoxMutipleSelect);
+            this.Controls.Add(this.checkBoxMultipleSelect);
             this.Controls.Add(this.checkBoxProtectData);
             this.Controls.Add(this.MainGrid);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
