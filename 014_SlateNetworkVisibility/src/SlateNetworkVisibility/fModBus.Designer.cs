@@ -197,7 +197,7 @@ namespace SlateNetworkVisibility
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "fModBus";
             this.Text = "fBACnet";
-            this.Load += new System.EventHandler(this.fBACnet_Load);
+            this.Load += new System.EventHandler(this.fModBus_Load);
             ((System.ComponentModel.ISupportInitialize)(this.MainGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.MainGrid_Sheet1)).EndInit();
             this.ResumeLayout(false);

@@ -44,7 +44,7 @@ namespace SlateNetworkVisibility
         /// Only sets up the grid. The data load waits for timer1, so this form is shown before the
         /// blocking load runs on the UI thread.
         /// </summary>
-        private void fBACnet_Load(object sender, EventArgs e)
+        private void fModBus_Load(object sender, EventArgs e)
         {
             MainGrid.Sheets[0].ColumnCount = COL_Total;
             MainGrid.Sheets[0].RowCount = 0;

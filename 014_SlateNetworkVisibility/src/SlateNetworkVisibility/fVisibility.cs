@@ -33,7 +33,7 @@ namespace SlateNetworkVisibility
         int iGridCellRows;
         bool bModifiedFlag;
 
-        private void fBACnet_Load(object sender, EventArgs e)
+        private void fVisibility_Load(object sender, EventArgs e)
         {
             // The designer leaves 499 columns on the sheet, so this cuts it to the ten COL_
             // constants before any rows are added.
@@ -110,7 +110,7 @@ namespace SlateNetworkVisibility
         private void buttonMultiSelect_Click(object sender, EventArgs e)
         {
             fMultiSelectVisibility fVisibilitySelectDialog = new fMultiSelectVisibility();
-            fVisibilitySelectDialog.fBACnetForm = this;
+            fVisibilitySelectDialog.fVisibilityForm = this;
             fVisibilitySelectDialog.StartPosition = FormStartPosition.CenterParent;
             fVisibilitySelectDialog.ShowDialog();
             fVisibilitySelectDialog.Dispose();

@@ -31,7 +31,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             InitializeComponent();
         }
 
-        private void fBACnet_Load(object sender, EventArgs e)
+        private void fModBus_Load(object sender, EventArgs e)
         {
             MainGrid.Sheets[0].ColumnCount = COL_Total;
             MainGrid.Sheets[0].RowCount = 0;

@@ -16,11 +16,11 @@ namespace Honeywell.SLATE.NetworkVisibility
 {
     /// <summary>
     /// Dialog of the visibility form's Multi Selection button: sets Hidden, ReadOnly and Password, each when its box is
-    /// ticked, on every row selected in the visibility grid. fBACnetForm must be assigned before the dialog is shown.
+    /// ticked, on every row selected in the visibility grid. fVisibilityForm must be assigned before the dialog is shown.
     /// </summary>
     public class fMultiSelectVisibility : Form
     {
-        public fVisibility fBACnetForm;
+        public fVisibility fVisibilityForm;
 
         private CheckBox checkBoxHidden;
         private CheckBox checkBoxReadOnly;
@@ -48,7 +48,7 @@ namespace Honeywell.SLATE.NetworkVisibility
 
         private void FillChoices(ComboBox comboBox, int column)
         {
-            ComboBoxCellType cellType = fBACnetForm.MainGrid.Sheets[0].Columns.Get(column).CellType as ComboBoxCellType;
+            ComboBoxCellType cellType = fVisibilityForm.MainGrid.Sheets[0].Columns.Get(column).CellType as ComboBoxCellType;
             if (cellType != null)
             {
                 comboBox.Items.AddRange(cellType.Items);
@@ -59,7 +59,7 @@ namespace Honeywell.SLATE.NetworkVisibility
         private List<int> SelectedRows()
         {
             List<int> rows = new List<int>();
-            foreach (CellRange range in fBACnetForm.MainGrid.Sheets[0].GetSelections())
+            foreach (CellRange range in fVisibilityForm.MainGrid.Sheets[0].GetSelections())
             {
                 for (int row = range.Row; row < range.Row + range.RowCount; row++)
                 {
@@ -72,7 +72,7 @@ namespace Honeywell.SLATE.NetworkVisibility
 
         private void buttonApply_Click(object sender, EventArgs e)
         {
-            SheetView sheet = fBACnetForm.MainGrid.Sheets[0];
+            SheetView sheet = fVisibilityForm.MainGrid.Sheets[0];
             foreach (int row in SelectedRows())
             {
                 if (checkBoxHidden.Checked)

@@ -69,7 +69,7 @@ namespace Honeywell.SLATE.NetworkVisibility
         #endregion
 
         #region Actions
-        private void fBACnet_Load(object sender, EventArgs e)
+        private void fVisibility_Load(object sender, EventArgs e)
         {
             MainGrid.Sheets[0].ColumnCount = COL_Total;
             MainGrid.Sheets[0].RowCount = 0;
@@ -147,7 +147,7 @@ namespace Honeywell.SLATE.NetworkVisibility
         private void buttonMultiSelect_Click(object sender, EventArgs e)
         {
             fMultiSelectVisibility fMultiSelect = new fMultiSelectVisibility();
-            fMultiSelect.fBACnetForm = this;
+            fMultiSelect.fVisibilityForm = this;
             fMultiSelect.StartPosition = FormStartPosition.CenterParent;
             fMultiSelect.ShowDialog();
             fMultiSelect.Dispose();
@@ -840,7 +840,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "fVisibility";
             this.Text = "fBACnet";
-            this.Load += new System.EventHandler(this.fBACnet_Load);
+            this.Load += new System.EventHandler(this.fVisibility_Load);
             ((System.ComponentModel.ISupportInitialize)(this.MainGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.MainGrid_Sheet1)).EndInit();
             this.ResumeLayout(false);
