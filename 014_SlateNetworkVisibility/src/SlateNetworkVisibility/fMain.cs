@@ -1476,10 +1476,10 @@ namespace SlateNetworkVisibility
                 XmlNodeList xmlRegisterVisibilityNodes = xmlDoc.SelectNodes("/doc/register_visibility");
                 foreach (XmlNode x in xmlRegisterVisibilityNodes)
                 {
-                    string StringNum = x["moduleUUID"].InnerText;
-                    string IntNum = x["register_number"].InnerText;
+                    string ModRegMUUID = x["moduleUUID"].InnerText;
+                    string ModRegRegNum = x["register_number"].InnerText;
                     string Name = x["name"].InnerText;
-                    string KeyText = StringNum + "$" + Name + "$" + IntNum;// UUID + $ + name + $ + 1000. Lookup Row on modulereg
+                    string KeyText = ModRegMUUID + "$" + Name + "$" + ModRegRegNum;// UUID + $ + name + $ + 1000. Lookup Row on modulereg
                     int iKeyInt = 0;
                     if (dictModuleRegister.TryGetValue(KeyText, out iKeyInt) == true)
                     {

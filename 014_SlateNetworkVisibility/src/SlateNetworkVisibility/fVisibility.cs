@@ -328,8 +328,8 @@ namespace SlateNetworkVisibility
             {
                 // This throws if the index cell is empty or not numeric. ShowNetworkAccessObjects
                 // fills it for every row.
-                int ii = Convert.ToInt32(this.MainGrid.Sheets[0].Cells[i, COL_ObjectIndex].Text);
-                if(fMainForm.listModuleRegister[ii].sVisibilityFlags == "1")
+                int index = Convert.ToInt32(this.MainGrid.Sheets[0].Cells[i, COL_ObjectIndex].Text);
+                if(fMainForm.listModuleRegister[index].sVisibilityFlags == "1")
                 {
                     MainGrid.Sheets[0].Cells[i, COL_ObjectHidden].Text = "Hidden";
                 }
@@ -355,14 +355,14 @@ namespace SlateNetworkVisibility
                 XmlNode docNode = doc.CreateElement("doc");
                 doc.AppendChild(docNode);
 
-                XmlNode node0 = doc.CreateNode(XmlNodeType.Element, "version", null);
-                XmlNode node0a = doc.CreateNode(XmlNodeType.Element, "axtool_version", null);
-                node0a.InnerText = fMainForm.sAXToolVersion;
-                XmlNode node0b = doc.CreateNode(XmlNodeType.Element, "visibility_tool_version", null);
-                node0b.InnerText = fMain.sNetworkVisibilityToolVersion;
-                node0.AppendChild(node0a);
-                node0.AppendChild(node0b);
-                docNode.AppendChild(node0);
+                XmlNode versionNode = doc.CreateNode(XmlNodeType.Element, "version", null);
+                XmlNode axtoolVersionNode = doc.CreateNode(XmlNodeType.Element, "axtool_version", null);
+                axtoolVersionNode.InnerText = fMainForm.sAXToolVersion;
+                XmlNode visibilityToolVersionNode = doc.CreateNode(XmlNodeType.Element, "visibility_tool_version", null);
+                visibilityToolVersionNode.InnerText = fMain.sNetworkVisibilityToolVersion;
+                versionNode.AppendChild(axtoolVersionNode);
+                versionNode.AppendChild(visibilityToolVersionNode);
+                docNode.AppendChild(versionNode);
 
                 // Registers are written in the grid's current order, so a sort changes the order
                 // in the file.
@@ -370,46 +370,46 @@ namespace SlateNetworkVisibility
                 {
                     // Name, UUID, module and register numbers come from the list entry. The
                     // visibility settings come from the grid cells of the same row.
-                    int ii = Convert.ToInt32(this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectIndex].Text);
+                    int index = Convert.ToInt32(this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectIndex].Text);
 
-                    XmlNode node1 = doc.CreateNode(XmlNodeType.Element, "register_visibility", null);
-                    XmlNode node11 = doc.CreateNode(XmlNodeType.Element, "name", null);
-                    node11.InnerText = fMainForm.listModuleRegister[ii].sName;
-                    XmlNode node12 = doc.CreateNode(XmlNodeType.Element, "moduleUUID", null);
-                    node12.InnerText = fMainForm.listModuleRegister[ii].sModuleUUID;
-                    XmlNode node13 = doc.CreateNode(XmlNodeType.Element, "module_number", null);
-                    node13.InnerText = fMainForm.listModuleRegister[ii].iModuleNumber.ToString();
-                    XmlNode node14 = doc.CreateNode(XmlNodeType.Element, "register_number", null);
-                    node14.InnerText = fMainForm.listModuleRegister[ii].iRegisterNumber.ToString();
+                    XmlNode registerNode = doc.CreateNode(XmlNodeType.Element, "register_visibility", null);
+                    XmlNode nameNode = doc.CreateNode(XmlNodeType.Element, "name", null);
+                    nameNode.InnerText = fMainForm.listModuleRegister[index].sName;
+                    XmlNode moduleUUIDNode = doc.CreateNode(XmlNodeType.Element, "moduleUUID", null);
+                    moduleUUIDNode.InnerText = fMainForm.listModuleRegister[index].sModuleUUID;
+                    XmlNode moduleNumberNode = doc.CreateNode(XmlNodeType.Element, "module_number", null);
+                    moduleNumberNode.InnerText = fMainForm.listModuleRegister[index].iModuleNumber.ToString();
+                    XmlNode registerNumberNode = doc.CreateNode(XmlNodeType.Element, "register_number", null);
+                    registerNumberNode.InnerText = fMainForm.listModuleRegister[index].iRegisterNumber.ToString();
 
-                    XmlNode node15 = doc.CreateNode(XmlNodeType.Element, "resource", null);
-                    node15.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectResource].Text;
-                    XmlNode node16 = doc.CreateNode(XmlNodeType.Element, "hidden", null);
-                    node16.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectHidden].Text;
-                    XmlNode node17 = doc.CreateNode(XmlNodeType.Element, "readonly", null);
-                    node17.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectReadOnly].Text;
-                    XmlNode node18 = doc.CreateNode(XmlNodeType.Element, "password", null);
-                    node18.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectPassword].Text;
-                    XmlNode node19 = doc.CreateNode(XmlNodeType.Element, "rangemin", null);
-                    node19.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectRangeMin].Text;
-                    XmlNode node20 = doc.CreateNode(XmlNodeType.Element, "setting", null);
-                    node20.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectSetting].Text;
-                    XmlNode node21 = doc.CreateNode(XmlNodeType.Element, "rangemax", null);
-                    node21.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectRangeMax].Text;
+                    XmlNode resourceNode = doc.CreateNode(XmlNodeType.Element, "resource", null);
+                    resourceNode.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectResource].Text;
+                    XmlNode hiddenNode = doc.CreateNode(XmlNodeType.Element, "hidden", null);
+                    hiddenNode.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectHidden].Text;
+                    XmlNode readOnlyNode = doc.CreateNode(XmlNodeType.Element, "readonly", null);
+                    readOnlyNode.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectReadOnly].Text;
+                    XmlNode passwordNode = doc.CreateNode(XmlNodeType.Element, "password", null);
+                    passwordNode.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectPassword].Text;
+                    XmlNode rangeMinNode = doc.CreateNode(XmlNodeType.Element, "rangemin", null);
+                    rangeMinNode.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectRangeMin].Text;
+                    XmlNode settingNode = doc.CreateNode(XmlNodeType.Element, "setting", null);
+                    settingNode.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectSetting].Text;
+                    XmlNode rangeMaxNode = doc.CreateNode(XmlNodeType.Element, "rangemax", null);
+                    rangeMaxNode.InnerText = this.MainGrid.Sheets[0].Cells[iRow, COL_ObjectRangeMax].Text;
 
-                    node1.AppendChild(node11);
-                    node1.AppendChild(node12);
-                    node1.AppendChild(node13);
-                    node1.AppendChild(node14);
-                    node1.AppendChild(node15);
-                    node1.AppendChild(node16);
-                    node1.AppendChild(node17);
-                    node1.AppendChild(node18);
-                    node1.AppendChild(node19);
-                    node1.AppendChild(node20);
-                    node1.AppendChild(node21);
+                    registerNode.AppendChild(nameNode);
+                    registerNode.AppendChild(moduleUUIDNode);
+                    registerNode.AppendChild(moduleNumberNode);
+                    registerNode.AppendChild(registerNumberNode);
+                    registerNode.AppendChild(resourceNode);
+                    registerNode.AppendChild(hiddenNode);
+                    registerNode.AppendChild(readOnlyNode);
+                    registerNode.AppendChild(passwordNode);
+                    registerNode.AppendChild(rangeMinNode);
+                    registerNode.AppendChild(settingNode);
+                    registerNode.AppendChild(rangeMaxNode);
 
-                    docNode.AppendChild(node1);
+                    docNode.AppendChild(registerNode);
                 }
                 // The path is the two strings joined as they are, with no separator added.
                 doc.Save(fMainForm.sDevicePath + fMainForm.sNetworkVisibilityDocName);

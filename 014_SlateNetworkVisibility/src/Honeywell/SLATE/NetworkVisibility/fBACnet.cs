@@ -265,9 +265,9 @@ namespace Honeywell.SLATE.NetworkVisibility
             // Change the color of the dropped down list
             FpCombo listControl = (FpCombo)e.EditingControl;
             // A new ListBox is made on every drop-down.
-            ListBox test = new ListBox();
-            test.BackColor = Color.LightYellow;
-            listControl.ListControl = test;
+            ListBox listBox = new ListBox();
+            listBox.BackColor = Color.LightYellow;
+            listControl.ListControl = listBox;
         }
         #endregion
 
