@@ -482,8 +482,7 @@ namespace SlateTextEdit
         {
             // Errors are only shown, not rethrown, so both callers go on to set
             // fMainForm.bModified after a failed write.
-            string sErrorString = e.Message;
-            MessageBox.Show("SaveSlateModuleTextXML2 XML Error : " + sErrorString);
+            MessageBox.Show("SaveSlateModuleTextXML2 XML Error : " + e.Message);
         }
 
         Cursor.Current = Cursors.Default;

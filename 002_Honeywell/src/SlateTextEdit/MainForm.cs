@@ -1333,8 +1333,7 @@ namespace SlateTextEdit
             }
             catch (Exception ex)
             {
-                string sException = ex.Message;
-                MessageBox.Show("ReadSlateModuleTextXML XML Error : " + sException);
+                MessageBox.Show("ReadSlateModuleTextXML XML Error : " + ex.Message);
             }
             return false;
         }
@@ -1405,8 +1404,7 @@ namespace SlateTextEdit
             }
             catch (Exception ex)
             {
-                string sException = ex.Message;
-                MessageBox.Show("LoadListViewWithModules XML Error : " + sException);
+                MessageBox.Show("LoadListViewWithModules XML Error : " + ex.Message);
             }
         }
 
