@@ -414,8 +414,7 @@ namespace SlateNetworkVisibility
             {
                 // Any failure in validation parsing or writing the file ends up here as a message
                 // box.
-                string err = ex.Message;
-                MessageBox.Show("SaveSlateNetworkVisibilityModbusXML XML Error : " + err);
+                MessageBox.Show("SaveSlateNetworkVisibilityModbusXML XML Error : " + ex.Message);
                 return false;
             }
             return true;

@@ -422,8 +422,7 @@ namespace SlateNetworkVisibility
             {
                 // On failure the modified flag and the Save button stay set, so the save can be
                 // tried again.
-                string sEx = ex.Message;
-                MessageBox.Show("SaveSlateNetworkAccessXML XML Error : " + sEx);
+                MessageBox.Show("SaveSlateNetworkAccessXML XML Error : " + ex.Message);
             }
         }
     }

@@ -426,8 +426,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             catch (Exception ex)
             {
                 // Show the resulting error message
-                string sMessage = ex.Message;
-                MessageBox.Show("SaveSlateNetworkAccessXML XML Error : " + sMessage);
+                MessageBox.Show("SaveSlateNetworkAccessXML XML Error : " + ex.Message);
                 return false;
             }
 

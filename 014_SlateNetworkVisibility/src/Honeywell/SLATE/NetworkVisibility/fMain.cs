@@ -259,8 +259,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             }
             catch (Exception ex)
             {
-                string sErrText = ex.Message;
-                ShowError("Can't Read Device Info File, execute program from Niagara AX" + sErrText);
+                ShowError("Can't Read Device Info File, execute program from Niagara AX" + ex.Message);
                 return false;
             }
 
@@ -343,8 +342,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             catch (Exception ex)
             {
 
-                string sErrText = ex.Message;
-                ShowError("ReadModuleRegisterListXML Error : " + sErrText);
+                ShowError("ReadModuleRegisterListXML Error : " + ex.Message);
                 // Only the list is cleared here. The module and register dictionaries may still
                 // hold entries added before the error.
                 listModuleRegister.Clear();
@@ -586,8 +584,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             }
             catch (Exception ex)
             {
-                string sErrText = ex.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityXML XML Error : " + sErrText);
+                MessageBox.Show("LoadSlateNetworkVisibilityXML XML Error : " + ex.Message);
             }
         }
         #endregion
@@ -619,8 +616,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             }
             catch (Exception ex)
             {
-                string sErrText = ex.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityBACnetXML XML Error : " + sErrText);
+                MessageBox.Show("LoadSlateNetworkVisibilityBACnetXML XML Error : " + ex.Message);
             }
         }
         #endregion
@@ -656,8 +652,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             }
             catch (Exception ex)
             {
-                string sErrText = ex.Message;
-                MessageBox.Show("LoadSlateNetworkVisibilityModbusXML XML Error : " + sErrText);
+                MessageBox.Show("LoadSlateNetworkVisibilityModbusXML XML Error : " + ex.Message);
             }
         }
         #endregion

@@ -510,9 +510,7 @@ namespace Honeywell.SLATE.NetworkVisibility
             }
             catch (Exception ex)
             {
-                string error = ex.Message;
-
-                MessageBox.Show("SaveSlateNetworkAccessXML XML Error : " + error);    
+                MessageBox.Show("SaveSlateNetworkAccessXML XML Error : " + ex.Message);    
             }
         }
 
