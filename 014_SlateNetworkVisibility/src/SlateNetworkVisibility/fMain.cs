@@ -583,8 +583,7 @@ namespace SlateNetworkVisibility
         //#####################################################################################
         private void StdOut(string sText)
         {
-            TextWriter Out = Console.Error;
-            Out.WriteLine(sText);
+            Console.Error.WriteLine(sText);
         }
 
 
