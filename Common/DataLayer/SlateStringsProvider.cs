@@ -191,7 +191,12 @@ namespace Honeywell.SLATE.Common.DataLayer
         /// </summary>
         internal static List<SlateLanguage> ReadLanguageProfiles(string devicePath)
         {
-            return ReadProfiles(devicePath).SelectNodes("/doc/text_profile[profile_type='OEM']").Cast<XmlNode>()
+            return LanguageProfiles(ReadProfiles(devicePath));
+        }
+
+        private static List<SlateLanguage> LanguageProfiles(XmlDocument profiles)
+        {
+            return profiles.SelectNodes("/doc/text_profile[profile_type='OEM']").Cast<XmlNode>()
                 .Select(p => new SlateLanguage { Name = p["profile_name"].InnerText, TwoLetterCode = p["profile_language_id"].InnerText }).ToList();
         }
 
@@ -200,12 +205,12 @@ namespace Honeywell.SLATE.Common.DataLayer
         /// </summary>
         internal static void AddLanguageProfile(string devicePath, SlateLanguage language)
         {
-            List<SlateLanguage> languages = ReadLanguageProfiles(devicePath);
+            XmlDocument profiles = ReadProfiles(devicePath);
+            List<SlateLanguage> languages = LanguageProfiles(profiles);
             if (languages.Contains(language) || (languages.Count >= MaxLanguageProfiles))
             {
                 throw new InvalidOperationException("Unable to add language " + language.Name + ": it exists or the device has " + MaxLanguageProfiles + " languages.");
             }
-            XmlDocument profiles = ReadProfiles(devicePath);
             AppendProfile(profiles.DocumentElement, language.Name, language.TwoLetterCode, "OEM");
             profiles.Save(Path.Combine(devicePath, ProfilesFileName));
         }
